@@ -1,0 +1,42 @@
+using System;
+
+namespace TelneTra.Helpers
+{
+    public static class CaseHelper
+    {
+        /// <summary>
+        /// Returns an empty string for null or empty input. ToTitleCase itself would throw on null.
+        /// </summary>
+        public static string FormatName(string name)
+        {
+            string retVal = string.Empty;
+
+            if (!string.IsNullOrEmpty(name))
+            {
+                retVal = ToTitleCase(name);
+            }
+
+            return retVal;
+        }
+
+        public static string ToTitleCase(string name)
+        {
+            string retVal = string.Empty;
+            // Repeated spaces yield empty parts, which are skipped, so "ann   lee" becomes "Ann
+            // Lee".
+            var splitName = name.Split(' ');
+            foreach (var temp in splitName)
+            {
+                if (!string.IsNullOrEmpty(temp))
+                {
+                    // The length test is on the whole name, not the word. So a one-letter word
+                    // inside a longer name goes down the second branch, and a one-character name
+                    // gets no trailing space.
+                    retVal += name.Length == 1 ? temp.ToUpper() : temp.Substring(0, 1).ToUpper() + temp.Substring(1).ToLower() + " ";
+                }
+            }
+            retVal = retVal.Trim();
+            return retVal;
+        }
+    }
+}

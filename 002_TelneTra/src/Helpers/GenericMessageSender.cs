@@ -1,0 +1,9 @@
+namespace TelneTra.Helpers
+{
+    /// <summary>
+    /// Empty internal type with no members.
+    /// </summary>
+    internal class GenericMessageSender
+    {
+    }
+}

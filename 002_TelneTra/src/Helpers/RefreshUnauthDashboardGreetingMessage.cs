@@ -1,0 +1,11 @@
+using TelneTra.Helpers;
+
+namespace TelneTra.Helpers
+{
+    /// <summary>
+    /// Marker message with no payload.
+    /// </summary>
+    public class RefreshUnauthDashboardGreetingMessage : IMessage
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace TelneTra.Helpers
+{
+    /// <summary>
+    /// Marker message with no payload.
+    /// </summary>
+    public class RefreshPaymentMethodListMessage : IMessage
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace TelneTra.ViewModels
+{
+    public class OutageContactViewModel
+    {
+        public OutageContactViewModel()
+        {
+        }
+    }
+}

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Microsoft.AppCenter.Crashes;
+using Plugin.GoogleAnalytics;
+using TelneTra.Helpers;
+using TelneTra.Models;
+using TelneTra.Services;
+using Xamarin.Forms;
+
+namespace TelneTra.ViewModels
+{
+    public class PaymentInstallmentsDetailViewModel : BaseViewModel
+    {
+        public ObservableCollection<Installment> Installments { get; set; }
+        public PreviewInstallment SelectedInstallment { get; set; }
+
+        // Busy indicator while getting date from backEnd and processing the response from from back end
+        private bool _isBusy;
+
+        private IPaymentService _paymentService;
+        public bool IsBusy
+        {
+            get { return _isBusy; }
+            set
+            {
+                _isBusy = value;
+                RaisePropertyChanged(() => IsBusy);
+            }
+        }
+
+        public ICommand SubmitCommand => new Command((x) => SubmitInstallments());
+
+        public ICommand CancelCommand => new Command((x) => Cancel());
+
+        public PaymentInstallmentsDetailViewModel(IPaymentService paymentService,
+                                                  ICustomerAccountService customerAccountService)
+        {
+            IsBusy = true;
+            _paymentService = paymentService;
+            Installments = new ObservableCollection<Installment>();
+        }
+
+        public override Task InitializeAsync(object navigationData)
+        {
+            SelectedInstallment = navigationData as PreviewInstallment;
+            // Navigation data is expected to be a PreviewInstallment. Null or an empty Items list
+            // leaves the page with no rows.
+            if (SelectedInstallment != null && SelectedInstallment.Items.Any())
+            {
+                foreach (var item in SelectedInstallment.Items)
+                {
+                    Installments.Add(new Installment()
+                    {
+                        Index = int.Parse(item.Number),
+                        InstallmentAmount = "$" + item.Amount,
+                        DueDate = string.IsNullOrEmpty(item.DueDate) ? string.Empty : ConversionHelpers.ConvertDateFormatFrom_YYYY_MM_DD_To_MMDDYY(item.DueDate)
+                    });
+                }
+            }
+            IsBusy = false;
+            return Task.FromResult(0);
+        }
+
+        public async void SubmitInstallments()
+        {
+            // SelectedInstallment being null throws here, outside the try, and async void lets it
+            // escape.
+            int installmentCount = Convert.ToInt32(SelectedInstallment.Number);
+
+            SelectedInstallment selectedInstallments = new SelectedInstallment();
+            selectedInstallments.ContractAccount = SelectedAccount.AccountInformation.ContractAccount;
+            selectedInstallments.Channel = Constants.MobileChannelText;
+            selectedInstallments.InstallmentCount = installmentCount.ToString();
+
+            try
+            {
+                GoogleAnalytics.Current.Tracker.SendEvent("Payment Arrangements", "User enrolled in payment installments");
+                // Not awaited, so the confirmation page opens without waiting for the create call,
+                // and its errors bypass this catch.
+                _paymentService.CreateInstallments(selectedInstallments);
+                await navigationService.NavigateToAsync<PaymentInstallmentsConfirmationViewModel>();
+            }
+            catch (Exception)
+            {
+                await SignInIfTokenExpired();
+            }
+        }
+
+        public async void Cancel()
+        {
+            await navigationService.NavigateToDetailAsync(ViewName.BillSummaryView);
+        }
+    }
+
+    /// <summary>
+    /// One display row: Index is the installment's position, and the amount already carries its "$"
+    /// prefix.
+    /// </summary>
+    public class Installment
+    {
+        public int Index { get; set; }
+        public string InstallmentAmount { get; set; }
+        public string DueDate { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using TelneTra.ViewModels;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace TelneTra.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MapView : ContentView
+    {
+        /// <summary>
+        /// The markup must be loaded here, before any bindings on this view can be used.
+        /// </summary>
+        public MapView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using Android.Content;
+using Android.Graphics;
+using Android.Widget;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace TelneTra.Droid.Renderers
+{
+    public class BaseEntryRenderer : EntryRenderer
+    {
+        public BaseEntryRenderer(Context context) : base(context)
+        {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<Entry> e)
+        {
+            base.OnElementChanged(e);
+            if (e.NewElement != null)
+            {
+				Control.SetTextSize(Android.Util.ComplexUnitType.Dip, (float)e.NewElement.FontSize);
+                try
+                {
+                    string typeFace = "AvenirLTPro-Book.ttf";
+                    if (!string.IsNullOrEmpty(e.NewElement.FontFamily))
+                    {
+                        typeFace = e.NewElement.FontFamily;
+                        int index = typeFace.IndexOf('#');
+                        typeFace = typeFace.Substring(0, index);
+                    }
+                    else if(e.NewElement.FontAttributes == FontAttributes.Bold)
+                    {
+                        typeFace = "AvenirLTPro-Heavy.ttf";
+                    }
+                    Control.Typeface = Typeface.CreateFromAsset(Context.Assets, typeFace);
+                }
+                catch
+                {
+                    Control.Typeface = Typeface.CreateFromAsset(Context.Assets, "AvenirLTPro-Book.ttf");
+                }
+
+            }
+        }
+
+    }
+}

@@ -1,0 +1,23 @@
+using Android.Content;
+using TelneTra.Controls;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace TelneTra.Droid.Renderers
+{
+    public class LanlavikProgressBarRenderer : ProgressBarRenderer
+    {
+        public LanlavikProgressBarRenderer(Context context) : base(context)
+        {
+        }
+
+        protected override void OnElementChanged(ElementChangedEventArgs<ProgressBar> e)
+        {
+            base.OnElementChanged(e);
+            var progesses = (LanlavikProgressBar) Element;
+            Control.ProgressTintList = Android.Content.Res.ColorStateList.ValueOf(Color.FromHex(progesses.ProgressBarColor).ToAndroid());
+            Control.ScaleY = 2.5f;
+        }
+        
+    }
+}

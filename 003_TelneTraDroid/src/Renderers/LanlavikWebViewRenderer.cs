@@ -1,0 +1,31 @@
+using Android.Content;
+using Android.Webkit;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using WebViewClient = Android.Webkit.WebViewClient;
+
+namespace TelneTra.Droid.Renderers
+{
+    public class LanlavikWebViewRenderer : WebViewRenderer
+    {
+        public LanlavikWebViewRenderer(Context context) : base(context)
+        {
+        }
+        protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
+        {
+            base.OnElementChanged(e);
+            Control.Settings.CacheMode = CacheModes.NoCache;
+			Control.Settings.TextZoom = 100;
+			Control.Settings.JavaScriptEnabled = true;
+			Control.SetWebChromeClient(new LanlavikWebClient());
+        }
+    }
+
+	public class LanlavikWebClient : WebChromeClient
+	{
+		public override void OnGeolocationPermissionsShowPrompt(string origin, GeolocationPermissions.ICallback callback)
+		{
+			callback.Invoke(origin, true, false);
+		}
+	}
+}
