@@ -29,6 +29,9 @@ namespace TelneTra
 
         #region Internal Variables
         internal const string AppLinkUri = "https://mobile-app.example/items/{0}";
+        // The menu's detail pages, named as NavigateToDetailMessage takes them (the view name
+        // without "View"); an app link selects the one its path ends with.
+        internal static readonly string[] Items = { "Dashboard", "DashboardUnauth", "BillSummary", "PaymentUnauthenticatedVerify", "OutageMap", "Usage", "Contact", "Feedback", "Settings" };
         #endregion Internal Variables
 
         #region Public Variables
@@ -37,6 +40,8 @@ namespace TelneTra
         public static double DisplayScreenHeight { get; set; }
         public static double DisplayScreenWidth { get; set; }
         public static string VersionNum { get; set; }
+        public static bool ArrivedByDashboard { get; set; }
+        public static bool ArrivedByDeepLink { get; set; }
         #endregion Public Variables
 
         #region Constructor

@@ -1,4 +1,3 @@
-using TelneTra.Api.Json;
 using System.Collections.Generic;
 
 namespace TelneTra.DatabaseModels

@@ -1,3 +1,4 @@
+using TelneTra.Models;
 using Xamarin.Forms;
 
 namespace TelneTra.Helpers

@@ -9,7 +9,7 @@ namespace TelneTra.Helpers
         /// Returns nullTextReturn when the text does not parse. For example, "12.5" becomes
         /// "$12.50".
         /// </summary>
-        public static string ConvertStringToCurrency(string amount, string nullTextReturn = "")
+        public static string ConvertStringToCurrency(this string amount, string nullTextReturn = "")
         {
             decimal result;
             var valid = decimal.TryParse(amount, out result);
@@ -62,7 +62,7 @@ namespace TelneTra.Helpers
             return result ? dateTime.ToString("MMM dd, yyyy") : string.Empty;
         }
 
-        public static string ConvertDateFormatFrom_YYYY_MM_DD_To_MMDDYY(string dateString)
+        public static string ConvertDateFormatFrom_YYYY_MM_DD_To_MMDDYY(this string dateString)
         {
             var result = DateTime.TryParseExact(dateString, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime);
             return result ? dateTime.ToString("MM/dd/yy") : string.Empty;

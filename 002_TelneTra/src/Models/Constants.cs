@@ -44,6 +44,29 @@ namespace TelneTra.Models
         /// </summary>
         public static System.DateTime ForceUpdateDate = new System.DateTime(2022, 3, 1);
         #endregion
+        #region Colors
+        /// <summary>
+        /// Read from the app resources on each access, so Application.Current and its resources
+        /// must already be loaded by then.
+        /// </summary>
+        public static Color PageBackgroundColor => (Color)Application.Current.Resources["PageBackgroundGray"];
+        public static Color ButtonTextColor => (Color)Application.Current.Resources["WarningYellowColor"];
+
+        public static Color ActiveIconColor
+        {
+            get
+            {
+                // Falls back to plain yellow when the resource is missing, unlike the other two
+                // colours, which throw.
+                if (Application.Current.Resources.TryGetValue("WarningYellowColor", out object activeTextColor))
+                {
+                    return (Color)activeTextColor;
+                }
+
+                return Color.Yellow;
+            }
+        }
+        #endregion
         #region Public Urls
         public static string EnergyTipsUrl = "https://www.utility.example/energytips";
         public static string EnergyEfficientHomeUrl = "https://www.utility.example/EEH";

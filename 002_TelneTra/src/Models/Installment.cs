@@ -81,6 +81,14 @@ namespace TelneTra.Models
         public string DueDate { get; set; }
     }
     [DataContract]
+    public class Installment
+    {
+        [DataMember(Name = "status")]
+        public string Status { get; set; }
+        [DataMember(Name = "items")]
+        public List<InstallmentItem> Items { get; set; }
+    }
+    [DataContract]
     public class InstallmentsParent
     {
         [DataMember(Name = "installmentsOutput")]

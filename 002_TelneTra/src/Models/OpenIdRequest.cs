@@ -37,4 +37,21 @@ namespace TelneTra.Models
         public string ClientId { get; set; }
         public string Token { get; set; }
     }
+
+    public class OpenIdRefreshTokenRequest
+    {
+        public string ClientId { get; set; }
+        public string RefreshToken { get; set; }
+        public string Scope { get; set; }
+    }
+
+    public class OpenIdTokenResponse
+    {
+        public string AccessToken { get; set; }
+        public string RefreshToken { get; set; }
+        public string IDToken { get; set; }
+        public string TokenType { get; set; }
+        public string ExpiresIn { get; set; }
+        public string Scope { get; set; }
+    }
 }

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
-using System.Web.Services.Protocols;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using TelneTra.Validations;

@@ -1,4 +1,3 @@
-using TelneTra.Mappers;
 using TelneTra.Models;
 using System;
 using System.Net.Http;

@@ -10,6 +10,7 @@ using TelneTra.Models;
 using Xamarin.Forms;
 using TelneTra.Services;
 using static TelneTra.Models.MinimumPaymentRequest;
+using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 
 namespace TelneTra.ViewModels
 {

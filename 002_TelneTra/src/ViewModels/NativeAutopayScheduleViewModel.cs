@@ -4,11 +4,11 @@ using Xamarin.Forms;
 using System.Windows.Input;
 using Newtonsoft.Json;
 using TelneTra.Models;
-using TelneTra.Extentions;
 using Plugin.GoogleAnalytics;
 using Syncfusion.XForms.ComboBox;
 using TelneTra.Helpers;
 using System.Collections.ObjectModel;
+using SelectionChangedEventArgs = Syncfusion.XForms.ComboBox.SelectionChangedEventArgs;
 
 namespace TelneTra.ViewModels
 {

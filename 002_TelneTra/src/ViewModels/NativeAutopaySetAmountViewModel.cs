@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Plugin.GoogleAnalytics;
-using TelneTra.Extentions;
 using TelneTra.Helpers;
 using TelneTra.Models;
 using TelneTra.Services;

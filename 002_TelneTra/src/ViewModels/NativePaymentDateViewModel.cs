@@ -1,14 +1,13 @@
 using TelneTra.Helpers;
 using TelneTra.Models;
-using TelneTra.Resources;
 using TelneTra.Services;
-using TelneTra.Services.DialogService.Contracts;
 using Syncfusion.SfCalendar.XForms;
 using System;
 using System.Globalization;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
+using SelectionChangedEventArgs = Syncfusion.SfCalendar.XForms.SelectionChangedEventArgs;
 
 namespace TelneTra.ViewModels
 {

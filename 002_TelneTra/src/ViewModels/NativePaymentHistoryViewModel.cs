@@ -13,7 +13,6 @@ using TelneTra.Services;
 using TelneTra.Helpers;
 using Microsoft.AppCenter.Crashes;
 using Plugin.GoogleAnalytics;
-using TelneTra.CustomElements;
 using TelneTra.Views;
 
 namespace TelneTra.ViewModels

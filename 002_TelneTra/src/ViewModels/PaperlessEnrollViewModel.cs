@@ -1,4 +1,3 @@
-using TelneTra.Exceptions;
 using TelneTra.Models;
 using TelneTra.Services;
 using System.Linq;

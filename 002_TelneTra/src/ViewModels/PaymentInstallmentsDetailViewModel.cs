@@ -94,15 +94,4 @@ namespace TelneTra.ViewModels
             await navigationService.NavigateToDetailAsync(ViewName.BillSummaryView);
         }
     }
-
-    /// <summary>
-    /// One display row: Index is the installment's position, and the amount already carries its "$"
-    /// prefix.
-    /// </summary>
-    public class Installment
-    {
-        public int Index { get; set; }
-        public string InstallmentAmount { get; set; }
-        public string DueDate { get; set; }
-    }
 }

@@ -216,7 +216,7 @@ namespace TelneTra.ViewModels
 
                         var identityTokenVariables = await _identityService.CreateSessionToken(Username, Password.Value);
                         var returnUrl = OpenIDHelper.GetAuthorizationCode(identityTokenVariables.SessionToken);
-                        var _ = OpenIDHelper.GetAccessToken(returnUrl);
+                        OpenIDHelper.GetAccessToken(returnUrl);
 
                         await navigationService.NavigateToAsync<ProfileUpdateConfirmationViewModel>();
 

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using TelneTra.Helpers.Constants;
 using TelneTra.Models;
 using TelneTra.Services;
 using TelneTra.Validations;
@@ -351,7 +350,7 @@ namespace TelneTra.ViewModels
                     BPProfile profile = new BPProfile();
                     try
                     {
-                        BPUniquenessResponse uniqueness = await _profileService.CheckUnqiuenessByBp(contractAcctInfo.BusinessPartner);
+                        BPProfile uniqueness = await _profileService.CheckUnqiuenessByBp(contractAcctInfo.BusinessPartner);
 
                         // IsUnique and HasLegitCode go through Convert.ToBoolean, so their exact
                         // types decide how null or text values are read.

@@ -221,7 +221,7 @@ namespace TelneTra.ViewModels
                     {
                         // The code is trimmed and upper-cased before the check, so " ab12 " is
                         // sent as "AB12".
-                        LegitimationCodeResponse codeResponse = await _accountService.ValidateLegitCode(ContractAccountDetails.ContractAccount, ConfidentialityCode.Value.Trim().ToUpper());
+                        LegitCodeInfo codeResponse = await _accountService.ValidateLegitCode(ContractAccountDetails.ContractAccount, ConfidentialityCode.Value.Trim().ToUpper());
 
                         if (Convert.ToBoolean(codeResponse.IsValid))
                         {

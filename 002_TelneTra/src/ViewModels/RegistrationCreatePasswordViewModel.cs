@@ -1,10 +1,7 @@
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using TelneTra.Helpers.Constants;
 using System.Collections.ObjectModel;
-using TelneTra.Helpers.Logger;
-using TelneTra.Helpers.Tools;
 using TelneTra.Models;
 using TelneTra.Services;
 using TelneTra.Validations;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Input;
-using Syncfusion.DataSource.Extensions;
 using Xamarin.Forms;
 using TelneTra.Models;
 

@@ -98,7 +98,7 @@ namespace TelneTra.ViewModels
         {
             if (ValidateConfidentialityCode())
             {
-                LegitCodeValidationModel legitCodeValidation = await _accountService.ValidateLegitCode(SelectedAccount.AccountInformation.ContractAccount, ConfidentialityCode.Value.Trim().ToUpper());
+                LegitCodeInfo legitCodeValidation = await _accountService.ValidateLegitCode(SelectedAccount.AccountInformation.ContractAccount, ConfidentialityCode.Value.Trim().ToUpper());
 
                 // The service reports validity as the string "true"; any other value, including
                 // "True", counts as incorrect.

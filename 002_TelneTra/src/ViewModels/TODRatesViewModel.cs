@@ -67,12 +67,12 @@ namespace TelneTra.ViewModels
         /// A new Command is built on each property read, so bindings get a fresh instance each
         /// time.
         /// </summary>
-        public Command SummerRateCommand => new Command(delegate
+        public Command SummerRateCommand => new Command(() =>
         {
             ShowSummerLegend();
         });
 
-        public Command NonSummerRateCommand => new Command(delegate
+        public Command NonSummerRateCommand => new Command(() =>
         {
             ShowNonSummerLegend();
         });

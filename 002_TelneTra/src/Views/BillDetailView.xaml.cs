@@ -1,5 +1,4 @@
 using TelneTra.Helpers;
-using TelneTra.ViewModels.Billing;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

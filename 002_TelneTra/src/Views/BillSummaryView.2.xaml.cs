@@ -9,17 +9,9 @@ using Xamarin.Forms.Xaml;
 
 namespace TelneTra.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class BillSummaryView : ContentPage
     {
-        /// <summary>
-        /// Builds the page in code; InitializeComponent must run first so every binding targets the
-        /// auto-wired view model.
-        /// </summary>
-        public BillSummaryView()
-        {
-            InitializeComponent();
-        }
+        ListViewNoScroll BillingList, JalsariaList;
 
         /// <summary>
         /// Resource keys must exist in application resources, or the casts fail while building the
@@ -302,7 +294,7 @@ namespace TelneTra.Views
                 Margin = new Thickness(0d),
                 RowHeight = 60,
                 SeparatorColor = Color.FromHex("#DDDDDD"),
-                ItemTemplate = new DataTemplate(LoadBillingListItemTemplate)
+                ItemTemplate = LoadDataTemplate()
             };
             BillingList.SetBinding(ListView.ItemsSourceProperty, "ListItems");
             BillingList.SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.ListView.SeparatorStyleProperty, Xamarin.Forms.PlatformConfiguration.iOSSpecific.SeparatorStyle.FullWidth);
@@ -323,7 +315,7 @@ namespace TelneTra.Views
                 Footer = "",
                 RowHeight = 60,
                 SeparatorColor = Color.FromHex("#DDDDDD"),
-                ItemTemplate = new DataTemplate(LoadJalsariaListItemTemplate)
+                ItemTemplate = LoadDataTemplate()
             };
             JalsariaList.SetBinding(ListView.ItemsSourceProperty, "JalsariaListItems");
             JalsariaList.SetValue(ListViewNoScroll.IsScrollingEnableProperty, false);

@@ -1,10 +1,5 @@
 using Autofac;
-using TelneTra.Abstractions;
-using TelneTra.AppUtils;
-using TelneTra.Clients;
-using TelneTra.Events;
 using TelneTra.ViewModels;
-using TelneTra.ViewModels.Billing;
 using Xamarin.Forms;
 
 namespace TelneTra.Views

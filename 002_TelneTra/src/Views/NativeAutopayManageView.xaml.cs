@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using TelneTra.ViewModels;
-using TelneTra.Enums;
 
 namespace TelneTra.Views
 {

@@ -1,3 +1,4 @@
+using TelneTra.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -12,6 +13,13 @@ namespace TelneTra.Views
             Title = "Auto pay date";
 
             InitializeComponent();
+        }
+
+        // A checked radio button hands its Value ("1" to "3") to the view model's RadioButtonCommand.
+        void RadioButton_CheckedChanged(object sender, CheckedChangedEventArgs e)
+        {
+            if (e.Value)
+                ((NativeAutopayScheduleViewModel)BindingContext).RadioButtonCommand.Execute(((RadioButton)sender).Value);
         }
     }
 }

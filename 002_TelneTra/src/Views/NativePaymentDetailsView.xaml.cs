@@ -1,5 +1,3 @@
-using TelneTra.PageModels;
-using TelneTra.Resources.Strings;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -11,7 +9,7 @@ namespace TelneTra.Views
         public NativePaymentDetailsView()
         {
             Title = "Payment details";
-            // InitializeComponent builds the XAML page, which creates its own
+            // InitializeComponent builds the XAML page, which auto-wires its
             // NativePaymentDetailsViewModel as binding context.
             InitializeComponent();
         }

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelneTra.Views
 {
-	[XamlFilePath("Views\\Payment\\PaymentUnauthenticatedView.xaml")]
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PaymentUnauthenticatedView : ContentPage
 	{

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace TelneTra.Views
 {
-	[XamlFilePath("Views\\Payment\\PaymentWalletView.xaml")]
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class PaymentWalletView : ContentPage
 	{

@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using TelneTra.ViewModels.Settings;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

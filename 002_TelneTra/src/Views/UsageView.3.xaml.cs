@@ -5,14 +5,8 @@ using TelneTra.ViewModels;
 
 namespace TelneTra.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class UsageView : ContentPage
     {
-        public UsageView()
-        {
-            InitializeComponent();
-        }
-
         private DataTemplate CreateUsageSummaryTemplate()
         {
             // Each item gets three stacked rows: cost always shows, while the credit and net rows

@@ -10,6 +10,11 @@ namespace TelneTra.Views
         {
             Title = "Usage overview";
             InitializeComponent();
+            // Rows of the view model's cost, usage and solar lists, built by the templates in the
+            // other UsageView pieces.
+            BindableLayout.SetItemTemplate(CostSummary, CreateUsageSummaryTemplate());
+            BindableLayout.SetItemTemplate(UsageSummary, new DataTemplate(new UsageItemTemplate().LoadDataTemplate));
+            BindableLayout.SetItemTemplate(SolarSummary, new DataTemplate(new db().LoadDataTemplate));
         }
 
         protected override bool OnBackButtonPressed()

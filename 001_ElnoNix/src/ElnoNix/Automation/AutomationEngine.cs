@@ -761,16 +761,16 @@ namespace ElnoNix.Automation
 		[Register("com/elnonix/automation/AutomationEngine$ScheduleListener", "", "ElnoNix.Automation.AutomationEngine/IScheduleListenerInvoker")]
 		public interface IScheduleListener : IJavaObject, IDisposable, IJavaPeerable
 		{
-			[Register("onNewSchedule", "(Lcom/elnonix/automation/Schedule;)V", "GetOnNewSchedule_Lcom_elnonix_automation_Schedule_Handler:ElnoNix.Automation.AutomationEngine/IScheduleListenerInvoker, PelroFen.Android.Automation")]
+			[Register("onNewSchedule", "(Lcom/elnonix/automation/Schedule;)V", "GetOnNewSchedule_Lcom_elnonix_automation_Schedule_Handler:ElnoNix.Automation.AutomationEngine/IScheduleListenerInvoker, ElnoNix")]
 			void OnNewSchedule(global::ElnoNix.Automation.Schedule p0);
 
-			[Register("onScheduleCancelled", "(Lcom/elnonix/automation/Schedule;)V", "GetOnScheduleCancelled_Lcom_elnonix_automation_Schedule_Handler:ElnoNix.Automation.AutomationEngine/IScheduleListenerInvoker, PelroFen.Android.Automation")]
+			[Register("onScheduleCancelled", "(Lcom/elnonix/automation/Schedule;)V", "GetOnScheduleCancelled_Lcom_elnonix_automation_Schedule_Handler:ElnoNix.Automation.AutomationEngine/IScheduleListenerInvoker, ElnoNix")]
 			void OnScheduleCancelled(global::ElnoNix.Automation.Schedule p0);
 
-			[Register("onScheduleExpired", "(Lcom/elnonix/automation/Schedule;)V", "GetOnScheduleExpired_Lcom_elnonix_automation_Schedule_Handler:ElnoNix.Automation.AutomationEngine/IScheduleListenerInvoker, PelroFen.Android.Automation")]
+			[Register("onScheduleExpired", "(Lcom/elnonix/automation/Schedule;)V", "GetOnScheduleExpired_Lcom_elnonix_automation_Schedule_Handler:ElnoNix.Automation.AutomationEngine/IScheduleListenerInvoker, ElnoNix")]
 			void OnScheduleExpired(global::ElnoNix.Automation.Schedule p0);
 
-			[Register("onScheduleLimitReached", "(Lcom/elnonix/automation/Schedule;)V", "GetOnScheduleLimitReached_Lcom_elnonix_automation_Schedule_Handler:ElnoNix.Automation.AutomationEngine/IScheduleListenerInvoker, PelroFen.Android.Automation")]
+			[Register("onScheduleLimitReached", "(Lcom/elnonix/automation/Schedule;)V", "GetOnScheduleLimitReached_Lcom_elnonix_automation_Schedule_Handler:ElnoNix.Automation.AutomationEngine/IScheduleListenerInvoker, ElnoNix")]
 			void OnScheduleLimitReached(global::ElnoNix.Automation.Schedule p0);
 		}
 

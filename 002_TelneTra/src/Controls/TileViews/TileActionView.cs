@@ -1,6 +1,4 @@
-using TelneTra.Infrastructure.Events.JobTicket;
 using TelneTra.ViewModels;
-using TelneTra.ViewModels.Dashboard;
 using TelneTra.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

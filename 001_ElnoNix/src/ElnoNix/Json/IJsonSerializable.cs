@@ -1,0 +1,10 @@
+using System;
+using Android.Runtime;
+using Java.Interop;
+
+namespace ElnoNix.Json {
+
+	[global::Android.Runtime.Register ("com/elnonix/json/JsonSerializable", "", "")]
+	public partial interface IJsonSerializable : IJavaObject, IJavaPeerable {
+	}
+}

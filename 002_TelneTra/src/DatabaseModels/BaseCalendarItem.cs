@@ -1,0 +1,6 @@
+namespace TelneTra.DatabaseModels
+{
+    public class BaseCalendarItem
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace TelneTra
+{
+    public static class StringResources
+    {
+        public static string LanlavikInfo => "LANLAVIK";
+    }
+}

@@ -1,0 +1,10 @@
+namespace TelneTra.ViewModels
+{
+    public enum DunningLevel
+    {
+        Regular,
+        DL1,
+        DL2,
+        DL3
+    }
+}

@@ -1,0 +1,83 @@
+// Stands in for Mono.Android's Android.App: the activity attributes, Activity (created on the main thread: OnCreate, then OnStart) and Application (the app's context).
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+
+namespace Android.App
+{
+	[AttributeUsage (AttributeTargets.Class)]
+	public sealed class ActivityAttribute : Attribute
+	{
+		public string Label { get; set; }
+		public string Theme { get; set; }
+		public bool MainLauncher { get; set; }
+		public ConfigChanges ConfigurationChanges { get; set; }
+		public ScreenOrientation ScreenOrientation { get; set; }
+		public string Icon { get; set; }
+		public string RoundIcon { get; set; }
+		public bool NoHistory { get; set; }
+	}
+
+	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class IntentFilterAttribute : Attribute
+	{
+		public IntentFilterAttribute (string [] actions) { Actions = actions; }
+		public string [] Actions { get; }
+		public string [] Categories { get; set; }
+		public string DataScheme { get; set; }
+		public string DataPathPrefix { get; set; }
+		public string DataHost { get; set; }
+		public bool AutoVerify { get; set; }
+	}
+
+	public class Activity : Context
+	{
+		// The task: the activities started and not yet finished, the newest last.
+		static readonly List<Activity> task = new List<Activity> ();
+
+		public bool IsFinishing { get; private set; }
+
+		protected virtual void OnCreate (Bundle savedInstanceState) { }
+
+		protected virtual void OnStart () { }
+
+		public virtual void OnRequestPermissionsResult (int requestCode, string [] permissions, Permission [] grantResults) { }
+
+		internal void Create ()
+		{
+			package = package ?? GetType ().Assembly;
+			task.Add (this);
+			Application.OnStarted (this);
+			OnCreate (null);
+			if (!IsFinishing)
+				OnStart ();
+		}
+
+		public void Finish ()
+		{
+			IsFinishing = true;
+			task.Remove (this);
+		}
+
+		public void FinishAffinity ()
+		{
+			foreach (var activity in task.ToArray ())
+				activity.Finish ();
+		}
+
+		// Transitions are drawing, which this phone does not do.
+		public void OverridePendingTransition (int enterAnim, int exitAnim) { }
+	}
+
+	public class Application : Context
+	{
+		public static Context Context { get; } = new Application ();
+
+		// The device's record: each activity as it is created, each intent handed to another app.
+		public static event Action<object> Started;
+
+		internal static void OnStarted (object started) => Started?.Invoke (started);
+	}
+}
