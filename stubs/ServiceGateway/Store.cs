@@ -19,6 +19,9 @@ class Call
     public string this[params string[] keys] =>
         keys.Select(k => Args.TryGetValue(k, out var n) && n is JsonValue ? n.ToString() : null).FirstOrDefault(s => !string.IsNullOrEmpty(s));
 
+    /// <summary>The value as sent, empty or not; null when the key is absent.</summary>
+    public string Raw(string key) => Args.TryGetValue(key, out var n) && n is JsonValue ? n.ToString() : null;
+
     public string Base => $"{Http.Request.Scheme}://{Http.Request.Host}";
 
     /// <summary>The account if the signed-in caller owns it.</summary>

@@ -1,7 +1,6 @@
 // Stands in for Xamarin.Forms.Platform.Android's FormsAppCompatActivity and Platform: the activity loads the application and starts it, and what
 // the app puts on the screen is shown: its pages appear and disappear, and each element gets the renderer registered for it.
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using Android.Content;
@@ -25,6 +24,19 @@ namespace Xamarin.Forms.Platform.Android
         {
             base.OnStart();
             Application.Current.SendStart();
+        }
+
+        // Back goes to the page on top: a modal page that does not handle it is closed; else the main page handles it or the activity finishes.
+        public override void OnBackPressed()
+        {
+            var application = Application.Current;
+            if (application.NavigationProxy.ModalStack.LastOrDefault() is Page modal)
+            {
+                if (!modal.SendBackButtonPressed())
+                    application.MainPage.Navigation.PopModalAsync();
+            }
+            else if (!application.MainPage.SendBackButtonPressed())
+                base.OnBackPressed();
         }
     }
 
@@ -66,7 +78,7 @@ namespace Xamarin.Forms.Platform.Android
             var application = Application.Current;
             var now = new List<Page>();
             for (var page = application.NavigationProxy.ModalStack.LastOrDefault() ?? application.MainPage; page != null;
-                page = (page as IPageContainer<Page>)?.CurrentPage ?? (page as MasterDetailPage)?.Detail)
+                page = (page as IPageContainer<Page>)?.CurrentPage ?? (page as FlyoutPage)?.Detail)
                 now.Add(page);
             if (now.Count > 0)
                 Render(now[0]);
@@ -85,9 +97,12 @@ namespace Xamarin.Forms.Platform.Android
                 var renderer = type == null ? null : (IVisualElementRenderer)System.Activator.CreateInstance(type, context);
                 renderers.Add(visual, renderer);
                 renderer?.SetElement(visual);
+                visual.IsPlatformEnabled = true;
             }
+            // A navigation page shows its current page only; the others got their renderers when they were shown.
             foreach (var child in ((IElementController)element).LogicalChildren)
-                Render(child);
+                if (!(element is IPageContainer<Page> container && child is Page && child != container.CurrentPage))
+                    Render(child);
         }
     }
 }

@@ -29,6 +29,7 @@ namespace TelneTra.Helpers
         SelectedAccount,
         UAGuid,
         Username,
-        VersionNumber
+        VersionNumber,
+        NotificationPermissionKey
     }
 }

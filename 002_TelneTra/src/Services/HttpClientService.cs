@@ -75,11 +75,11 @@ namespace TelneTra.Services
             var content = await response.Content.ReadAsStringAsync();
             if (!response.IsSuccessStatusCode)
             {
-                // A declined payment answers {"errorCode":"...","errorDescription":"..."}.
+                // A declined payment answers {"processorErrorCode":"...","processorErrorDescription":"..."}.
                 var error = isPayment ? JsonConvert.DeserializeObject<JObject>(content) : null;
-                if (error?["errorCode"] != null)
+                if (error?["processorErrorCode"] != null)
                 {
-                    throw new PaymentProcessingException((string)error["errorCode"], (string)error["errorDescription"]);
+                    throw new PaymentProcessingException((string)error["processorErrorCode"], (string)error["processorErrorDescription"]);
                 }
                 throw new Exception(((int)response.StatusCode).ToString());
             }

@@ -6,7 +6,9 @@ using Java.Lang;
 using TelneTra.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using Button = Xamarin.Forms.Button;
 
+[assembly: ExportRenderer(typeof(Button), typeof(TelneTra.Droid.Renderers.BaseButtonRenderer))]
 namespace TelneTra.Droid.Renderers
 {
     internal class BaseButtonRenderer : ButtonRenderer

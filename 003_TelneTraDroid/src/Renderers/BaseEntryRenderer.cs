@@ -4,6 +4,7 @@ using Android.Widget;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Entry), typeof(TelneTra.Droid.Renderers.BaseEntryRenderer))]
 namespace TelneTra.Droid.Renderers
 {
     public class BaseEntryRenderer : EntryRenderer

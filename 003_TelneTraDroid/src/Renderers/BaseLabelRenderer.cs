@@ -4,6 +4,7 @@ using Android.Widget;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Label), typeof(TelneTra.Droid.Renderers.BaseLabelRenderer))]
 namespace TelneTra.Droid.Renderers
 {
     public class BaseLabelRenderer : LabelRenderer

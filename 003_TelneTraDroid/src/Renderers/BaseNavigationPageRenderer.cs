@@ -6,6 +6,7 @@ using Xamarin.Forms.Platform.Android.AppCompat;
 using TelneTra.Droid.Renderers;
 using AWidget = AndroidX.AppCompat.Widget;
 
+[assembly: Xamarin.Forms.ExportRenderer(typeof(Xamarin.Forms.NavigationPage), typeof(BaseNavigationPageRenderer))]
 namespace TelneTra.Droid.Renderers
 {
     public class BaseNavigationPageRenderer : NavigationPageRenderer

@@ -1,12 +1,13 @@
 using System;
 using Android.Content;
 using Android.Widget;
-using TelneTra.Constant;
+using Button = Xamarin.Forms.Button;
 using TelneTra.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using LinearLayout = Android.Widget.LinearLayout;
 
+[assembly: ExportRenderer(typeof(LanlavikButton), typeof(TelneTra.Droid.Renderers.LanlavikButtonRenderer))]
 namespace TelneTra.Droid.Renderers
 {
     class LanlavikButtonRenderer : BaseButtonRenderer

@@ -3,6 +3,7 @@ using TelneTra.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(LanlavikProgressBar), typeof(TelneTra.Droid.Renderers.LanlavikProgressBarRenderer))]
 namespace TelneTra.Droid.Renderers
 {
     public class LanlavikProgressBarRenderer : ProgressBarRenderer

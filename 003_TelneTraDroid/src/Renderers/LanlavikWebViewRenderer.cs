@@ -3,7 +3,9 @@ using Android.Webkit;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using WebViewClient = Android.Webkit.WebViewClient;
+using WebView = Xamarin.Forms.WebView;
 
+[assembly: ExportRenderer(typeof(TelneTra.Controls.LanlavikWebView), typeof(TelneTra.Droid.Renderers.LanlavikWebViewRenderer))]
 namespace TelneTra.Droid.Renderers
 {
     public class LanlavikWebViewRenderer : WebViewRenderer

@@ -1,6 +1,7 @@
 using TelneTra.Services;
 using CurrentActivityPlugin = Plugin.CurrentActivity;
 
+[assembly: Xamarin.Forms.Dependency(typeof(TelneTra.Droid.Services.CloseApplicationService))]
 namespace TelneTra.Droid.Services
 {
     class CloseApplicationService : ICloseApplicationService

@@ -2,6 +2,7 @@ using Android.App;
 using Android.Util;
 using TelneTra.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(TelneTra.Droid.Services.DeviceInfoService))]
 namespace TelneTra.Droid.Services
 {
     public class DeviceInfoService : IDeviceInfoService

@@ -7,6 +7,7 @@ using TelneTra.Droid.Renderers;
 using Xamarin.Forms.Platform.Android.AppCompat;
 using AWidget = AndroidX.AppCompat.Widget;
 
+[assembly: Xamarin.Forms.Dependency(typeof(TelneTra.Droid.Services.LinkHandler))]
 namespace TelneTra.Droid.Services
 {
     public class LinkHandler : ILinkHandler

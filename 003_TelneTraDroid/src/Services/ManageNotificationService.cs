@@ -7,6 +7,7 @@ using TelneTra.Helpers;
 using TelneTra.Services;
 using ElnoNix.NETStandard;
 
+[assembly: Xamarin.Forms.Dependency(typeof(TelneTra.Droid.Services.ManageNotificationService))]
 namespace TelneTra.Droid.Services
 {
     class ManageNotificationService : IManageNotificationService

@@ -2,6 +2,7 @@ using Android.Content;
 using Android.Preferences;
 using TelneTra.Services;
 
+[assembly: Xamarin.Forms.Dependency(typeof(TelneTra.Droid.Services.ManageOnboardingService))]
 namespace TelneTra.Droid.Services
 {
     public class ManageOnboardingService : IManageOnboardingService

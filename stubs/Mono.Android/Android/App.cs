@@ -45,6 +45,8 @@ namespace Android.App
 
 		public virtual void OnRequestPermissionsResult (int requestCode, string [] permissions, Permission [] grantResults) { }
 
+		public virtual void OnBackPressed () => Finish ();
+
 		internal void Create ()
 		{
 			package = package ?? GetType ().Assembly;

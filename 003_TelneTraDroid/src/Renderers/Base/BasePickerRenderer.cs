@@ -5,6 +5,7 @@ using TelneTra.Droid.Renderers.Base;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(Picker), typeof(BasePickerRenderer))]
 namespace TelneTra.Droid.Renderers.Base
 {
     public class BasePickerRenderer : PickerRenderer

@@ -11,6 +11,7 @@ using Xamarin.Forms.Platform.Android;
 using EditText = Android.Widget.EditText;
 using TextChangedEventArgs = Android.Text.TextChangedEventArgs;
 
+[assembly: ExportRenderer(typeof(LanlavikPhoneEntry), typeof(LanlavikPhoneEntryRenderer))]
 namespace Lanlavik.Droid.Renderers
 {
     /// <summary>
