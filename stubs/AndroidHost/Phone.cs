@@ -1,6 +1,6 @@
 // The phone that runs the Android head here: it points the app's service URLs at the gateway, runs the main thread (Android's main looper),
-// starts the launcher activity and reports what the phone shows (activities, the app, pages, alerts, intents, crashes); its user presses back
-// and answers alerts.
+// starts the launcher activity and reports what the phone shows (activities, the app, pages, alerts, intents, crashes); its user presses back,
+// answers alerts and opens links.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -110,6 +110,12 @@ namespace AndroidHost
 
         public Task PressBack() => Run(() => Activity.OnBackPressed());
 
+        /// <summary>The user taps a link in another app (a browser, a mail): as Android does, the phone starts the app's activity whose
+        /// intent filter takes it, else the browser opens it.</summary>
+        public Task OpenLink(string url) => Run(() => Android.App.Application.Context.StartActivity(
+            new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(url))
+                .AddCategory(Android.Content.Intent.CategoryBrowsable).SetFlags(Android.Content.ActivityFlags.NewTask)));
+
         /// <summary>Waits until a TPage is the page the user sees.</summary>
         public async Task<TPage> WaitForPage<TPage>(int seconds = 30) where TPage : Page
         {
@@ -130,6 +136,10 @@ namespace AndroidHost
         void Loop()
         {
             SetSynchronizationContext(this);
+            // The phone's locale: a US phone, as the app's customers have (its amounts are dollars, e.g. "$82.66").
+            System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
+            // Android's en-US formats "F" with two decimals ("125.00"); this machine's ICU data says three.
+            System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalDigits = 2;
             foreach (var work in queue.GetConsumingEnumerable())
             {
                 try { work(); }

@@ -166,9 +166,10 @@ static class Api
                 ["paymentHistory"] = new JsonObject { ["payments"] = Many(rows) }
             });
         }));
+        // An account without posted payments gets no list (the app shows its "no payments" message then).
         app.On("GET", M + "/payment/history/{ca}", true, c => Own(c, a => Ok(new JsonObject
         {
-            ["payments"] = Many(L(a, "payments").Select(p =>
+            ["payments"] = L(a, "payments").Count == 0 ? null : Many(L(a, "payments").Select(p =>
             {
                 var o = Clone(p);
                 o["contractAccount"] = a.S("contractAccount");
@@ -477,7 +478,7 @@ static class Api
             ["invoices"] = Many(Invoices(a).Select(i => (JsonNode)new JsonObject
             {
                 ["invoiceNumber"] = i.S("invoiceNumber"), ["issueDate"] = Fmt(i.S("issueDate"), c["dateFormat"] ?? "MM/dd/yyyy"), ["dueDate"] = Fmt(i.S("dueDate"), c["dateFormat"] ?? "MM/dd/yyyy"),
-                ["totalAmount"] = Money(Totals(a, i).Total), ["isPV"] = a.S("hasPV"), ["isBudgetBilling"] = "false"
+                ["totalAmount"] = Money(Totals(a, i).Total), ["isPV"] = a.S("hasPV"), ["isBudgetBilling"] = Flag(a["budgetAmount"] != null)
             })),
             ["message"] = "OK"
         })));
@@ -560,20 +561,22 @@ static class Api
             ["isTOUCustomer"] = Flag(Tou(a)), ["isMidPeak"] = Flag(rates.ContainsKey("midPeak")), ["isSuperPeak"] = Flag(rates.ContainsKey("summerSuperPeak")), ["isInEligible"] = "false",
             ["hasUsageData"] = Flag(days > 0), ["hasPV"] = a.S("hasPV"), ["hasPVGenMeter"] = a.S("hasPV"), ["message"] = "OK"
         };
-        decimal cost = 0, kwh = 0;
+        // Solar (hasPV): the daily kWh sent to the grid in each period earns that period's rate; the rest of dailySolarKwh is used at home.
+        decimal cost = 0, kwh = 0, sent = 0, solar = Dec(a, "dailySolarKwh") * days;
         foreach (var k in new[] { "offPeak", "midPeak", "peak", "summerSuperPeak", "ev" })
         {
-            decimal use = Dec(a["dailyKwh"], k) * days, rate = Dec(rates, k), amt = Math.Round(use * rate, 2);
-            cost += amt; kwh += use;
+            decimal use = Dec(a["dailyKwh"], k) * days, rate = Dec(rates, k), amt = Math.Round(use * rate, 2), exp = Dec(a["dailyExportKwh"], k) * days, cr = Math.Round(exp * rate, 2);
+            cost += amt - cr; kwh += use; sent += exp;
             o[k] = new JsonObject
             {
-                ["kWhFromLANLAVIK"] = use.ToString(Inv), ["kWhToLANLAVIK"] = "0", ["netKwH"] = use.ToString(Inv), ["cost"] = Money(amt), ["credit"] = "0.00", ["netCost"] = Money(amt),
+                ["kWhFromLANLAVIK"] = use.ToString(Inv), ["kWhToLANLAVIK"] = exp.ToString(Inv), ["netKwH"] = (use - exp).ToString(Inv), ["cost"] = Money(amt), ["credit"] = Money(cr), ["netCost"] = Money(amt - cr),
                 ["costPerKwH"] = rate.ToString(Inv), ["generationPerKwH"] = "0"
             };
         }
-        o["generation"] = new JsonObject { ["kWhFromLANLAVIK"] = kwh.ToString(Inv), ["kWhToLANLAVIK"] = "0", ["totalUsage"] = kwh.ToString(Inv), ["consumedGeneration"] = "0", ["totalGeneration"] = "0" };
+        o["generation"] = new JsonObject { ["kWhFromLANLAVIK"] = kwh.ToString(Inv), ["kWhToLANLAVIK"] = sent.ToString(Inv), ["totalUsage"] = (kwh + solar - sent).ToString(Inv),
+            ["consumedGeneration"] = (solar - sent).ToString(Inv), ["totalGeneration"] = solar.ToString(Inv) };
         o["netCostSummary"] = Money(cost);
-        o["netUsageSummary"] = kwh.ToString(Inv);
+        o["netUsageSummary"] = (kwh - sent).ToString(Inv);
         return o;
     }
 }

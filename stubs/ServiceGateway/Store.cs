@@ -51,14 +51,21 @@ static class Store
     public static readonly Dictionary<string, (JsonObject User, JsonObject Acct, string Ebpp)> Portal = new();
     static readonly byte[] Key = RandomNumberGenerator.GetBytes(32);
     static int seq = 600000;
+    static string dataPath;
 
     public static void Load(string path)
     {
+        dataPath = path;
+        Access.Clear();
+        Portal.Clear();
         Db = JsonNode.Parse(File.ReadAllText(path), null, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip }).AsObject();
         Dates(Db);
         foreach (var w in List("users").SelectMany(u => L(u, "wallet"))) w["maskedPayAccountNumber"] ??= Mask(w.S("number"));
         foreach (var a in List("accounts")) a["balance"] ??= Money(Dec(a, "pastDue") + (Latest(a) is { } i ? Totals(a, i).Total : 0));
     }
+
+    /// <summary>Back to the data as data.json has it (a test's own call, before each phone starts).</summary>
+    public static void Reset() => Load(dataPath);
 
     /// <summary>"today", "today+N" and "today-N" in the data become yyyy-MM-dd dates.</summary>
     static void Dates(JsonNode n)
@@ -122,12 +129,21 @@ static class Store
     public static List<(string Key, decimal Kwh, decimal Rate, decimal Amount)> Lines(JsonObject a, JsonObject inv) =>
         inv["kwh"].AsObject().Select(p => (p.Key, Dec(p.Value.ToString()), Dec(a["rates"], p.Key), Math.Round(Dec(p.Value.ToString()) * Dec(a["rates"], p.Key), 2))).ToList();
 
-    public static (decimal Energy, decimal Fee, decimal Tax, decimal Total) Totals(JsonObject a, JsonObject inv)
+    public static (decimal Energy, decimal Fee, decimal Tax, decimal Total, decimal Other, decimal Programs) Totals(JsonObject a, JsonObject inv)
     {
         var e = Lines(a, inv).Sum(l => l.Amount);
         var f = Dec(a, "customerCharge");
         var t = Math.Round((e + f) * Dec(a, "taxRate"), 2);
-        return (e, f, t, e + f + t);
+        var o = (inv["otherCharges"]?.AsArray() ?? new JsonArray()).Sum(c => Dec(c, "Amount"));
+        var p = Programs(a, inv).Sum(x => x.Amount);
+        return (e, f, t, e + f + t + o + p, o, p);
+    }
+
+    /// <summary>The optional programs on a bill: each program's price per kWh times the bill's kWh.</summary>
+    public static List<(string Name, decimal Kwh, decimal Price, decimal Amount)> Programs(JsonObject a, JsonObject inv)
+    {
+        var kwh = Lines(a, inv).Sum(l => l.Kwh);
+        return (inv["programs"]?.AsArray() ?? new JsonArray()).Select(x => (x.S("description"), kwh, Dec(x, "unitPrice"), Math.Round(kwh * Dec(x, "unitPrice"), 2))).ToList();
     }
 
     /// <summary>The current (unbilled) 30-day period, following the last bill's period.</summary>

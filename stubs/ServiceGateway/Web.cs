@@ -171,6 +171,7 @@ static class Web
 
         // Test-only: read the whole state; change the settings (deprecation flag, maintenance window, SAP availability).
         app.On("GET", "/__test/data", false, c => Ok(Db));
+        app.On("POST", "/__test/reset", false, c => { Reset(); return Ok(Settings); });
         app.On("POST", "/__test/data", false, c =>
         {
             foreach (var (k, v) in c.Args) if (Settings.ContainsKey(k)) Settings[k] = v?.DeepClone();
@@ -202,6 +203,12 @@ static class Web
             ["QuantityUsage"] = $"{l.Kwh} kWh", ["Rate"] = l.Rate.ToString(Inv), ["ExtendedAmount"] = Money(l.Amount)
         }).Append(new JsonObject { ["LineItemType"] = "Fee", ["ElectricityChargeItem"] = "Customer charge", ["QuantityUsage"] = "", ["Rate"] = "", ["ExtendedAmount"] = Money(t.Fee) });
         var diff = Kwh(prev) == 0 ? 0 : Math.Round((Kwh(i) - Kwh(prev)) / Kwh(prev) * 100);
+        // Budget billing (the account's budgetAmount): this bill's and the earlier bills' differences between the electricity charges and the budget.
+        decimal? budget = a["budgetAmount"] != null ? Dec(a, "budgetAmount") : null;
+        decimal Over(JsonObject x) { var u = Totals(a, x); return u.Energy + u.Fee + u.Tax - budget.GetValueOrDefault(); }
+        var carried = Invoices(a).Where(x => Day(x.S("issueDate")) < issued).Sum(Over);
+        // Activity since the last statement: the payments made after the previous bill was issued, up to this one.
+        var activity = prev == null ? new List<JsonObject>() : L(a, "payments").Where(p => Day(p.S("dateOfPayment")) > Day(prev.S("issueDate")) && Day(p.S("dateOfPayment")) <= issued).ToList();
         var eft = a.S("eftFlag") == "true" ? $"Your bank account ending in {a.S("eftLastFourDigits")} will be drafted ${Money(t.Total)} on {Fmt(i.S("dueDate"), "MM/dd/yyyy")}." : "";
         return new JsonObject
         {
@@ -224,16 +231,29 @@ static class Web
                     ["CurrentChargeTextMsg"] = "Current charges", ["CurrentChargeAmount"] = Money(t.Total), ["ContractAccount"] = a.S("contractAccount"), ["InvoiceDocumentNumber"] = i.S("invoiceNumber"),
                     ["DueDateText"] = "Due " + Fmt(i.S("dueDate"), "MMM dd, yyyy"), ["IsCancelled"] = "false", ["LateChargeAmount"] = "0.00", ["LateChargeMessage"] = "", ["CorrectedInvoiceMsg"] = "",
                     ["InvoiceIssueDate"] = Fmt(i.S("issueDate"), "MM/dd/yyyy"), ["CustomerType"] = a.S("acctType"), ["InvoiceTotalAmountMsg"] = "Total amount due", ["InvoiceTotalAmount"] = Money(t.Total),
-                    ["EFTPayDueMsg"] = eft, ["EFTPayDueAmount"] = eft == "" ? "" : Money(t.Total), ["IsPV"] = a.S("hasPV"), ["IsBB"] = "false"
+                    ["EFTPayDueMsg"] = eft, ["EFTPayDueAmount"] = eft == "" ? "" : Money(t.Total), ["IsPV"] = a.S("hasPV"), ["IsBB"] = Flag(budget != null)
                 },
                 ["OTInvoiceTotals"] = new JsonObject
                 {
-                    ["EnergyChargeSubtotalforInvoiceAmount"] = Money(t.Total), ["OptionalProgramsSubtotalAmount"] = "0.00", ["TotalOtherChargesAmount"] = "0.00",
-                    ["TotalActivityChargesAmount"] = "0.00", ["TotalInvoiceAmount"] = Money(t.Total)
+                    ["EnergyChargeSubtotalforInvoiceAmount"] = Money(t.Energy + t.Fee + t.Tax), ["OptionalProgramsSubtotalAmount"] = Money(t.Programs), ["TotalOtherChargesAmount"] = Money(t.Other),
+                    ["TotalActivityChargesAmount"] = Money(-activity.Sum(p => Dec(p, "amount"))), ["TotalInvoiceAmount"] = Money(t.Total)
                 },
-                ["BudgetBilling"] = new JsonObject { ["HeaderText"] = "", ["NewBudgetBillingCharge"] = "" },
-                ["BudgetBillingCharge"] = new JsonObject { ["AmountThisMonth"] = "0.00" },
-                ["ActivitySinceLastStatement"] = new JsonArray(), ["OtherChargesAndCredits"] = new JsonArray(), ["OptionalPrograms"] = new JsonArray()
+                ["BudgetBilling"] = budget == null ? new JsonObject { ["HeaderText"] = "", ["NewBudgetBillingCharge"] = "" } : new JsonObject
+                {
+                    ["HeaderText"] = "Budget billing", ["LastMonthAccumulatedDifference"] = Money(carried), ["DifferenceThisMonth"] = Money(Over(i)),
+                    ["NewAccumulatedDifference"] = Money(carried + Over(i)), ["NewBudgetBillingCharge"] = "", ["YearEndBBSettlementMsg"] = ""
+                },
+                ["BudgetBillingCharge"] = new JsonObject { ["AmountThisMonth"] = Money(budget.GetValueOrDefault()) },
+                ["ActivitySinceLastStatement"] = Many(activity.Select(p => (JsonNode)new JsonObject
+                {
+                    ["Text"] = $"{p.S("description")} {Fmt(p.S("dateOfPayment"), "MM/dd/yyyy")}", ["Amount"] = Money(-Dec(p, "amount")), ["Main"] = "", ["Sub"] = "", ["ToolTipItem"] = "", ["ToolTipType"] = ""
+                })),
+                ["OtherChargesAndCredits"] = (i["otherCharges"]?.DeepClone() ?? new JsonArray()),
+                ["OptionalPrograms"] = Many(Programs(a, i).Select(x => (JsonNode)new JsonObject
+                {
+                    ["ItemDescription"] = x.Name, ["ItemQuantity"] = $"{x.Kwh} kWh", ["ItemUnitPrice"] = x.Price.ToString(Inv), ["ItemExtendedPrice"] = Money(x.Amount), ["TaxText"] = "", ["TaxAmount"] = "0.00",
+                    ["ToolTipItem"] = "", ["ToolTipType"] = $"{x.Name.Replace("*", "")} adds ${x.Price.ToString(Inv)} for each kWh you use."
+                }))
             },
             ["invoiceBillDetails"] = new JsonObject
             {
@@ -259,13 +279,14 @@ static class Web
                         ["FinalBillMsg"] = "", ["ProratedBillMsg"] = "",
                         ["OTEnergyChargeSubTotal"] = new JsonObject
                         {
-                            ["EnergyChargeSubtotalAmountforBill"] = Money(t.Total), ["UsageDetailSubTotalAmountforBill"] = Money(t.Energy + t.Fee), ["FeeDetailSubTotalAmountforBill"] = Money(t.Tax)
+                            ["EnergyChargeSubtotalAmountforBill"] = Money(t.Energy + t.Fee + t.Tax), ["UsageDetailSubTotalAmountforBill"] = Money(t.Energy + t.Fee), ["FeeDetailSubTotalAmountforBill"] = Money(t.Tax)
                         },
                         ["TODGraph"] = graph,
                         ["UsageDetail"] = Many(usage),
                         ["TaxesFeesCredits"] = new JsonArray(new JsonObject
                         {
-                            ["LineItemType"] = "Tax", ["TaxesFeesCreditsItem"] = "State and local taxes", ["TaxesFeesCreditsType"] = "Tax", ["QuantityUsage"] = "", ["Rate"] = a.S("taxRate"), ["ExtendedAmount"] = Money(t.Tax)
+                            ["LineItemType"] = "Tax", ["TaxesFeesCreditsItem"] = "State and local taxes", ["TaxesFeesCreditsType"] = "Tax", ["QuantityUsage"] = "", ["Rate"] = a.S("taxRate"), ["ExtendedAmount"] = Money(t.Tax),
+                            ["ToolTipItem"] = $"Taxes are {Dec(a, "taxRate") * 100:0.##}% of the energy and customer charges."
                         }),
                         ["MeterReads"] = new JsonArray(new JsonObject { ["MeterLineItemType"] = "Electric", ["MeterNumber"] = i.S("meterNumber"), ["EstimatedMeterReadMsg"] = "" })
                     }

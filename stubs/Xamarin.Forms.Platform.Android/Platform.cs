@@ -1,5 +1,6 @@
-// Stands in for Xamarin.Forms.Platform.Android's FormsAppCompatActivity and Platform: the activity loads the application and starts it, and what
-// the app puts on the screen is shown: its pages appear and disappear, and each element gets the renderer registered for it.
+// Stands in for Xamarin.Forms.Platform.Android's FormsAppCompatActivity and Platform: the activity loads the application (handing it the
+// app link the activity was started for) and starts it, and what the app puts on the screen is shown: its pages appear and disappear,
+// and each element gets the renderer registered for it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -14,10 +15,13 @@ namespace Xamarin.Forms.Platform.Android
 
         public static int ToolbarResource { get; set; }
 
+        // An activity started for a link (one of its intent filters took it) hands the link to the application, as Forms does.
         protected void LoadApplication(Application application)
         {
             Application.Current = application;
             Platform.Show(this, application);
+            if (Intent?.Action == Intent.ActionView && !string.IsNullOrWhiteSpace(Intent.DataString))
+                application.SendOnAppLinkRequestReceived(new System.Uri(Intent.DataString));
         }
 
         protected override void OnStart()

@@ -174,7 +174,8 @@ namespace Xamarin.Forms.Platform.Android.AppLinks
 {
     public static class AndroidAppLinks
     {
-        // Publishing the app's links to the phone's search index is not rebuilt.
+        // Publishing the app's links to the phone's search index is not rebuilt; the links themselves reach the app through the
+        // activity they start (FormsAppCompatActivity.LoadApplication).
         public static void Init(global::Android.App.Activity activity) { }
     }
 }

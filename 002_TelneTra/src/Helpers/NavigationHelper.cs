@@ -12,7 +12,7 @@ namespace TelneTra.Helpers
     public static class NavigationHelper
     {
         /// <summary>
-        /// The viewName argument is ignored. This only checks the modal stack for DownTimeView.
+        /// Checks the modal stack for the named view.
         /// </summary>
         public static bool IsModalPageIsVisible(ViewName viewName)
         {
@@ -20,7 +20,7 @@ namespace TelneTra.Helpers
             var isVisible = false;
             foreach (var page in modalStack)
             {
-                if (page.GetType().Name.ToLower().Equals(ViewName.DownTimeView.ToString().ToLower()))
+                if (page.GetType().Name.ToLower().Equals(viewName.ToString().ToLower()))
                 {
                     isVisible = true;
                 }

@@ -8,12 +8,12 @@ namespace TelneTra.Services
     /// </summary>
     public class DialogService : IDialogService
     {
-        public Task ShowAlertAsync(string message, string title, string buttonLabel)
+        public Task ShowAlertAsync(string title, string message, string buttonLabel)
         {
             return Application.Current.MainPage.DisplayAlert(title, message, buttonLabel);
         }
 
-        public Task<bool> ShowAlertAsync(string message, string title, string acceptLabel, string cancelLabel)
+        public Task<bool> ShowAlertAsync(string title, string message, string acceptLabel, string cancelLabel)
         {
             return Application.Current.MainPage.DisplayAlert(title, message, acceptLabel, cancelLabel);
         }

@@ -7,7 +7,7 @@ namespace TelneTra.Services
     /// </summary>
     public interface IDialogService
     {
-        Task ShowAlertAsync(string message, string title, string buttonLabel);
-        Task<bool> ShowAlertAsync(string message, string title, string acceptLabel, string cancelLabel);
+        Task ShowAlertAsync(string title, string message, string buttonLabel);
+        Task<bool> ShowAlertAsync(string title, string message, string acceptLabel, string cancelLabel);
     }
 }

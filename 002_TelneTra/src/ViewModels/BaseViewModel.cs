@@ -264,8 +264,8 @@ namespace TelneTra.ViewModels
                 if (App.IsUserLoggedIn)
                 {
                     // Deserialized from storage on every read, so each read returns a new object
-                    // and edits to it are lost unless assigned back.
-                    return JsonConvert.DeserializeObject<UserInfo>(SecureStorageHelper.GetKey(StorageKey.SelectedAccount).Result);
+                    // and edits to it are lost unless assigned back; null when none is stored.
+                    return JsonConvert.DeserializeObject<UserInfo>(SecureStorageHelper.GetKey(StorageKey.SelectedAccount).Result ?? string.Empty);
                 }
                 else
                 {

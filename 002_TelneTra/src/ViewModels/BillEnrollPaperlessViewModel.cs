@@ -57,6 +57,16 @@ namespace TelneTra.ViewModels
             _digitalBillService = digitalBillService;
         }
 
+        public override Task InitializeAsync(object navigationData)
+        {
+            // The payment screen to continue to once the prompt is answered.
+            if (navigationData is ViewName viewName)
+            {
+                _navigateToView = viewName;
+            }
+            return Task.FromResult(0);
+        }
+
         private void ChangeEmail()
         {
             Device.OpenUri(new Uri(Constants.MyAccountUrl + "manage/user/emailaddresses/"));

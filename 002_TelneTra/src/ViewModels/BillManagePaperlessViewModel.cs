@@ -126,9 +126,8 @@ namespace TelneTra.ViewModels
 
         private void BindPaperlessBillingStatus()
         {
-            // This compares DispatchControl to the text "true", while ToggleSwitch writes "ZE00"
-            // or empty to DispatchControl and "true"/"false" to EBillEnrolled.
-            PaperlessBillingEnabled = DispatchControl == "true";
+            // ToggleSwitch writes "ZE00" (paperless) or empty to DispatchControl.
+            PaperlessBillingEnabled = DispatchControl == "ZE00";
             // The value is saved so the switch can be put back if the update fails.
             originalPaperlessBillingStatus = PaperlessBillingEnabled;
         }

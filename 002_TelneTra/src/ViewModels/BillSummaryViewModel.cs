@@ -839,9 +839,9 @@ namespace TelneTra.ViewModels
 			_digitalBillService = digitalBillService;
 			// GetBillSummary is async and not awaited; it runs synchronously up to its first
 			// await, so bindings may see an empty summary with IsBusy true until the service calls
-			// return.
-			GetBillSummary();
+			// return. The lists come first: the eligibility check adds its row to JalsariaListItems.
 			InitializeLists();
+			GetBillSummary();
 
 			// Any RefreshBillSummaryMessage re-runs the full load, so every step in GetBillSummary
 			// must tolerate being run again on an already populated view model.
@@ -983,8 +983,8 @@ namespace TelneTra.ViewModels
 
 
 			// Not awaited, so eligibility results can arrive after the rest of the summary;
-			// JalsariaListItems must already exist here, which holds because the constructor calls
-			// GetBillSummary before InitializeLists only up to its first await.
+			// JalsariaListItems must already exist here, so the constructor calls InitializeLists
+			// first.
 			LoadPaymentArrangements(); // no await - let this data come in when it wants
 
 			try

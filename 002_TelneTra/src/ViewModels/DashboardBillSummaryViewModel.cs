@@ -231,12 +231,7 @@ namespace TelneTra.ViewModels
                     Double.TryParse(paymentInfo.PaymentInfo.CurrentBalance, out var currentAmountDue);
                     Double.TryParse(paymentInfo.PaymentInfo.PastDueAmount, out var pastDueAmount);
 
-                    // IsPastDue is only ever set to true here and never cleared, so one past-due
-                    // reload keeps the alert until a new instance is made.
-                    if (pastDueAmount > 0)
-                    {
-                        IsPastDue = true; 
-                    }
+                    IsPastDue = pastDueAmount > 0;
 
 					// Order sets priority: past due, then auto pay, then zero balance, then
 					// pending, then bank pay, then due date. Auto pay is caught before this point,

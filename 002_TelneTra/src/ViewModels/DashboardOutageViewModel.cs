@@ -25,6 +25,7 @@ namespace TelneTra.ViewModels
                 _outageDetected = value;
                 RaisePropertyChanged(() => OutageDetected);
                 RaisePropertyChanged(() => OutageDescriptionText);
+                RaisePropertyChanged(() => OutageText);
                 RaisePropertyChanged(() => TileIcon);
             }
 		}

@@ -691,8 +691,8 @@ namespace TelneTra.ViewModels
             // such as "0" is treated as a real amount.
             if (string.IsNullOrEmpty(data.AutoPayBudgetAmount) || data.AutoPayBudgetAmount == "0.00")
             {
-                // AutoPayBudgetAmount is not cleared here, so the value sent on update stays
-                // whatever was set before.
+                // The cap is cleared too, so the update sends no budget.
+                AutoPayBudgetAmount = string.Empty;
                 HasAutoPayBudgetAmountText = false;
                 AutoPayBudgetAmountText = "Set a budget amount";
 

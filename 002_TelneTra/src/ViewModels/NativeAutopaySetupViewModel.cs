@@ -703,10 +703,10 @@ namespace TelneTra.ViewModels
         
         private void UpdateAutoPayBudget(object sender, ChangeAutoPaySetupBudget data)
         {
-            // Empty or "0.00" clears the label, but AutoPayBudgetAmount keeps its earlier value
-            // and is still sent as the cap.
+            // Empty or "0.00" clears the label and the cap, so no budget is sent.
             if (string.IsNullOrEmpty(data.AutoPayBudgetAmount) || data.AutoPayBudgetAmount == "0.00")
             {
+                AutoPayBudgetAmount = string.Empty;
                 HasAutoPayBudgetAmountText = false;
                 AutoPayBudgetAmountText = "Set a budget amount";
             }

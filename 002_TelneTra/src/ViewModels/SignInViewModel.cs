@@ -520,7 +520,7 @@ namespace TelneTra.ViewModels
                             }
                             catch (Exception ex)
                             {
-                                Crashes.TrackError(ex, new Dictionary<string, string> { { "ContractAccount", SelectedAccount.AccountInformation.ContractAccount } });
+                                Crashes.TrackError(ex, new Dictionary<string, string> { { "ContractAccount", SelectedAccount?.AccountInformation?.ContractAccount } });
                             }
 
                             await navigationService.PopModalAsync();

@@ -13,6 +13,11 @@ namespace TelneTra.Views
     /// </summary>
     public partial class NativePaymentDateView : ContentPage
     {
+        public NativePaymentDateView()
+        {
+            InitializeComponent();
+        }
+
         void Calendar_MonthChanged(object sender, MonthChangedEventArgs args)
         {
             // Fills the custom header with the month name in the current culture, a space, then

@@ -26,8 +26,7 @@ namespace TelneTra.Views
         }
 
         /// <summary>
-        /// Hides the loader once the web view finishes a navigation; Navigated is not wired in the
-        /// shown XAML.
+        /// Hides the loader once the web view finishes a navigation.
         /// </summary>
         private void JalsariaWebView_Navigated(object sender, WebNavigatedEventArgs e)
         {

@@ -1,6 +1,8 @@
-// Stands in for Mono.Android's Android.App: the activity attributes, Activity (created on the main thread: OnCreate, then OnStart) and Application (the app's context).
+// Stands in for Mono.Android's Android.App: the activity attributes, Activity (created on the main thread for the intent that started it:
+// OnCreate, then OnStart) and Application (the app's context).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
@@ -30,6 +32,19 @@ namespace Android.App
 		public string DataPathPrefix { get; set; }
 		public string DataHost { get; set; }
 		public bool AutoVerify { get; set; }
+
+		// As Android matches a filter: the intent's action is one of the filter's, each of its categories (with DEFAULT, which
+		// startActivity adds) is one of the filter's, and its data has the filter's scheme, host and path prefix; a filter
+		// without a scheme takes no data.
+		internal bool Matches (Intent intent)
+		{
+			var uri = intent.Data;
+			return Actions.Contains (intent.Action)
+				&& intent.Categories.Append (Intent.CategoryDefault).All (category => Categories?.Contains (category) == true)
+				&& (DataScheme == null ? uri == null : uri != null && uri.Scheme == DataScheme
+					&& (DataHost == null || string.Equals (uri.Host, DataHost, StringComparison.OrdinalIgnoreCase))
+					&& (DataPathPrefix == null || (uri.Path ?? "").StartsWith (DataPathPrefix, StringComparison.Ordinal)));
+		}
 	}
 
 	public class Activity : Context
@@ -39,6 +54,9 @@ namespace Android.App
 
 		public bool IsFinishing { get; private set; }
 
+		// The intent that started this activity.
+		public Intent Intent { get; set; }
+
 		protected virtual void OnCreate (Bundle savedInstanceState) { }
 
 		protected virtual void OnStart () { }
@@ -47,8 +65,9 @@ namespace Android.App
 
 		public virtual void OnBackPressed () => Finish ();
 
-		internal void Create ()
+		internal void Create (Intent intent)
 		{
+			Intent = intent;
 			package = package ?? GetType ().Assembly;
 			task.Add (this);
 			Application.OnStarted (this);

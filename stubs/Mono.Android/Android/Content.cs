@@ -30,16 +30,25 @@ namespace Android.Content
 		public Resources Resources { get; } = new Resources { DisplayMetrics = new DisplayMetrics { WidthPixels = 1080, HeightPixels = 2340, Density = 2.75f } };
 		public AssetManager Assets { get; } = new AssetManager ();
 
-		// This phone has a browser and a settings app: a view of an http(s) address or a settings action finds an activity, nothing else does.
+		// An intent goes to the installed app's activity whose intent filter takes it (a new instance, created on the main thread once
+		// the current work there is done); the app's web links count as verified (AutoVerify), so they open the app and not the browser.
+		// Else this phone has a browser, a dialler, a mail app and a settings app: a view of an http(s), tel or mailto address or a
+		// settings action finds an activity, nothing else does.
 		public void StartActivity (Intent intent)
 		{
-			if (intent.Action == Intent.ActionView ? !(intent.Data?.Scheme is "http" || intent.Data?.Scheme is "https") : !intent.Action.StartsWith ("android.settings."))
+			var activity = package?.GetTypes ().FirstOrDefault (type => typeof (Activity).IsAssignableFrom (type)
+				&& type.GetCustomAttributes<IntentFilterAttribute> ().Any (filter => filter.Matches (intent)));
+			if (activity != null) {
+				SynchronizationContext.Current.Post (_ => ((Activity) Activator.CreateInstance (activity)).Create (intent), null);
+				return;
+			}
+			if (intent.Action == Intent.ActionView ? !(intent.Data?.Scheme is "http" or "https" or "tel" or "mailto") : !intent.Action.StartsWith ("android.settings."))
 				throw new ActivityNotFoundException ("No Activity found to handle " + intent);
 			Application.OnStarted (intent);
 		}
 
 		// The activity is created on the main thread once the current work there is done.
-		public void StartActivity (Type type) => SynchronizationContext.Current.Post (_ => ((Activity) Activator.CreateInstance (type)).Create (), null);
+		public void StartActivity (Type type) => SynchronizationContext.Current.Post (_ => ((Activity) Activator.CreateInstance (type)).Create (new Intent ()), null);
 	}
 
 	public class Intent
@@ -54,15 +63,18 @@ namespace Android.Content
 
 		public string Action { get; private set; }
 		public Android.Net.Uri Data { get; }
+		public string DataString => Data?.ToString ();
+		public List<string> Categories { get; } = new List<string> ();
 		public ActivityFlags Flags { get; private set; }
 		public Dictionary<string, object> Extras { get; } = new Dictionary<string, object> ();
 
 		public Intent SetFlags (ActivityFlags flags) { Flags = flags; return this; }
+		public Intent AddCategory (string category) { Categories.Add (category); return this; }
 		public Intent SetAction (string action) { Action = action; return this; }
 		public Intent PutExtra (string name, string value) { Extras [name] = value; return this; }
 		public Intent PutExtra (string name, int value) { Extras [name] = value; return this; }
 
-		public override string ToString () => $"Intent {{ act={Action} dat={Data} }}";
+		public override string ToString () => $"Intent {{ act={Action} dat={Data}{(Extras.Count > 0 ? " extras={" + string.Join (", ", Extras.Select (extra => extra.Key + "=" + extra.Value)) + "}" : "")} }}";
 	}
 
 	[Flags]

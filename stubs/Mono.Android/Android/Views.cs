@@ -51,11 +51,15 @@ namespace Android.Widget
 		// Text set as typed: the cursor ends up after it, then TextChanged is raised.
 		public string Text {
 			get => text;
-			set {
-				text = value ?? "";
-				SelectionStart = text.Length;
-				TextChanged?.Invoke (this, new Android.Text.TextChangedEventArgs ());
-			}
+			set => Change (value ?? "", (value ?? "").Length);
+		}
+
+		// The text changes with the cursor at the given place, then TextChanged is raised.
+		protected void Change (string value, int cursor)
+		{
+			text = value;
+			SelectionStart = cursor;
+			TextChanged?.Invoke (this, new Android.Text.TextChangedEventArgs ());
 		}
 
 		public int SelectionStart { get; protected set; }
@@ -75,6 +79,9 @@ namespace Android.Widget
 	{
 		public EditText (Context context) : base (context) { }
 		public void SetSelection (int index) => SelectionStart = index;
+
+		// The keyboard's backspace: the character before the cursor goes, and the cursor stays in its place.
+		public void DeleteBeforeCursor () => Change (Text.Remove (SelectionStart - 1, 1), SelectionStart - 1);
 	}
 
 	public class Button : TextView
@@ -150,6 +157,13 @@ namespace Android.Net
 		public static Uri Parse (string uriString) => new Uri (uriString);
 
 		public string Scheme => text.IndexOf (':') is int colon && colon > 0 ? text.Substring (0, colon) : null;
+
+		// The parts of a hierarchical address (scheme://host/path); null where it has none.
+		public string Host => System.Uri.TryCreate (text, UriKind.Absolute, out var uri) && uri.IsAbsoluteUri ? NullIfEmpty (uri.Host) : null;
+
+		public string Path => System.Uri.TryCreate (text, UriKind.Absolute, out var uri) && uri.IsAbsoluteUri ? NullIfEmpty (uri.AbsolutePath) : null;
+
+		static string NullIfEmpty (string part) => string.IsNullOrEmpty (part) ? null : part;
 
 		public override string ToString () => text;
 	}
