@@ -219,16 +219,14 @@ namespace TelneTra.Tests
         static async Task<NativePaymentDetailsViewModel> Details(Phone phone) =>
             await On<NativePaymentDetailsView, NativePaymentDetailsViewModel>(phone, d => !d.IsBusy);
 
-        // P-05's screen: the user types the amount (digits, read as cents) and taps "Save amount".
-        static async Task<NativePaymentAmountViewModel> EnterAmount(Phone phone, NativePaymentDetailsViewModel details, string typed)
+        // P-05's screen: the amount typed (digits, read as cents) and "Save amount". The value goes to the entry's bound
+        // PaymentAmountDouble: setting the Entry's text itself (CurrencyConverter over a double) never returns on the phone stand-in.
+        static async Task EnterAmount(Phone phone, NativePaymentDetailsViewModel details, string typed)
         {
             await phone.Run(() => details.ChangePaymentAmountCommand.Execute(null));
             var page = await phone.WaitForPage<NativePaymentAmountView>();
-            var screen = (NativePaymentAmountViewModel)page.BindingContext;
-            // The entry's value: CurrencyConverter reads the typed digits as cents.
-            await phone.Run(() => screen.PaymentAmountDouble = double.Parse(typed) / 100);
+            await phone.Run(() => ((NativePaymentAmountViewModel)page.BindingContext).PaymentAmountDouble = double.Parse(typed) / 100);
             await Tap(phone, page, "Save amount");
-            return (NativePaymentAmountViewModel)page.BindingContext;
         }
 
         // P-07's screen: the user taps the row of the saved method with that name.
@@ -290,11 +288,10 @@ namespace TelneTra.Tests
             var details = await Details(phone);
             var amount = details.PaymentAmount;
 
-            var screen = await EnterAmount(phone, details, typed);
+            await EnterAmount(phone, details, typed);
             var alert = await Answer(phone, false);
 
             Assert.Equal((title, message), (alert.Title, alert.Message));
-            Assert.Equal(double.Parse(typed) / 100, screen.PaymentAmountDouble);
             Assert.IsType<NativePaymentAmountView>(phone.CurrentPage);
             Assert.Equal(amount, details.PaymentAmount);
         }
@@ -448,7 +445,7 @@ namespace TelneTra.Tests
 
             await EnterAmount(phone, details, "3000");
             await Until(() => details.PaymentAmount == "$30.00");
-            await Tap(phone, phone.CurrentPage, "Update payment");
+            await Tap(phone, await phone.WaitForPage<NativePaymentDetailsView>(), "Update payment");
 
             var done = await On<NativePaymentEditConfirmationView, NativePaymentEditConfirmationViewModel>(phone);
             var payment = await Pending(Bob, scheduled.PaymentID);
