@@ -26,17 +26,6 @@ namespace TelneTra.Tests
     [Collection("App")]
     public class AndroidTests
     {
-        // What the phone handed to other apps (browser, settings).
-        static string[] Intents(Phone phone) => phone.Log.Where(line => line.StartsWith("Intent")).ToArray();
-
-        // The next alert the app shows.
-        static async Task<AlertArguments> Alert(Phone phone)
-        {
-            AlertArguments alert = null;
-            await Until(() => phone.Alerts.TryDequeue(out alert));
-            return alert;
-        }
-
         // The native view the renderer made for the element shown on the phone.
         static TNative Native<TElement, TNative>(VisualElement element) where TElement : Xamarin.Forms.View where TNative : Android.Views.View =>
             ((ViewRenderer<TElement, TNative>)XPlatform.GetRenderer(element)).Control;

@@ -187,17 +187,9 @@ namespace TelneTra.Tests
 
         static async Task<Phone> SignedIn()
         {
-            var phone = await StartBehindTheCheckAsync();
-            await SignInAsync(phone, "bob.smith", "Telnetra2!");
+            var phone = await StartSignedInAsync("bob.smith", "Telnetra2!");
             Assert.Equal(Account, await phone.Run(() => ((BaseViewModel)phone.CurrentPage.BindingContext).SelectedAccount.AccountInformation.ContractAccount));
             return phone;
-        }
-
-        // As the app goes to a detail page: set it on the main page, then drop the pages above.
-        static async Task<BillSummaryViewModel> OpenBillSummary(Phone phone)
-        {
-            await phone.RunAsync(async () => { await Nav.SetMasterDetailAsync(ViewName.BillSummaryView); await Nav.NavigateToDetailAsync(ViewName.BillSummaryView); });
-            return (BillSummaryViewModel)(await phone.WaitForPage<BillSummaryView>()).BindingContext;
         }
 
         static async Task<(MinimumPaymentView, MinimumPaymentViewModel)> OpenMinimumPayment(Phone phone)

@@ -24,22 +24,6 @@ namespace TelneTra.Tests
     public class AutopayWalletTests
     {
         const string Jane = "3000000101";
-        static readonly HttpClient Browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
-
-        static async Task<Phone> SignedIn(string user = "jane.doe", string password = "Telnetra1!")
-        {
-            var phone = await StartBehindTheCheckAsync();
-            await SignInAsync(phone, user, password);
-            return phone;
-        }
-
-        // As the app opens a detail page: set it on the main page, then drop the pages above.
-        static async Task<BillSummaryViewModel> OpenBillSummary(Phone phone)
-        {
-            await phone.RunAsync(async () => { await Nav.SetMasterDetailAsync(ViewName.BillSummaryView); await Nav.NavigateToDetailAsync(ViewName.BillSummaryView); });
-            return await On<BillSummaryView, BillSummaryViewModel>(phone, b => !b.IsBusy);
-        }
-
         // The user taps a row of the bill summary's payment list.
         static Task TapRow(Phone phone, BillSummaryViewModel bill, string row) =>
             phone.Run(() => bill.JalsariaList.NotifyRowTapped(bill.JalsariaListItems.IndexOf(bill.JalsariaListItems.Single(x => x.Description == row))));
@@ -124,9 +108,6 @@ namespace TelneTra.Tests
 
         static bool Visible(Element e) => e is not VisualElement v || v.IsVisible && (e.Parent == null || Visible(e.Parent));
 
-        static Dictionary<string, string> Inputs(string html) => Regex.Matches(html, "<input [^>]*name=['\"](\\w+)['\"] value=['\"]([^'\"]*)['\"]")
-            .GroupBy(m => m.Groups[1].Value).ToDictionary(g => g.Key, g => WebUtility.HtmlDecode(g.First().Groups[2].Value));
-
         /// <summary>The web view's part on a provider page: it posts the app's form to the provider, the user sends the provider's form
         /// whose ACTION is given with the entries, and the web view reports where the provider sends it (or the link the user follows).</summary>
         static async Task OnProvider(Phone phone, string html, string action, Dictionary<string, string> entries = null, string link = null)
@@ -168,7 +149,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task AutoBillPayExplainsAutopayAndLeadsToTheSetup()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             var bill = await OpenBillSummary(phone);
 
             await TapRow(phone, bill, "Auto bill pay");
@@ -189,7 +170,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task SetUpAutopay()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             var setup = await OpenSetup(phone);
             Assert.Equal(("Jane's Visa\nEnding in 1111", "on my billing due date.", "Auto pay will be active on " + setup.PaymentStartDate),
                 (setup.FormattedPaymentMethodDescription, setup.AutoPayScheduleText, setup.PaymentStartDateText));
@@ -220,7 +201,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task SetUpAutopayWithAMethodAddedOnTheWay()
         {
-            using var phone = await SignedIn("jane.second", "Telnetra3!");
+            using var phone = await StartSignedInAsync("jane.second", "Telnetra3!");
             var setup = await OpenSetup(phone);
             Assert.False(setup.HasPaymentMethods);
             await Press(phone, "Enroll in auto pay");
@@ -243,7 +224,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task PayTheBalanceWhileEnrolling()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             var balance = (string)(await AccountAsync(Jane))["balance"];
             var setup = await OpenSetup(phone);
             Assert.Equal($"Pay ${balance} due {setup.DueDate} using card ending in 1111", setup.ConvenientBillPayText);
@@ -266,7 +247,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task ChooseTheScheduleAndTheBudget()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             var setup = await OpenSetup(phone);
 
             await phone.Run(() => setup.ChangeAutoPayScheduleCommand.Execute(null));
@@ -304,7 +285,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task ChangeAutopaySettings()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             await Enrol(phone);
             var token = (string)(await Autopay(Jane)).Single()["recurringProfileToken"];
             var manage = await OpenManage(phone);
@@ -335,7 +316,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task ClearingTheBudgetRemovesTheCap()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             var setup = await OpenSetup(phone);
             await phone.Run(() => setup.ChangeAutopayAmountCommand.Execute(null));
             await TypeBudget(phone, "$125.00");
@@ -363,7 +344,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task CancelAutopay()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             await Enrol(phone);
             var manage = await OpenManage(phone);
 
@@ -387,7 +368,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task EnrollingTwiceShowsTheSetupFailure()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             await Enrol(phone);
 
             await OpenSetup(phone);
@@ -404,7 +385,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task ADeclinedBalancePaymentEnrolsNothing()
         {
-            using var phone = await SignedIn("bob.smith", "Telnetra2!");
+            using var phone = await StartSignedInAsync("bob.smith", "Telnetra2!");
             var before = await AccountAsync("3000000202");
             var setup = await OpenSetup(phone);
             await phone.Run(() => setup.ChangePaymentMethodCommand.Execute(null));
@@ -426,7 +407,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task AddACardAndABankAccount()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             var wallet = await OpenWallet(phone);
 
             await AddOnProvider(phone, Card("4111222233334444", "1399", "Bad card"));
@@ -450,7 +431,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task EditAndRemoveASavedMethod()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             var wallet = await OpenWallet(phone);
 
             await phone.Run(() => wallet.EditPaymentMethodCommand.Execute(wallet.PaymentMethods.Single(m => m.ProfileName == "Jane's Visa")));
@@ -473,7 +454,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task TheWalletListsTheSavedMethods()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             var wallet = await OpenWallet(phone);
             Assert.Equal(new[] { ("Jane's Visa\nEnding in 1111", "Exp\n12/30"), ("Jane's checking\nEnding in 6789", null) },
                 wallet.PaymentMethods.Select(m => (m.FormattedPaymentMethodDescription, m.ExpirationDate)));
@@ -496,7 +477,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task AnEftAccountIsToldItsBankDraftsTheBill()
         {
-            using var phone = await SignedIn("bob.smith", "Telnetra2!");
+            using var phone = await StartSignedInAsync("bob.smith", "Telnetra2!");
             await phone.RunAsync(() => Nav.NavigateToAsync<SelectAccountViewModel>());
             var accounts = await On<SelectAccountView, SelectAccountViewModel>(phone);
             await phone.Run(() => accounts.ListViewItemSelected.Execute(accounts.CustomerAccounts.Single(a => a.AccountInformation.ContractAccount == "3000000203")));
@@ -516,7 +497,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task TheHostedAutopayAndWalletPagesReturnToTheBillSummary()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             await OpenBillSummary(phone);
 
             await phone.RunAsync(() => Nav.NavigateToAsync<PaymentAutopayViewModel>());

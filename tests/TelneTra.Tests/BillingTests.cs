@@ -24,17 +24,13 @@ namespace TelneTra.Tests
     [Collection("App")]
     public class BillingTests
     {
-        static readonly HttpClient Browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
         static async Task<Phone> SignedIn(string user, string password)
         {
-            var phone = await StartBehindTheCheckAsync();
             if (user != "gwen.hale")
-            {
-                await SignInAsync(phone, user, password);
-                return phone;
-            }
+                return await StartSignedInAsync(user, password);
+            var phone = await StartBehindTheCheckAsync();
             // Gwen's account asks for its confidentiality code after sign-in.
             await TrySignInAsync(phone, user, password);
             var code = (SignInLegitCodeViewModel)(await phone.WaitForPage<SignInLegitCodeView>()).BindingContext;
@@ -80,13 +76,6 @@ namespace TelneTra.Tests
         static IEnumerable<string> Texts(Element page) => All(page).OfType<Label>().Where(l => IsShown(l)).Select(l => l.Text);
 
         static bool IsShown(VisualElement v) => v.IsVisible && (v.Parent is not VisualElement p || IsShown(p));
-
-        static async Task<AlertArguments> Alert(Phone phone)
-        {
-            AlertArguments alert = null;
-            await Until(() => phone.Alerts.TryDequeue(out alert));
-            return alert;
-        }
 
         static async Task<string> Intent(Phone phone, string contains)
         {
@@ -458,19 +447,9 @@ namespace TelneTra.Tests
             var pay = (PaymentAuthenticatedWebViewModel)page.BindingContext;
             await Until(() => pay.WebViewSource != null);
             var html = pay.WebViewSource.Html;
-            var action = Regex.Match(html, "action=\"([^\"]+)\"").Groups[1].Value;
-            var portal = await (await Browser.PostAsync(action, new FormUrlEncodedContent(Inputs(html)))).Content.ReadAsStringAsync();
-            var form = Inputs(portal.Substring(0, portal.IndexOf("</form>")));
-            form["PROFILE"] = profile;
-            form["AMOUNT"] = amount;
-            var answer = await Browser.PostAsync(action, new FormUrlEncodedContent(form));
-            var url = answer.Headers.Location.ToString();
+            var (_, url) = await PayOnProvider(phone, page, html, new Dictionary<string, string> { ["PROFILE"] = profile, ["AMOUNT"] = amount });
             Assert.Contains("bill-summary", url);
-            await phone.Run(() => page.FindByName<LanlavikWebView>("JalsariaWebView").SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, url)));
         }
-
-        static Dictionary<string, string> Inputs(string html) => Regex.Matches(html, "<input [^>]*name=['\"](\\w+)['\"] value=['\"]([^'\"]*)['\"]")
-            .GroupBy(m => m.Groups[1].Value).ToDictionary(g => g.Key, g => System.Net.WebUtility.HtmlDecode(g.First().Groups[2].Value));
 
         // B-14: after the fourth payment on the secure payment page, the bill summary of an account still on paper invites the
         // customer to go paperless; "Yes" enrols the account at the gateway and confirms; "Finish" returns to the bill summary.

@@ -31,8 +31,6 @@ namespace TelneTra.Tests
             tap.Command.Execute(tap.CommandParameter);
         });
 
-        static string[] Intents(Phone phone) => phone.Log.Where(l => l.StartsWith("Intent")).ToArray();
-
         // The guest overview (its version check passing) and its outage tile, which opens the map.
         static async Task<OutageMapViewModel> GuestMap(Phone phone)
         {

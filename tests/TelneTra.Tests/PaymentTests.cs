@@ -27,29 +27,12 @@ namespace TelneTra.Tests
     {
         const string Jane = "3000000101", Bob = "3000000202", Carol = "3000000304";
 
-        static readonly HttpClient Browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
-
         static string Day(DateTime d) => d.ToString("MMM dd, yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
         static Task Go<TViewModel>(Phone phone, object data = null) where TViewModel : BaseViewModel =>
             phone.RunAsync(() => Nav.NavigateToAsync<TViewModel>(data));
 
-        static Dictionary<string, string> Inputs(string html) => Regex.Matches(html, "<input [^>]*name=['\"](\\w+)['\"] value=['\"]([^'\"]*)['\"]")
-            .GroupBy(m => m.Groups[1].Value).ToDictionary(g => g.Key, g => System.Net.WebUtility.HtmlDecode(g.First().Groups[2].Value));
-
         static Task<HttpResponseMessage> Post(string url, Dictionary<string, string> fields) => Browser.PostAsync(url, new FormUrlEncodedContent(fields));
-
-        /// <summary>The web view's part: it posts the page's form to the provider, the user fills in the provider's first form (with the
-        /// values given) and the web view reports where the provider sends it. Returns the provider's form as first shown.</summary>
-        static async Task<Dictionary<string, string>> PayOnProvider(Phone phone, Page page, string html, Dictionary<string, string> entries)
-        {
-            var action = Regex.Match(html, "action=\"([^\"]+)\"").Groups[1].Value;
-            var portal = await (await Post(action, Inputs(html))).Content.ReadAsStringAsync();
-            var shown = Inputs(portal.Substring(0, portal.IndexOf("</form>")));
-            var answer = await Post(action, shown.Concat(entries).GroupBy(p => p.Key).ToDictionary(g => g.Key, g => g.Last().Value));
-            await Navigating(phone, page, answer.Headers.Location.ToString());
-            return shown;
-        }
 
         static Task Navigating(Phone phone, Page page, string url) =>
             phone.Run(() => page.FindByName<LanlavikWebView>("JalsariaWebView").SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, url)));
@@ -152,7 +135,7 @@ namespace TelneTra.Tests
             await phone.Run(() => failed.PaymentDetailsCommand.Execute(null));
             (page, pay) = await GuestPaymentPage(phone);
             Assert.Contains("RetryOTP_NPE.aspx", pay.WebViewSource.Html);
-            var shown = await PayOnProvider(phone, page, pay.WebViewSource.Html, Card("5555555555554444", "15.00"));
+            var (shown, _) = await PayOnProvider(phone, page, pay.WebViewSource.Html, Card("5555555555554444", "15.00"));
             Assert.Equal(("15.00", "carol.lee@example.com"), (shown["PAYMENTAMOUNT"], shown["CUSTOMEREMAIL"]));
 
             var done = await On<NativePaymentGuestConfirmationView, NativePaymentGuestConfirmationViewModel>(phone);
@@ -202,20 +185,6 @@ namespace TelneTra.Tests
             Assert.IsType<PaymentUnauthenticatedVerifyView>(phone.CurrentPage);
         }
 
-        static async Task<Phone> SignedIn(string user = "jane.doe", string password = "Telnetra1!")
-        {
-            var phone = await StartBehindTheCheckAsync();
-            await SignInAsync(phone, user, password);
-            return phone;
-        }
-
-        // As the app opens a detail page: set it on the main page, then drop the pages above.
-        static async Task<BillSummaryViewModel> OpenBillSummary(Phone phone)
-        {
-            await phone.RunAsync(async () => { await Nav.SetMasterDetailAsync(ViewName.BillSummaryView); await Nav.NavigateToDetailAsync(ViewName.BillSummaryView); });
-            return await On<BillSummaryView, BillSummaryViewModel>(phone, b => !b.IsBusy);
-        }
-
         static async Task<NativePaymentDetailsViewModel> Details(Phone phone) =>
             await On<NativePaymentDetailsView, NativePaymentDetailsViewModel>(phone, d => !d.IsBusy);
 
@@ -251,7 +220,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task ACustomerPaysInTheApp()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             var before = await AccountAsync(Jane);
             var bill = await OpenBillSummary(phone);
             await phone.Run(() => bill.PayNowCommand.Execute(null));
@@ -283,7 +252,7 @@ namespace TelneTra.Tests
         [InlineData("500000", "Please review", "You've entered a payment amount greater than the total amount due. Do you want to continue?")]
         public async Task TheAmountScreenRefusesAmountsOutsideItsLimits(string typed, string title, string message)
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             await Go<NativePaymentDetailsViewModel>(phone);
             var details = await Details(phone);
             var amount = details.PaymentAmount;
@@ -302,7 +271,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task ACustomerSchedulesABankPaymentForALaterDay()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             await Go<NativePaymentDetailsViewModel>(phone);
             var details = await Details(phone);
             Assert.False(details.EnablePaymentDateChange);
@@ -342,7 +311,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task ACustomerPaysAndTurnsOnAutopay()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             await Go<NativePaymentDetailsViewModel>(phone);
             var details = await Details(phone);
             var page = phone.CurrentPage;
@@ -365,7 +334,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task ACustomerFixesAFailedPayment()
         {
-            using var phone = await SignedIn("bob.smith", "Telnetra2!");
+            using var phone = await StartSignedInAsync("bob.smith", "Telnetra2!");
             var before = await AccountAsync(Bob);
             await Go<NativePaymentDetailsViewModel>(phone);
             var details = await Details(phone);
@@ -404,7 +373,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task ACustomerSeesPaymentHistoryAndScheduledPayments()
         {
-            using var phone = await SignedIn("bob.smith", "Telnetra2!");
+            using var phone = await StartSignedInAsync("bob.smith", "Telnetra2!");
             var (_, history) = await OpenHistory(phone);
 
             var scheduled = history.PendingPayments.Single();
@@ -418,7 +387,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task AnAccountWithoutPaymentsShowsTheNoPaymentsMessages()
         {
-            using var phone = await SignedIn("sam.rivera", "Telnetra5!");
+            using var phone = await StartSignedInAsync("sam.rivera", "Telnetra5!");
             var (page, history) = await OpenHistory(phone);
             Assert.False(history.HasPendingPayments || history.HasPaymentHistory);
             Assert.Contains(All(page).OfType<Label>(), l => l.Text == "No payments have been posted to your account." && Visible(l));
@@ -434,7 +403,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task ACustomerChangesAScheduledPayment()
         {
-            using var phone = await SignedIn("bob.smith", "Telnetra2!");
+            using var phone = await StartSignedInAsync("bob.smith", "Telnetra2!");
             var before = await AccountAsync(Bob);
             var (page, history) = await OpenHistory(phone);
             var scheduled = history.PendingPayments.Single();
@@ -459,7 +428,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task ACustomerCancelsAScheduledPayment()
         {
-            using var phone = await SignedIn("bob.smith", "Telnetra2!");
+            using var phone = await StartSignedInAsync("bob.smith", "Telnetra2!");
             var (page, history) = await OpenHistory(phone);
             var scheduled = history.PendingPayments.Single();
             await TapRow(phone, page, scheduled);
@@ -481,7 +450,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task CancellingAPaymentThatIsGoneSaysTheSystemIsUnavailable()
         {
-            using var phone = await SignedIn("bob.smith", "Telnetra2!");
+            using var phone = await StartSignedInAsync("bob.smith", "Telnetra2!");
             var (page, history) = await OpenHistory(phone);
             await TapRow(phone, page, history.PendingPayments.Single());
             var details = await Details(phone);
@@ -504,7 +473,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task ACustomerPaysOnTheSecurePaymentPage()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             var before = await AccountAsync(Jane);
             await OpenBillSummary(phone);
             await Go<PaymentAuthenticatedWebViewModel>(phone);
@@ -528,7 +497,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task ACustomerSeesPostedPayments()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             await Go<PaymentHistoryViewModel>(phone);
             var page = await phone.WaitForPage<PaymentHistoryView>();
             var history = (PaymentHistoryViewModel)page.BindingContext;
@@ -545,7 +514,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task TheScheduledPaymentsPageOpensTheProvidersHistory()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             var (_, history) = await OpenHistory(phone);
             await phone.Run(() => history.ScheduledPaymentsCommand.Execute(null));
             var page = await phone.WaitForPage<PaymentScheduledView>();
@@ -569,7 +538,7 @@ namespace TelneTra.Tests
         [Fact]
         public async Task TheBridgePaymentPageClosesWhenThePageCallsTheBridge()
         {
-            using var phone = await SignedIn();
+            using var phone = await StartSignedInAsync();
             await Go<PaymentAuthenticatedViewModel>(phone);
             var page = await phone.WaitForPage<PaymentAuthenticatedView>();
             var control = page.FindByName<AuthenticatedPayWebView>("AuthenticatedPayWebViewCtrl");

@@ -26,13 +26,6 @@ namespace TelneTra.Tests
         static async Task<SignInViewModel> OpenSignIn(Phone phone) =>
             await Then<SignInView, SignInViewModel>(phone, () => TestApp.Nav.PushModalAsync(new SignInView()));
 
-        /// <summary>Taps the side menu's item with that title (MenuView binds the MainPageViewModel of the main page on top).</summary>
-        static async Task ChooseInMenu(Phone phone, string title)
-        {
-            var menu = await phone.Run(() => (MainPageViewModel)Application.Current.MainPage.Navigation.NavigationStack.Last(p => p is MainPageView).BindingContext);
-            await phone.Run(() => menu.OnItemSelectedCommand.Execute(menu.NavigationItems.Single(i => i.Title == title)));
-        }
-
         static async Task<JsonNode> User(string email) => (await TestApp.DataAsync())["users"].AsArray().FirstOrDefault(u => (string)u["email"] == email);
 
         static async Task<int> Mails(string to) => (await TestApp.DataAsync())["outbox"]?.AsArray().Count(m => (string)m["to"] == to) ?? 0;
@@ -143,7 +136,7 @@ namespace TelneTra.Tests
         {
             using var phone = await TestApp.StartBehindTheCheckAsync();
             await TestApp.SignInAsync(phone, "jane.second", "Telnetra3!");
-            await ChooseInMenu(phone, "Settings");
+            await TestApp.ChooseInMenu(phone, "Settings");
             var settings = await TestApp.On<SettingsView, SettingsViewModel>(phone);
             Assert.Equal(new[] { "Notification preferences", "Change password", "Terms and Conditions", "Privacy Policy" }, settings.SettingsListItems.Select(i => i.Description));
             var change = await Then<ProfileUpdateView, ProfileUpdateViewModel>(phone, () => settings.SettingsList.NotifyRowTapped(1));
@@ -164,7 +157,7 @@ namespace TelneTra.Tests
             Assert.True(App.IsUserLoggedIn);
 
             await TestApp.DataAsync("{\"appVersionDeprecated\":false}");
-            await ChooseInMenu(phone, "Sign out");
+            await TestApp.ChooseInMenu(phone, "Sign out");
             await phone.WaitForPage<DashboardUnauthView>();
             var refused = await TestApp.TrySignInAsync(phone, "jane.second", "Telnetra3!");
             Assert.Equal((true, "Your sign in information is incorrect"), (refused.IsErrorVisible, refused.ErrorMessage));

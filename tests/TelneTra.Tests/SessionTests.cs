@@ -29,20 +29,9 @@ namespace TelneTra.Tests
 
         static Task<string> Stored(Phone phone, StorageKey key) => phone.RunAsync(() => SecureStorageHelper.GetKey(key));
 
-        /// <summary>The side menu's view model (MenuView binds the MainPageViewModel of the main page on top).</summary>
-        static Task<MainPageViewModel> Menu(Phone phone) => phone.Run(() =>
-            (MainPageViewModel)Xamarin.Forms.Application.Current.MainPage.Navigation.NavigationStack.Last(p => p is MainPageView).BindingContext);
-
         /// <summary>The section the menu shows (the main page's detail).</summary>
         static Task<Page> Section(Phone phone) => phone.Run(() =>
             ((NavigationPage)((MasterDetailPage)Xamarin.Forms.Application.Current.MainPage.Navigation.NavigationStack.Last(p => p is MainPageView)).Detail).CurrentPage);
-
-        static async Task<AlertArguments> Alert(Phone phone)
-        {
-            AlertArguments alert = null;
-            await Until(() => phone.Alerts.TryDequeue(out alert));
-            return alert;
-        }
 
         /// <summary>What App.GoToDashboard does for a guest start: the guest overview as the main page's detail, the sign-in sheet on top.</summary>
         static Task GuestStart(Phone phone, bool signInSheet = true) => phone.RunAsync(async () =>

@@ -24,8 +24,6 @@ namespace TelneTra.Tests
     [Collection("App")]
     public class SettingsContactTests
     {
-        static readonly HttpClient Browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
-
         const string StillSupported = "{\"appVersionDeprecated\":false}";
 
         /// <summary>Starts the app, then goes from behind the check to the job's first screen.</summary>
@@ -43,13 +41,6 @@ namespace TelneTra.Tests
             return await TestApp.On<TPage, T>(phone);
         }
 
-        static async Task<AlertArguments> Alert(Phone phone)
-        {
-            AlertArguments alert = null;
-            await TestApp.Until(() => phone.Alerts.TryDequeue(out alert), 10);
-            return alert;
-        }
-
         /// <summary>Taps the element of the page the user sees that has a tap gesture and shows the text.</summary>
         static Task Tap(Phone phone, Page page, string text) => phone.Run(() =>
         {
@@ -58,20 +49,6 @@ namespace TelneTra.Tests
                 && TestApp.All(v).OfType<Label>().Any(l => l.Text == text)).OrderBy(v => TestApp.All(v).Count()).First();
             target.GestureRecognizers.OfType<TapGestureRecognizer>().Single().Command.Execute(null);
         });
-
-        /// <summary>The side menu (MenuView binds the MainPageViewModel of the main page on top).</summary>
-        static Task<MainPageViewModel> Menu(Phone phone) => phone.Run(() =>
-            (MainPageViewModel)Application.Current.MainPage.Navigation.NavigationStack.Last(p => p is MainPageView).BindingContext);
-
-        /// <summary>Taps the side menu's item with that title.</summary>
-        static async Task ChooseInMenu(Phone phone, string title)
-        {
-            var menu = await Menu(phone);
-            await phone.Run(() => menu.OnItemSelectedCommand.Execute(menu.NavigationItems.Single(i => i.Title == title)));
-        }
-
-        // What the phone handed to other apps (browser, dialler, mail, settings).
-        static string[] Intents(Phone phone) => phone.Log.Where(line => line.StartsWith("Intent")).ToArray();
 
         static string View(string uri) => $"Intent {{ act=android.intent.action.VIEW dat={uri} }}";
 
@@ -91,7 +68,7 @@ namespace TelneTra.Tests
             Assert.Matches(@"^Build version \d+\.\d+\.\d+$", settings.VersionNumberText);
             await phone.Run(() => settings.SettingsList.NotifyRowTapped(0));
 
-            Assert.Equal(new[] { View(Constants.TermsAndConditionsUrl) }, Intents(phone));
+            Assert.Equal(new[] { View(Constants.TermsAndConditionsUrl) }, TestApp.Intents(phone));
             Assert.Empty(phone.Crashes);
         }
 
@@ -125,7 +102,7 @@ namespace TelneTra.Tests
             await phone.Run(() => privacy.NavigateToPrivacyPolicyCommand.Execute(null));
             await phone.Run(() => privacy.EmailPrivacyTeamCommand.Execute(null));
 
-            Assert.Equal(new[] { View(Constants.PrivacyPolicyUrl), View("mailto:privacy@utility.example") }, Intents(phone));
+            Assert.Equal(new[] { View(Constants.PrivacyPolicyUrl), View("mailto:privacy@utility.example") }, TestApp.Intents(phone));
             Assert.Empty(phone.Crashes);
         }
 
@@ -136,7 +113,7 @@ namespace TelneTra.Tests
         {
             using var phone = await TestApp.StartBehindTheCheckAsync();
             await TestApp.SignInAsync(phone, "jane.doe", "Telnetra1!");
-            await ChooseInMenu(phone, "Settings");
+            await TestApp.ChooseInMenu(phone, "Settings");
             var settings = await TestApp.On<SettingsView, SettingsViewModel>(phone);
             var prefs = await ThenOn<PreferencesView, PreferencesViewModel>(phone, () => settings.SettingsList.NotifyRowTapped(0));
             await TestApp.Until(() => !prefs.IsBusy);
@@ -163,7 +140,7 @@ namespace TelneTra.Tests
         {
             using var phone = await TestApp.StartBehindTheCheckAsync();
             await TestApp.SignInAsync(phone, "bob.smith", "Telnetra2!");
-            var menu = await Menu(phone);
+            var menu = await TestApp.Menu(phone);
             await phone.Run(() => menu.AccountSelectedCommand.Execute(menu.CustomerAccounts.Single(a => a.AccountInformation.ContractAccount == "3000000203")));
             await phone.RunAsync(() => TestApp.Nav.NavigateToAsync<PreferencesViewModel>());
             var prefs = await TestApp.On<PreferencesView, PreferencesViewModel>(phone, vm => !vm.IsBusy);
@@ -190,14 +167,14 @@ namespace TelneTra.Tests
                 Assert.False(prefs.HasMidBillPreference);
 
                 await phone.Run(() => midBill.IsToggled = true);
-                var ask = await Alert(phone);
+                var ask = await TestApp.Alert(phone, 10);
                 Assert.Equal(("Notifications are turned off for this app.  You can turn on notifications in your device's settings.", "Settings"), (ask.Message, ask.Accept));
                 ask.SetResult(true);
 
-                await TestApp.Until(() => Intents(phone).Any());
+                await TestApp.Until(() => TestApp.Intents(phone).Any());
                 var package = typeof(TelneTra.Droid.MainActivity).Assembly.GetName().Name;
                 Assert.Equal($"Intent {{ act=android.settings.APP_NOTIFICATION_SETTINGS dat= extras={{app_package={package}, app_uid=10000, android.provider.extra.APP_PACKAGE={package}}} }}",
-                    Assert.Single(Intents(phone)));
+                    Assert.Single(TestApp.Intents(phone)));
                 await TestApp.Until(() => Subscribed("5000000101").Result.Length == 1 && !prefs.IsBusy);
                 Assert.True(prefs.HasMidBillPreference);
                 Assert.Empty(phone.Crashes);
@@ -222,7 +199,7 @@ namespace TelneTra.Tests
             await phone.PressBack();
 
             Assert.Equal(new[] { View("tel:15555550100"), View("https://www.google.com/maps/search/?api=1&query=Example+Utility+100+Main+Street+Anytown+CA+00000"),
-                View(Constants.ContactUrl) }, Intents(phone));
+                View(Constants.ContactUrl) }, TestApp.Intents(phone));
             await phone.WaitForPage<DashboardUnauthView>();
             Assert.Empty(phone.Crashes);
         }
@@ -242,7 +219,7 @@ namespace TelneTra.Tests
                 TestApp.All(phone.CurrentPage).OfType<Editor>().Single().Text = "Easy to pay";
                 feedback.SubmitFeedbackCommand.Execute(null);
             });
-            var thanks = await Alert(phone);
+            var thanks = await TestApp.Alert(phone, 10);
             thanks.SetResult(true);
 
             Assert.Equal("Thanks for your feedback", thanks.Title);
@@ -260,7 +237,7 @@ namespace TelneTra.Tests
         {
             using var phone = await TestApp.StartBehindTheCheckAsync();
             await TestApp.SignInAsync(phone, "bob.smith", "Telnetra2!");
-            await ChooseInMenu(phone, "Feedback");
+            await TestApp.ChooseInMenu(phone, "Feedback");
             var feedback = await TestApp.On<FeedbackView, FeedbackViewModel>(phone);
             var sent = (await Outbox()).Count;
 
@@ -270,7 +247,7 @@ namespace TelneTra.Tests
                 feedback.Feedback = "Usage graph is slow";
                 feedback.SubmitFeedbackCommand.Execute(null);
             });
-            (await Alert(phone)).SetResult(true);
+            (await TestApp.Alert(phone, 10)).SetResult(true);
 
             var body = (string)(await Outbox()).Skip(sent).Single()["body"];
             Assert.Equal(new[] { "name: Bob Smith", "email: bob.smith@example.com", "feedback: Usage graph is slow - 2 Star Rating" }, body.Split('\n'));
@@ -299,9 +276,6 @@ namespace TelneTra.Tests
             Assert.IsType<FeedbackView>(phone.CurrentPage);
         }
 
-        static Dictionary<string, string> Inputs(string html) => Regex.Matches(html, "<input [^>]*name=['\"](\\w+)['\"] value=['\"]([^'\"]*)['\"]")
-            .GroupBy(m => m.Groups[1].Value).ToDictionary(g => g.Key, g => System.Net.WebUtility.HtmlDecode(g.First().Groups[2].Value));
-
         /// <summary>P-01 from the verify page to the guest overview: Carol's account and bill, $5 by card on the provider's page (the web
         /// view's part: it posts the app's form, the user fills in the provider's, the web view reports where the provider sends it).</summary>
         static async Task PayAsAGuest(Phone phone)
@@ -318,15 +292,8 @@ namespace TelneTra.Tests
             var pay = (PaymentUnauthenticatedViewModel)page.BindingContext;
             await TestApp.Until(() => pay.WebViewSource != null);
             var html = pay.WebViewSource.Html;
-            var action = Regex.Match(html, "action=\"([^\"]+)\"").Groups[1].Value;
-            var portal = await (await Browser.PostAsync(action, new FormUrlEncodedContent(Inputs(html)))).Content.ReadAsStringAsync();
-            var form = Inputs(portal.Substring(0, portal.IndexOf("</form>")));
-            foreach (var (k, v) in new Dictionary<string, string> { ["PAYMENTAMOUNT"] = "5.00", ["CUSTOMEREMAIL"] = "carol.lee@example.com", ["NAME"] = "Carol Lee",
-                ["METHOD"] = "CC", ["NUMBER"] = "4111111111111111", ["EXPIRATION"] = "1230" })
-                form[k] = v;
-            var answer = await Browser.PostAsync(action, new FormUrlEncodedContent(form));
-            await phone.Run(() => page.FindByName<LanlavikWebView>("JalsariaWebView")
-                .SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, answer.Headers.Location.ToString())));
+            await TestApp.PayOnProvider(phone, page, html, new Dictionary<string, string> { ["PAYMENTAMOUNT"] = "5.00", ["CUSTOMEREMAIL"] = "carol.lee@example.com",
+                ["NAME"] = "Carol Lee", ["METHOD"] = "CC", ["NUMBER"] = "4111111111111111", ["EXPIRATION"] = "1230" });
             var done = await TestApp.On<NativePaymentGuestConfirmationView, NativePaymentGuestConfirmationViewModel>(phone);
             await phone.Run(() => done.OverviewCommand.Execute(null));
             await phone.WaitForPage<DashboardUnauthView>();
@@ -348,20 +315,20 @@ namespace TelneTra.Tests
 
             await phone.Run(() => payTile.GuestPayCommand.Execute(null));
             await PayAsAGuest(phone);
-            var like = await Alert(phone);
+            var like = await TestApp.Alert(phone, 10);
             Assert.Equal(("Tell us what you think!", "Do you like this app?"), (like.Title, like.Message));
             like.SetResult(likesIt);
-            var share = await Alert(phone);
+            var share = await TestApp.Alert(phone, 10);
             Assert.Equal(likesIt ? "Would you like to rate this app?" : "Will you share your thoughts on how we can improve?", share.Message);
             share.SetResult(true);
 
             if (likesIt)
-                await TestApp.Until(() => Intents(phone).Contains(View("https://play.google.com/store/apps/details?id=com.example.mobile.android")));
+                await TestApp.Until(() => TestApp.Intents(phone).Contains(View("https://play.google.com/store/apps/details?id=com.example.mobile.android")));
             else
                 await phone.WaitForPage<FeedbackView>();
             var shown = phone.CurrentPage;
             if (likesIt)
-                await ChooseInMenu(phone, "Overview");
+                await TestApp.ChooseInMenu(phone, "Overview");
             else
                 await phone.PressBack();
             await TestApp.Until(() => phone.CurrentPage is DashboardUnauthView && phone.CurrentPage != shown);
@@ -384,7 +351,7 @@ namespace TelneTra.Tests
             var paperless = await TestApp.On<BillManagePaperlessView, BillManagePaperlessViewModel>(phone, vm => vm.ServiceAddress != null);
             await Tap(phone, phone.CurrentPage, "Change");
 
-            Assert.Equal(new[] { View(Constants.MyAccountUrl), View(Constants.MyAccountUrl + "manage/user/account/") }, Intents(phone));
+            Assert.Equal(new[] { View(Constants.MyAccountUrl), View(Constants.MyAccountUrl + "manage/user/account/") }, TestApp.Intents(phone));
             Assert.Empty(phone.Crashes);
         }
     }

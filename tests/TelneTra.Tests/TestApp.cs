@@ -7,14 +7,18 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Text.Json.Nodes;
 using System.Threading;
 using System.Threading.Tasks;
 using AndroidHost;
+using TelneTra.Controls;
+using TelneTra.Models;
 using TelneTra.Services;
 using TelneTra.ViewModels;
 using TelneTra.Views;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xunit;
 
 namespace TelneTra.Tests
@@ -57,6 +61,14 @@ namespace TelneTra.Tests
             return phone;
         }
 
+        /// <summary>Starts the app behind the check and signs in (see SignInAsync).</summary>
+        public static async Task<Phone> StartSignedInAsync(string user = "jane.doe", string password = "Telnetra1!")
+        {
+            var phone = await StartBehindTheCheckAsync();
+            await SignInAsync(phone, user, password);
+            return phone;
+        }
+
         /// <summary>The gateway's data; with settings (e.g. {"appVersionDeprecated":false}), changes them first.</summary>
         public static async Task<JsonNode> DataAsync(string settings = null)
         {
@@ -83,6 +95,56 @@ namespace TelneTra.Tests
             var vm = (TViewModel)(await phone.WaitForPage<TPage>()).BindingContext;
             await Until(() => ready?.Invoke(vm) ?? true);
             return vm;
+        }
+
+        /// <summary>The next alert the app shows.</summary>
+        public static async Task<AlertArguments> Alert(Phone phone, int seconds = 20)
+        {
+            AlertArguments alert = null;
+            await Until(() => phone.Alerts.TryDequeue(out alert), seconds);
+            return alert;
+        }
+
+        /// <summary>What the phone handed to other apps (browser, dialler, mail, settings).</summary>
+        public static string[] Intents(Phone phone) => phone.Log.Where(line => line.StartsWith("Intent")).ToArray();
+
+        /// <summary>The side menu's view model (MenuView binds the MainPageViewModel of the main page on top).</summary>
+        public static Task<MainPageViewModel> Menu(Phone phone) => phone.Run(() =>
+            (MainPageViewModel)Application.Current.MainPage.Navigation.NavigationStack.Last(p => p is MainPageView).BindingContext);
+
+        /// <summary>Taps the side menu's item with that title.</summary>
+        public static async Task ChooseInMenu(Phone phone, string title)
+        {
+            var menu = await Menu(phone);
+            await phone.Run(() => menu.OnItemSelectedCommand.Execute(menu.NavigationItems.Single(i => i.Title == title)));
+        }
+
+        /// <summary>As the app opens a detail page: set it on the main page, then drop the pages above; waits for the bill summary's load.</summary>
+        public static async Task<BillSummaryViewModel> OpenBillSummary(Phone phone)
+        {
+            await phone.RunAsync(async () => { await Nav.SetMasterDetailAsync(ViewName.BillSummaryView); await Nav.NavigateToDetailAsync(ViewName.BillSummaryView); });
+            return await On<BillSummaryView, BillSummaryViewModel>(phone, b => !b.IsBusy);
+        }
+
+        /// <summary>The web view's browser: redirects are not followed, the web view reports them to the app.</summary>
+        public static readonly HttpClient Browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+
+        /// <summary>The named inputs of an HTML form and their values.</summary>
+        public static Dictionary<string, string> Inputs(string html) => Regex.Matches(html, "<input [^>]*name=['\"](\\w+)['\"] value=['\"]([^'\"]*)['\"]")
+            .GroupBy(m => m.Groups[1].Value).ToDictionary(g => g.Key, g => WebUtility.HtmlDecode(g.First().Groups[2].Value));
+
+        /// <summary>The web view's part on the payment provider's page: it posts the app's form to the provider, the user fills in the
+        /// provider's first form (with the values given) and the web view reports where the provider sends it. Returns the provider's
+        /// form as first shown and that address.</summary>
+        public static async Task<(Dictionary<string, string> Shown, string Next)> PayOnProvider(Phone phone, Page page, string html, Dictionary<string, string> entries)
+        {
+            var action = Regex.Match(html, "action=\"([^\"]+)\"").Groups[1].Value;
+            var portal = await (await Browser.PostAsync(action, new FormUrlEncodedContent(Inputs(html)))).Content.ReadAsStringAsync();
+            var shown = Inputs(portal.Substring(0, portal.IndexOf("</form>")));
+            var answer = await Browser.PostAsync(action, new FormUrlEncodedContent(shown.Concat(entries).GroupBy(p => p.Key).ToDictionary(g => g.Key, g => g.Last().Value)));
+            var next = answer.Headers.Location.ToString();
+            await phone.Run(() => page.FindByName<LanlavikWebView>("JalsariaWebView").SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, next)));
+            return (shown, next);
         }
 
         /// <summary>The element and all its logical descendants.</summary>
