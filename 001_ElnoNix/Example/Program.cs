@@ -26,12 +26,21 @@ static void Step (string job, Func<object> call)
 
 const string id = "bill-due", group = "billing";
 var trigger = New<Trigger> ("com/elnonix/automation/Trigger");
+var actions = New<ElnoNix.Automation.Actions.Actions> ("com/elnonix/automation/actions/Actions");
 Schedule schedule = null;
-Step ("LIB-01 build", () => schedule = Schedule.NewBuilder (New<ElnoNix.Automation.Actions.Actions> ("com/elnonix/automation/actions/Actions"))
+Step ("LIB-01 build", () => schedule = Schedule.NewBuilder (actions)
 	.SetId (id).SetGroup (group).SetLimit (3).SetPriority (1).SetStart (1700000000000).SetEnd (1800000000000)
 	.AddTrigger (trigger).Build ());
 Step ("LIB-02 read back", () => $"id {schedule.Id}, group {schedule.Group}, limit {schedule.Limit}, priority {schedule.Priority}, "
-	+ $"start {schedule.Start}, end {schedule.End}, triggers {schedule.Triggers.Count} (same trigger: {schedule.Triggers [0] == trigger})");
+	+ $"start {schedule.Start}, end {schedule.End}, triggers {schedule.Triggers.Count} (same trigger: {schedule.Triggers [0] == trigger}), "
+	+ $"type {schedule.Type} (same data: {schedule.Data == actions})");
+var message = New<ElnoNix.Iam.InAppMessage> ("com/elnonix/iam/InAppMessage");
+Schedule shown = null, edited = null;
+Step ("LIB-01 build from a message", () => shown = Schedule.NewBuilder (message).SetId ("outage").Build ());
+Step ("LIB-02 read back", () => $"id {shown.Id}, type {shown.Type} (same data: {shown.Data == message})");
+Step ("LIB-01 build from the schedule, priority 5", () => edited = Schedule.NewBuilder (schedule).SetPriority (5).Build ());
+Step ("LIB-02 read back", () => $"id {edited.Id}, group {edited.Group}, limit {edited.Limit}, priority {edited.Priority}, start {edited.Start}, "
+	+ $"end {edited.End}, triggers {edited.Triggers.Count}, type {edited.Type} (same data: {edited.Data == actions})");
 
 var engine = New<AutomationEngine> ("com/elnonix/automation/AutomationEngine");
 Step ("LIB-10 events registered", () => {

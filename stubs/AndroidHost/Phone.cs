@@ -23,6 +23,7 @@ namespace AndroidHost
         static Dictionary<FieldInfo, string> builtUrls;
 
         readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
+        readonly CancellationTokenSource crashed = new CancellationTokenSource();
         readonly Thread mainThread;
         readonly Action<string> output;
         Xamarin.Forms.Application app;
@@ -66,6 +67,9 @@ namespace AndroidHost
 
         public List<Exception> Crashes { get; } = new List<Exception>();
 
+        /// <summary>Cancelled when the app crashed: an exception escaped it on the main thread, which ended it.</summary>
+        public CancellationToken Crashed => crashed.Token;
+
         public static void PointAt(string gateway)
         {
             builtUrls ??= typeof(Constants).GetFields(BindingFlags.Public | BindingFlags.Static)
@@ -99,6 +103,8 @@ namespace AndroidHost
                 try { result.SetResult(func()); }
                 catch (Exception e) { result.SetException(e); }
             }, null);
+            // Work handed to an app that crashed is never run: it fails with the crash.
+            crashed.Token.Register(() => result.TrySetException(new InvalidOperationException("The app crashed.", Crashes[0])));
             return result.Task;
         }
 
@@ -116,10 +122,10 @@ namespace AndroidHost
             new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse(url))
                 .AddCategory(Android.Content.Intent.CategoryBrowsable).SetFlags(Android.Content.ActivityFlags.NewTask)));
 
-        /// <summary>Waits until a TPage is the page the user sees.</summary>
+        /// <summary>Waits until a TPage is the page the user sees; fails at once when the app crashed.</summary>
         public async Task<TPage> WaitForPage<TPage>(int seconds = 30) where TPage : Page
         {
-            for (var end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; await Task.Delay(50))
+            for (var end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end && Crashes.Count == 0; await Task.Delay(50))
                 if (CurrentPage is TPage page)
                     return page;
             throw new TimeoutException($"{typeof(TPage).Name} was not shown. The phone showed:\n{string.Join("\n", Log)}");
@@ -143,7 +149,15 @@ namespace AndroidHost
             foreach (var work in queue.GetConsumingEnumerable())
             {
                 try { work(); }
-                catch (Exception e) { Crashes.Add(e); Print("Crash: " + e); }
+                catch (Exception e)
+                {
+                    // As on Android, an exception that escapes the app on the main thread ends it: nothing of the app runs after it.
+                    Crashes.Add(e);
+                    Print("Crash: " + e);
+                    queue.CompleteAdding();
+                    crashed.Cancel();
+                    return;
+                }
                 if (Xamarin.Forms.Application.Current != app && Xamarin.Forms.Application.Current != null)
                 {
                     app = Xamarin.Forms.Application.Current;

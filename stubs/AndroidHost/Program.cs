@@ -9,6 +9,8 @@ var gateway = args.SkipWhile(arg => arg != "--gateway").Skip(1).FirstOrDefault()
 var stopped = new ManualResetEventSlim();
 Console.CancelKeyPress += (sender, e) => { e.Cancel = true; stopped.Set(); };
 using var phone = new Phone(gateway, output: Console.WriteLine);
+// A crash ends the app, and with it this command, with a failure code.
+phone.Crashed.Register(stopped.Set);
 // Each line typed is a link the user taps in another app (e.g. lanlavik-app://items/Usage), delivered as Android delivers it.
 new Thread(() =>
 {
@@ -17,3 +19,4 @@ new Thread(() =>
             phone.OpenLink(line.Trim()).ContinueWith(opened => Console.WriteLine(opened.Exception.InnerException.Message), TaskContinuationOptions.OnlyOnFaulted);
 }) { IsBackground = true }.Start();
 stopped.Wait();
+return phone.Crashes.Count > 0 ? 1 : 0;

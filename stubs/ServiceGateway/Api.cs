@@ -420,7 +420,7 @@ static class Api
                 {
                     ["authProvider"] = "okta", ["needsProfileCleanup"] = u.S("needsProfileCleanup") ?? "false", ["needsEmailVerification"] = u.S("needsEmailVerification") ?? "false",
                     ["username"] = u.S("username"), ["OID"] = u.S("oid"), ["firstname"] = bp.S("firstName"), ["lastname"] = bp.S("lastName"), ["emailaddress"] = u.S("email"),
-                    ["businesspartner"] = bp.S("businessPartner"), ["hasMultipleBP"] = "false", ["hasMultipleEmails"] = "false", ["ebppAcceptTerms"] = u.S("ebppAcceptTerms") ?? "",
+                    ["businesspartner"] = bp.S("businessPartner"), ["hasMultipleBP"] = u.S("hasMultipleBP") ?? "false", ["hasMultipleEmails"] = u.S("hasMultipleEmails") ?? "false", ["ebppAcceptTerms"] = u.S("ebppAcceptTerms") ?? "",
                     ["isOrgBP"] = bp.S("isOrgBP")
                 });
             });
@@ -558,7 +558,7 @@ static class Api
         {
             ["rateCategory"] = a.S("rateCategory"), ["rateDescription"] = a.S("rateDescription"), ["lastUsageDate"] = Iso(DateTime.Today.AddDays(-1)), ["billingStartDate"] = Iso(start),
             ["billingEndDate"] = Iso(end), ["billingCycleDaysLeft"] = (end - DateTime.Today).Days.ToString(), ["billDuration"] = ((end - start).Days + 1).ToString(),
-            ["isTOUCustomer"] = Flag(Tou(a)), ["isMidPeak"] = Flag(rates.ContainsKey("midPeak")), ["isSuperPeak"] = Flag(rates.ContainsKey("summerSuperPeak")), ["isInEligible"] = "false",
+            ["isTOUCustomer"] = Flag(Tou(a)), ["isMidPeak"] = Flag(rates.ContainsKey("midPeak")), ["isSuperPeak"] = Flag(rates.ContainsKey("summerSuperPeak")), ["isInEligible"] = a.S("isInEligible") ?? "false",
             ["hasUsageData"] = Flag(days > 0), ["hasPV"] = a.S("hasPV"), ["hasPVGenMeter"] = a.S("hasPV"), ["message"] = "OK"
         };
         // Solar (hasPV): the daily kWh sent to the grid in each period earns that period's rate; the rest of dailySolarKwh is used at home.
@@ -570,7 +570,7 @@ static class Api
             o[k] = new JsonObject
             {
                 ["kWhFromLANLAVIK"] = use.ToString(Inv), ["kWhToLANLAVIK"] = exp.ToString(Inv), ["netKwH"] = (use - exp).ToString(Inv), ["cost"] = Money(amt), ["credit"] = Money(cr), ["netCost"] = Money(amt - cr),
-                ["costPerKwH"] = rate.ToString(Inv), ["generationPerKwH"] = "0"
+                ["costPerKwH"] = rate.ToString(Inv), ["generationPerKwH"] = a["generationPerKwH"].S(k) ?? "0"
             };
         }
         o["generation"] = new JsonObject { ["kWhFromLANLAVIK"] = kwh.ToString(Inv), ["kWhToLANLAVIK"] = sent.ToString(Inv), ["totalUsage"] = (kwh + solar - sent).ToString(Inv),

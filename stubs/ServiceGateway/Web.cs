@@ -69,8 +69,9 @@ static class Web
             return Results.File(Pdf(lines), "application/pdf", d.Inv.S("invoiceNumber") + ".pdf");
         });
 
-        // G7/G8 availability checks, and the portal's end-state pages.
-        app.On("GET", "/LANLAVIK/{page}", false, c => Page(c["page"], string.Concat(c.Http.Request.Query.Where(q => q.Key != "r").Select(q => $"<p>{E(q.Key)}: {E(q.Value)}</p>"))));
+        // G7/G8 availability checks (the jalsariaAvailable setting), and the portal's end-state pages.
+        app.On("GET", "/LANLAVIK/{page}", false, c => Page(c["page"], string.Concat(c.Http.Request.Query.Where(q => q.Key != "r").Select(q => $"<p>{E(q.Key)}: {E(q.Value)}</p>")),
+            Is(Settings["jalsariaAvailable"]) ? 200 : 503));
 
         // W3: the bill-pay provider's portal for a signed-in user (G15 session): add, edit or delete a payment method, or pay.
         app.On("POST", "/LANLAVIK/SsoLogin.aspx", false, c =>
@@ -169,7 +170,7 @@ static class Web
                     Field("Routing number", "ROUTING"), "Pay") + "<p><a href='/LANLAVIK/cancel'>Cancel</a></p>");
             });
 
-        // Test-only: read the whole state; change the settings (deprecation flag, maintenance window, SAP availability).
+        // Test-only: read the whole state; change the settings (deprecation flag, maintenance window, SAP and payment portal availability).
         app.On("GET", "/__test/data", false, c => Ok(Db));
         app.On("POST", "/__test/reset", false, c => { Reset(); return Ok(Settings); });
         app.On("POST", "/__test/data", false, c =>
@@ -179,11 +180,12 @@ static class Web
         });
     }
 
-    /// <summary>The digital bill (Invoice tree) of an invoice, worked out from its usage and the account's rates.</summary>
+    /// <summary>The digital bill (Invoice tree) of an invoice, worked out from its usage and the account's rates; its messages are the invoice's own.</summary>
     public static JsonObject Bill(JsonObject a, JsonObject i)
     {
         var t = Totals(a, i);
         var lines = Lines(a, i);
+        string Msg(string k) => i.S(k) ?? "";
         var issued = Day(i.S("issueDate"));
         var prev = Invoices(a).FirstOrDefault(x => Day(x.S("issueDate")) < issued);
         var lastYear = Invoices(a).FirstOrDefault(x => Math.Abs((Day(x.S("issueDate")) - issued.AddYears(-1)).TotalDays) < 16);
@@ -214,7 +216,7 @@ static class Web
         {
             ["invoiceHeader"] = new JsonObject
             {
-                ["InvoiceDueDate"] = Fmt(i.S("dueDate"), "MM/dd/yyyy"), ["IsNoArchive"] = "false", ["IsRestricted"] = "false", ["CeBillMsg"] = "", ["InvoiceAmountDue"] = Money(t.Total),
+                ["InvoiceDueDate"] = Fmt(i.S("dueDate"), "MM/dd/yyyy"), ["IsNoArchive"] = "false", ["IsRestricted"] = "false", ["CeBillMsg"] = Msg("CeBillMsg"), ["InvoiceAmountDue"] = Money(t.Total),
                 ["MailingAddress"] = new JsonObject
                 {
                     ["CustomerName1"] = $"{bp.S("firstName")} {bp.S("lastName")}", ["ContractAccountName"] = $"{bp.S("firstName")} {bp.S("lastName")}", ["InCareOf"] = "", ["HouseNumber"] = m.S("house"),
@@ -229,7 +231,7 @@ static class Web
                 ["InvoiceGeneral"] = new JsonObject
                 {
                     ["CurrentChargeTextMsg"] = "Current charges", ["CurrentChargeAmount"] = Money(t.Total), ["ContractAccount"] = a.S("contractAccount"), ["InvoiceDocumentNumber"] = i.S("invoiceNumber"),
-                    ["DueDateText"] = "Due " + Fmt(i.S("dueDate"), "MMM dd, yyyy"), ["IsCancelled"] = "false", ["LateChargeAmount"] = "0.00", ["LateChargeMessage"] = "", ["CorrectedInvoiceMsg"] = "",
+                    ["DueDateText"] = "Due " + Fmt(i.S("dueDate"), "MMM dd, yyyy"), ["IsCancelled"] = "false", ["LateChargeAmount"] = i.S("LateChargeAmount") ?? "0.00", ["LateChargeMessage"] = Msg("LateChargeMessage"), ["CorrectedInvoiceMsg"] = Msg("CorrectedInvoiceMsg"),
                     ["InvoiceIssueDate"] = Fmt(i.S("issueDate"), "MM/dd/yyyy"), ["CustomerType"] = a.S("acctType"), ["InvoiceTotalAmountMsg"] = "Total amount due", ["InvoiceTotalAmount"] = Money(t.Total),
                     ["EFTPayDueMsg"] = eft, ["EFTPayDueAmount"] = eft == "" ? "" : Money(t.Total), ["IsPV"] = a.S("hasPV"), ["IsBB"] = Flag(budget != null)
                 },
@@ -238,10 +240,10 @@ static class Web
                     ["EnergyChargeSubtotalforInvoiceAmount"] = Money(t.Energy + t.Fee + t.Tax), ["OptionalProgramsSubtotalAmount"] = Money(t.Programs), ["TotalOtherChargesAmount"] = Money(t.Other),
                     ["TotalActivityChargesAmount"] = Money(-activity.Sum(p => Dec(p, "amount"))), ["TotalInvoiceAmount"] = Money(t.Total)
                 },
-                ["BudgetBilling"] = budget == null ? new JsonObject { ["HeaderText"] = "", ["NewBudgetBillingCharge"] = "" } : new JsonObject
+                ["BudgetBilling"] = budget == null ? new JsonObject { ["HeaderText"] = "", ["NewBudgetBillingCharge"] = Msg("NewBudgetBillingCharge") } : new JsonObject
                 {
                     ["HeaderText"] = "Budget billing", ["LastMonthAccumulatedDifference"] = Money(carried), ["DifferenceThisMonth"] = Money(Over(i)),
-                    ["NewAccumulatedDifference"] = Money(carried + Over(i)), ["NewBudgetBillingCharge"] = "", ["YearEndBBSettlementMsg"] = ""
+                    ["NewAccumulatedDifference"] = Money(carried + Over(i)), ["NewBudgetBillingCharge"] = Msg("NewBudgetBillingCharge"), ["YearEndBBSettlementMsg"] = Msg("YearEndBBSettlementMsg")
                 },
                 ["BudgetBillingCharge"] = new JsonObject { ["AmountThisMonth"] = Money(budget.GetValueOrDefault()) },
                 ["ActivitySinceLastStatement"] = Many(activity.Select(p => (JsonNode)new JsonObject
@@ -276,7 +278,7 @@ static class Web
                     },
                     ["ElectricityCharges"] = new JsonObject
                     {
-                        ["FinalBillMsg"] = "", ["ProratedBillMsg"] = "",
+                        ["FinalBillMsg"] = Msg("FinalBillMsg"), ["ProratedBillMsg"] = Msg("ProratedBillMsg"),
                         ["OTEnergyChargeSubTotal"] = new JsonObject
                         {
                             ["EnergyChargeSubtotalAmountforBill"] = Money(t.Energy + t.Fee + t.Tax), ["UsageDetailSubTotalAmountforBill"] = Money(t.Energy + t.Fee), ["FeeDetailSubTotalAmountforBill"] = Money(t.Tax)
@@ -288,7 +290,7 @@ static class Web
                             ["LineItemType"] = "Tax", ["TaxesFeesCreditsItem"] = "State and local taxes", ["TaxesFeesCreditsType"] = "Tax", ["QuantityUsage"] = "", ["Rate"] = a.S("taxRate"), ["ExtendedAmount"] = Money(t.Tax),
                             ["ToolTipItem"] = $"Taxes are {Dec(a, "taxRate") * 100:0.##}% of the energy and customer charges."
                         }),
-                        ["MeterReads"] = new JsonArray(new JsonObject { ["MeterLineItemType"] = "Electric", ["MeterNumber"] = i.S("meterNumber"), ["EstimatedMeterReadMsg"] = "" })
+                        ["MeterReads"] = new JsonArray(new JsonObject { ["MeterLineItemType"] = "Electric", ["MeterNumber"] = i.S("meterNumber"), ["EstimatedMeterReadMsg"] = Msg("EstimatedMeterReadMsg") })
                     }
                 })
             },

@@ -74,7 +74,8 @@ namespace Xamarin.Forms.Platform.Android
         public FormsEditText(Context context) : base(context) { }
     }
 
-    // The entry's text and the native text are kept the same both ways.
+    // The entry's text and the native text are kept the same both ways; as Android's renderer does, only a native text that differs
+    // from the element's is sent back to it.
     public class EntryRenderer : ViewRenderer<Entry, FormsEditText>
     {
         public EntryRenderer(Context context) : base(context) { }
@@ -84,7 +85,11 @@ namespace Xamarin.Forms.Platform.Android
             if (Control == null)
             {
                 SetNativeControl(new FormsEditText(Context));
-                Control.TextChanged += (sender, args) => ((IElementController)Element).SetValueFromRenderer(Entry.TextProperty, Control.Text);
+                Control.TextChanged += (sender, args) =>
+                {
+                    if (Control.Text != (Element.Text ?? ""))
+                        ((IElementController)Element).SetValueFromRenderer(Entry.TextProperty, Control.Text);
+                };
             }
             if (e.NewElement != null)
             {

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using AndroidHost;
 using AndroidX.Core.App;
@@ -47,10 +49,12 @@ namespace TelneTra.Tests
 
         // AND-02, S-08: a link tapped in another app, under the web address MainActivity's intent filters name or in the lanlavik-app
         // scheme, starts MainActivity, which hands it to App.OnAppLinkRequestReceived; the menu opens the named section (the new start
-        // still ends on the end-of-life page).
+        // still ends on the end-of-life page). Each of App.Items, named in a link's query, sets its page as the new start loads, before
+        // any sign-in.
         [Theory]
         [InlineData("https://myaccount.example/manage/mobile/residentialdashboard", typeof(DashboardView))]
         [InlineData("lanlavik-app://items/Contact", typeof(ContactView))]
+        [MemberData(nameof(AppItems))]
         public async Task ALinkOpensTheAppOnTheNamedSection(string link, Type section)
         {
             using var phone = await StartBehindTheCheckAsync();
@@ -66,6 +70,9 @@ namespace TelneTra.Tests
             await Until(() => phone.CurrentPage is EndOfLifeView && phone.Log.Count(line => line == "App loaded: App") == 2);
             Assert.Empty(phone.Crashes);
         }
+
+        public static IEnumerable<object[]> AppItems => ((string[])typeof(App).GetField("Items", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
+            .Select(name => new object[] { "https://myaccount.example/manage/mobile/residentialdashboard?view=" + name, typeof(App).Assembly.GetType("TelneTra.Views." + name + "View") });
 
         // AND-02: MainActivity's filters take only the app's own path on the site; a link elsewhere on it opens in the browser and the app
         // is not started again.

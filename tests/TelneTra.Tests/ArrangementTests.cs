@@ -22,7 +22,8 @@ namespace TelneTra.Tests
     {
         const string Account = "3000000202";
 
-        // PA-01: the bill summary adds "Payment arrangements" and its page shows the tiles the gateway's data allows.
+        // PA-01, PA-06: the bill summary adds "Payment arrangements" and its page shows the tiles the gateway's data allows; the
+        // deferral tile's Cancel returns to that page.
         [Fact]
         public async Task BillSummaryOpensTheArrangementsTheAccountQualifiesFor()
         {
@@ -36,6 +37,12 @@ namespace TelneTra.Tests
 
             var page = await On<PaymentArrangementsView, PaymentArrangementsViewModel>(phone, p => !p.IsBusy);
             Assert.Equal((true, true, false, true), (page.IsEligibleForMinimumPayment, page.IsEligibleForInstallmentPlan, page.AreActiveInstallmentsAvailable, page.IsEligibleForDeferral));
+
+            await phone.Run(() => page.PaymentDeferralsCommand.Execute(null));
+            var deferral = (PaymentDeferralsViewModel)(await phone.WaitForPage<PaymentDeferralsView>()).BindingContext;
+            await phone.Run(() => deferral.CancelCommand.Execute(null));
+            Assert.Same(page, await On<PaymentArrangementsView, PaymentArrangementsViewModel>(phone, p => !p.IsBusy));
+            Assert.True(page.IsEligibleForDeferral);
             Assert.Empty(phone.Crashes);
         }
 

@@ -166,7 +166,7 @@ namespace TelneTra.Tests
         }
 
         // W-02: autopay with the defaults (the newest method, on the due date, no budget); the gateway records it and the overview's
-        // tile, chosen again in the menu, shows "Auto pay".
+        // tile, after "Return to overview", shows "Auto pay".
         [Fact]
         public async Task SetUpAutopay()
         {
@@ -184,14 +184,9 @@ namespace TelneTra.Tests
             Assert.Equal(("pp1101", "ONDUEDATE", "", DateTime.ParseExact(setup.PaymentStartDate, "MMM dd, yyyy", null).ToString("yyyy-MM-dd")),
                 ((string)autopay["paymentProfileToken"], (string)autopay["autoPaySchedule"], (string)autopay["maxPaymentAmount"], (string)autopay["paymentStartDate"]));
             await phone.Run(() => done.ReturnToOverviewCommand.Execute(null));
-            await phone.WaitForPage<DashboardView>();
 
-            // The overview kept from before the setup (sign-in pushed a second main page) is refreshed by choosing it in the menu again.
-            var main = await phone.Run(() => Application.Current.MainPage.Navigation.NavigationStack.OfType<MainPageView>().Last());
-            var shown = phone.CurrentPage;
-            await phone.Run(() => main.ListView.SelectedItem = ((MainPageViewModel)main.BindingContext).NavigationItems.Single(i => i.Title == "Overview"));
-            await Until(() => phone.CurrentPage is DashboardView && phone.CurrentPage != shown);
-            var tile = await phone.Run(() => (DashboardBillSummaryViewModel)All(phone.CurrentPage).OfType<DashboardBillSummaryView>().Single().BindingContext);
+            var page = await phone.WaitForPage<DashboardView>();
+            var tile = await phone.Run(() => (DashboardBillSummaryViewModel)All(page).OfType<DashboardBillSummaryView>().Single().BindingContext);
             await Until(() => tile.PaymentSummaryText == "Auto pay");
             Assert.Empty(phone.Crashes);
         }
@@ -242,8 +237,8 @@ namespace TelneTra.Tests
         }
 
         // W-04, W-05: "3 days before the due date" and a $125.00 budget, chosen on their pages, show on the setup and are what the gateway
-        // records. "A few days before" cannot be saved until the number of days is picked; a budget of $0.00 is refused with "Set a
-        // budget amount". The amount page tells the highest past bill.
+        // records. "A few days before" cannot be saved until the number of days is picked; the budget emptied shows $0.00 and is refused
+        // with "Set a budget amount". The amount page tells the highest past bill.
         [Fact]
         public async Task ChooseTheScheduleAndTheBudget()
         {
@@ -261,7 +256,8 @@ namespace TelneTra.Tests
             Assert.Equal("3 days before the due date.", setup.AutoPayScheduleText);
 
             await phone.Run(() => setup.ChangeAutopayAmountCommand.Execute(null));
-            var amount = await TypeBudget(phone, "$0.00");
+            var amount = await TypeBudget(phone, "");
+            Assert.Equal("$0.00", await phone.Run(() => All(phone.CurrentPage).OfType<Entry>().Single().Text));
             await Until(() => amount.HighestPastBillText != null);
             Assert.Equal("Your highest past bill was $" + await HighestBill(Jane), amount.HighestPastBillText);
             await Press(phone, "Save");

@@ -177,8 +177,8 @@ namespace TelneTra.Tests
         }
 
         // B-02, B-03, B-08, B-09: "View my bill" opens the latest bill: its amount, due date, period and electricity charges worked out
-        // from the usage; the electricity charges page lists each rate period and the taxes, with help on the taxes; "Avoid late fees"
-        // gives 1.5% of the charges; the legal information and the FAQs open in the browser.
+        // from the usage, with no alerts; the electricity charges page lists each rate period and the taxes, with help on the taxes;
+        // "Avoid late fees" gives 1.5% of the charges (the bill has no late-fee message); the legal information and the FAQs open in the browser.
         [Fact]
         public async Task TheDigitalBillBreaksDownTheLatestBill()
         {
@@ -198,6 +198,7 @@ namespace TelneTra.Tests
             Assert.Equal(("Electricity charges", Money(c.Total)), (bill.ListItems[0].Description, bill.ListItems[0].Amount));
             Assert.Equal(Money(c.Total), bill.TotalAmountDue);
             Assert.Equal("M300101", bill.MeterNumber);
+            Assert.False(bill.HasAlert);
 
             // B-08
             await phone.Run(() => Tap(page, "Avoid late fees"));
@@ -228,9 +229,9 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // B-04, B-05, B-06, B-07: a budget-billing bill with other charges, an optional program and a payment since the last bill:
-        // each part's row carries its subtotal and opens its page; the budget page compares the electricity charges with the budget,
-        // this bill and the year so far.
+        // B-02, B-04 to B-08: a budget-billing bill with messages, other charges, an optional program and a payment since the last bill:
+        // its alert joins the bill's messages and "Avoid late fees" gives the bill's own late-fee message; each part's row carries its
+        // subtotal and opens its page; the budget page compares the electricity charges with the budget, this bill and the year so far.
         [Fact]
         public async Task TheBillsOtherPartsOpenTheirPages()
         {
@@ -250,6 +251,15 @@ namespace TelneTra.Tests
             Assert.Equal(new[] { ("Budget billing", Money(budget)), ("Electricity charges", ""), ("Optional programs", Money(program)), ("Other charges & credits", Money(other)), ("Recent activity", Money(-payment)) },
                 bill.ListItems.Select(i => (i.Description, i.Amount)));
             Assert.Equal(Money(c.Total + program + other), bill.TotalAmountDue);
+
+            // B-02, B-08
+            Assert.True(bill.HasAlert);
+            Assert.Equal("Your charges are prorated for a rate change during this period. This bill replaces an earlier bill for the same period. " +
+                "Your meter was not read this month, so your usage is estimated. Thank you for paying with budget billing. New budget billing charge $58.00. ", bill.AlertMessage);
+            await phone.Run(() => Tap(page, "Avoid late fees"));
+            var late = await Alert(phone);
+            Assert.Equal("Please pay by the due date to avoid a late fee of $1.00. Energy Assistance Program Rate (EAPR) customers are not charged a late fee.", late.Message);
+            late.SetResult(true);
 
             // B-07
             await phone.Run(() => Tap(page, "Budget billing"));

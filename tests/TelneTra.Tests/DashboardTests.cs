@@ -142,7 +142,8 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // D-03, B-13: "Pay my bill" stamps the e-bill terms Jane has not accepted yet (the gateway records them) and opens the payment details.
+        // D-03, B-13: "Pay my bill" stamps the e-bill terms Jane has not accepted yet (the gateway records them) and opens the payment details;
+        // once the bill is paid, "Return to overview" shows an overview with the new balance and status.
         [Fact]
         public async Task PayMyBillFromTheOverviewAcceptsTheTermsAndOpensThePayment()
         {
@@ -153,9 +154,17 @@ namespace TelneTra.Tests
 
             await Tap(phone, All(page).OfType<DashboardBillSummaryView>().Single(), "Pay my bill");
 
-            await phone.WaitForPage<NativePaymentDetailsView>();
+            var details = await On<NativePaymentDetailsView, NativePaymentDetailsViewModel>(phone, d => !d.IsBusy);
             var terms = (string)(await DataAsync())["users"].AsArray().Single(u => (string)u["username"] == "jane.doe")["ebppAcceptTerms"];
             Assert.StartsWith(DateTime.Now.ToString("yyyyMMdd"), terms);
+            await phone.Run(() => details.SubmitPaymentCommand.Execute(null));
+            var done = await On<NativePaymentConfirmationView, NativePaymentConfirmationViewModel>(phone);
+            await phone.Run(() => done.ReturnToOverviewCommand.Execute(null));
+
+            page = await phone.WaitForPage<DashboardView>();
+            tile = await phone.Run(() => Tile<DashboardBillSummaryView, DashboardBillSummaryViewModel>(page));
+            await Until(() => !tile.IsLoading && tile.PaymentSummaryText == "No payment due");
+            Assert.Equal("$0.00", tile.FormattedSelectedTotalAmountDue);
             Assert.Empty(phone.Crashes);
         }
 
@@ -171,10 +180,8 @@ namespace TelneTra.Tests
             await phone.Run(() => setup.AutopayEnrollCommand.Execute(null));
             var done = await On<NativeAutopayConfirmationView, NativeAutopayConfirmationViewModel>(phone);
             await phone.Run(() => done.ReturnToOverviewCommand.Execute(null));
-            await phone.WaitForPage<DashboardView>();
 
-            // The overview kept from before the setup is refreshed by opening it again from the menu.
-            var page = await FromMenu<DashboardView>(phone, "Overview");
+            var page = await phone.WaitForPage<DashboardView>();
             var tile = Tile<DashboardBillSummaryView, DashboardBillSummaryViewModel>(page);
             await Until(() => !tile.IsLoading && tile.PaymentSummaryText == "Auto pay");
             Assert.False(await phone.Run(() => Shown(All(page).OfType<Label>().Single(l => l.Text == "Pay my bill"))));
@@ -186,7 +193,8 @@ namespace TelneTra.Tests
 
         // D-05: Jane's cycle so far, from her gateway data: 15 days since her last bill's period (14 left of 30), each 14.2 kWh off-peak at
         // $0.0812 and 4.6 kWh peak at $0.2234: 282.0 kWh, $17.30 + $15.41. The help icon explains the figures, "Usage overview" opens the
-        // usage page (U-01) and "View rate info" the time-of-day rates of her RT01 rate (U-02).
+        // usage page (U-01) and "View rate info" the time-of-day rates of her RT01 rate (U-02). An account the gateway marks ineligible
+        // (Bob's 3000000202) shows no usage tile.
         [Fact]
         public async Task TheUsageTileShowsTheCostAndUsageOfTheCycleSoFar()
         {
@@ -217,6 +225,15 @@ namespace TelneTra.Tests
             await Tap(phone, All(page).OfType<DashboardUnbilledUsageCostView>().Single(), "View rate info");
             await phone.WaitForPage<TODRatesView>();
             Assert.Empty(phone.Crashes);
+            phone.Dispose();
+
+            using var bob = await StartBehindTheCheckAsync();
+            page = await SignIn(bob, "bob.smith", "Telnetra2!");
+            tile = Tile<DashboardUnbilledUsageCostView, DashboardUnbilledUsageCostViewModel>(page);
+            await Until(() => !tile.IsLoading && tile.RateResponse != null);
+            Assert.False(tile.IsUsageTileVisible);
+            Assert.False(await bob.Run(() => Shown(All(page).OfType<DashboardUnbilledUsageCostView>().Single())));
+            Assert.Empty(bob.Crashes);
         }
 
         // D-06: the outage tile checks the selected account's address: none at Bob's 3000000202; after he switches to 3000000203 the tile

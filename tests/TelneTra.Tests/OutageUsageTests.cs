@@ -268,19 +268,28 @@ namespace TelneTra.Tests
             Assert.Equal(("Winter rate", "Monday - Friday \n9 AM - 9 PM \n$0.1622 per kWh"), (rates.NonSummerText, rates.Rates[1].RateDescription));
         }
 
-        // U-03: a flat-rate account's usage links to its summer and winter prices.
-        [Fact]
-        public async Task AFlatRateShowsItsSummerAndWinterPrices()
+        // U-03: a flat-rate account's usage links to its summer and winter prices: Sam's flat rate (RF01) and the standard rate (RSCH) of
+        // Bob's 3000000203.
+        [Theory]
+        [InlineData("sam.rivera", "Telnetra5!", "3000000709", "Residential flat", "Non-summer", "$0.1842", "$0.1153")]
+        [InlineData("bob.smith", "Telnetra2!", "3000000203", "Residential standard", "Winter", "$0.1435", "$0.1254")]
+        public async Task AFlatRateShowsItsSummerAndWinterPrices(string user, string password, string account, string description, string winter, string summerPrice, string winterPrice)
         {
             using var phone = await StartBehindTheCheckAsync();
-            await SignInSam(phone, "3000000709");
+            await SignInAsync(phone, user, password);
+            var menu = await Menu(phone);
+            await phone.Run(() =>
+            {
+                if (menu.SelectedAccount.AccountInformation.ContractAccount != account)
+                    menu.AccountSelectedCommand.Execute(menu.CustomerAccounts.Single(a => a.AccountInformation.ContractAccount == account));
+            });
             var usage = await Usage(phone);
             Assert.True(usage.IsNonTODLegendVisible && !usage.IsTODChartVisible);
 
             await Tap(phone, phone.CurrentPage, "Rate information");
 
             var rate = await On<FixedRateView, FixedRateViewModel>(phone);
-            Assert.Equal(("Residential flat", "Summer", "June 1 - September 30 \n$0.1842 per kWh", "Non-summer", "October 1 - May 31 \n$0.1153 per kWh"),
+            Assert.Equal((description, "Summer", $"June 1 - September 30 \n{summerPrice} per kWh", winter, $"October 1 - May 31 \n{winterPrice} per kWh"),
                 (rate.RateCategoryDescription, rate.SummerFlatFixedText, rate.SummerTimingsText, rate.NonSummerFlatFixedText, rate.NonSummerTimingsText));
         }
 

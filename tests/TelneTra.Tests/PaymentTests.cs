@@ -89,17 +89,21 @@ namespace TelneTra.Tests
             list.NotifyRowTapped(list.ItemsSource.Cast<object>().ToList().IndexOf(item), null);
         });
 
-        // P-01: a guest verifies the account by its number and the bill's ID number, confirms the house, pays on the provider's page
-        // and sees the confirmation; the gateway's balance and history change.
-        [Fact]
-        public async Task AGuestPaysABill()
+        // P-01: a guest verifies the account by its number and the bill's ID number (Carol's, and the bills of Sam's 3000000709 and
+        // Gwen's 3000000910), confirms the house, pays on the provider's page and sees the confirmation; the gateway's balance and
+        // history change.
+        [Theory]
+        [InlineData(Carol, "8117740", "77")]
+        [InlineData("3000000709", "5117743", "5")]
+        [InlineData("3000000910", "7117790", "3")]
+        public async Task AGuestPaysABill(string account, string billId, string house)
         {
             using var phone = await StartBehindTheCheckAsync();
-            var before = await AccountAsync(Carol);
+            var before = await AccountAsync(account);
 
-            await Verify(phone, Carol, "8117740");
+            await Verify(phone, account, billId);
             var confirm = await On<PaymentUnauthenticatedConfirmationView, PaymentUnauthenticatedConfirmationViewModel>(phone);
-            Assert.Equal(("77", "Account 3000000304"), (confirm.HouseNumber, confirm.ContractAccountDisplay));
+            Assert.Equal((house, "Account " + account), (confirm.HouseNumber, confirm.ContractAccountDisplay));
             await phone.Run(() => confirm.GuestPayCommand.Execute(null));
             var (page, pay) = await GuestPaymentPage(phone);
             await phone.Run(() => page.FindByName<LanlavikWebView>("JalsariaWebView").SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, null, "about:blank", WebNavigationResult.Success)));
@@ -107,8 +111,8 @@ namespace TelneTra.Tests
             await PayOnProvider(phone, page, pay.WebViewSource.Html, Card("4111111111111111", "20.00"));
 
             var done = await On<NativePaymentGuestConfirmationView, NativePaymentGuestConfirmationViewModel>(phone);
-            var after = await AccountAsync(Carol);
-            Assert.Equal((Carol, "Visa ****1111", "$20.00", Day(DateTime.Today)), (done.LANLAVIKAccount, done.PaymentMethod, done.PaymentAmount, done.PaymentDate));
+            var after = await AccountAsync(account);
+            Assert.Equal((account, "Visa ****1111", "$20.00", Day(DateTime.Today)), (done.LANLAVIKAccount, done.PaymentMethod, done.PaymentAmount, done.PaymentDate));
             Assert.Equal(Balance(before) - 20, Balance(after));
             Assert.Contains(after["payments"].AsArray(), p => (string)p["paymentDocumentID"] == done.ConfirmationNumber && (string)p["amount"] == "20.00");
             Assert.Empty(phone.Crashes);
@@ -188,15 +192,23 @@ namespace TelneTra.Tests
         static async Task<NativePaymentDetailsViewModel> Details(Phone phone) =>
             await On<NativePaymentDetailsView, NativePaymentDetailsViewModel>(phone, d => !d.IsBusy);
 
-        // P-05's screen: the amount typed (digits, read as cents) and "Save amount". The value goes to the entry's bound
-        // PaymentAmountDouble: setting the Entry's text itself (CurrencyConverter over a double) never returns on the phone stand-in.
-        static async Task EnterAmount(Phone phone, NativePaymentDetailsViewModel details, string typed)
+        // P-05's screen: the amount typed into its entry and "Save amount". Gives what the entry showed.
+        static async Task<string> EnterAmount(Phone phone, NativePaymentDetailsViewModel details, string typed)
         {
             await phone.Run(() => details.ChangePaymentAmountCommand.Execute(null));
             var page = await phone.WaitForPage<NativePaymentAmountView>();
-            await phone.Run(() => ((NativePaymentAmountViewModel)page.BindingContext).PaymentAmountDouble = double.Parse(typed) / 100);
+            var shown = await TypeAmount(phone, page, typed);
             await Tap(phone, page, "Save amount");
+            return shown;
         }
+
+        // The entry's text is set (its digits are read as cents); gives what the entry on the phone then shows.
+        static Task<string> TypeAmount(Phone phone, Page page, string typed) => phone.Run(() =>
+        {
+            var entry = All(page).OfType<Entry>().Single();
+            entry.Text = typed;
+            return ((BaseEntryRenderer)Xamarin.Forms.Platform.Android.Platform.GetRenderer(entry)).Control.Text;
+        });
 
         // P-07's screen: the user taps the row of the saved method with that name.
         static async Task PickMethod(Phone phone, NativePaymentDetailsViewModel details, string name)
@@ -244,25 +256,32 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // P-05's rules: an amount of $1.00 or less and a card amount of $25,000 or more are refused with the screen's alerts; one above
-        // the total due asks first and, when cancelled, stays on the screen. The details keep their amount.
+        // P-05's rules: the entry shows what is typed as the app formats it; an amount of $1.00 or less (an emptied entry too) and a card
+        // amount of $25,000 or more are refused with the screen's alerts; one above the total due asks first and, when cancelled, stays
+        // on the screen. The details keep their amount until one inside the limits ("$7.77", typed over it) is saved.
         [Theory]
-        [InlineData("100", "Minimum amount not met", "Please enter an amount greater than $1.00")]
-        [InlineData("2500000", "Amount too large", "Please enter an amount less than $25,000")]
-        [InlineData("500000", "Please review", "You've entered a payment amount greater than the total amount due. Do you want to continue?")]
-        public async Task TheAmountScreenRefusesAmountsOutsideItsLimits(string typed, string title, string message)
+        [InlineData("", "$0.00", "Minimum amount not met", "Please enter an amount greater than $1.00")]
+        [InlineData("100", "$1.00", "Minimum amount not met", "Please enter an amount greater than $1.00")]
+        [InlineData("2500000", "$25,000.00", "Amount too large", "Please enter an amount less than $25,000")]
+        [InlineData("500000", "$5,000.00", "Please review", "You've entered a payment amount greater than the total amount due. Do you want to continue?")]
+        public async Task TheAmountScreenRefusesAmountsOutsideItsLimits(string typed, string shown, string title, string message)
         {
             using var phone = await StartSignedInAsync();
             await Go<NativePaymentDetailsViewModel>(phone);
             var details = await Details(phone);
             var amount = details.PaymentAmount;
 
-            await EnterAmount(phone, details, typed);
+            Assert.Equal(shown, await EnterAmount(phone, details, typed));
             var alert = await Answer(phone, false);
 
             Assert.Equal((title, message), (alert.Title, alert.Message));
             Assert.IsType<NativePaymentAmountView>(phone.CurrentPage);
             Assert.Equal(amount, details.PaymentAmount);
+            Assert.Equal("$12.34", await TypeAmount(phone, phone.CurrentPage, "1234"));
+            Assert.Equal("$7.77", await TypeAmount(phone, phone.CurrentPage, "$7.77"));
+            await Tap(phone, phone.CurrentPage, "Save amount");
+            await phone.WaitForPage<NativePaymentDetailsView>();
+            Assert.Equal("$7.77", details.PaymentAmount);
         }
 
         // P-07, P-06: choosing the saved checking account lets the date change; on the calendar a weekend day and a day past 60 days
@@ -398,8 +417,9 @@ namespace TelneTra.Tests
             Assert.Contains(All(page).OfType<Label>(), l => l.Text == "No payments have posted to your account. Check scheduled payments to view pending or future payments." && Visible(l));
         }
 
-        // P-13: tapping the scheduled payment opens it for editing with its amount and card; a new amount and "Update payment" change it
-        // at the gateway (a card payment is dated today, so it posts) and the confirmation shows it.
+        // P-13: tapping the scheduled payment opens it for editing with its amount and card, each time it is opened (the new-payment
+        // defaults never replace them); a new amount and "Update payment" change it at the gateway (a card payment is dated today, so
+        // it posts) and the confirmation shows it.
         [Fact]
         public async Task ACustomerChangesAScheduledPayment()
         {
@@ -407,10 +427,18 @@ namespace TelneTra.Tests
             var before = await AccountAsync(Bob);
             var (page, history) = await OpenHistory(phone);
             var scheduled = history.PendingPayments.Single();
-            await TapRow(phone, page, scheduled);
-            var details = await Details(phone);
-            Assert.True(details.EditingScheduledPayment);
-            Assert.Equal(("$25.00", "pp2201", "CC"), (details.PaymentAmount, details.PaymentProfileId, details.AccountType));
+            NativePaymentDetailsViewModel details = null;
+            for (var opened = 0; opened < 10; opened++)
+            {
+                if (details != null)
+                    await phone.RunAsync(() => Nav.PopAsync());
+                await phone.WaitForPage<NativePaymentHistoryView>();
+                await TapRow(phone, page, scheduled);
+                details = await Details(phone);
+                Assert.True(details.EditingScheduledPayment);
+                Assert.Equal(("$25.00", Day(DateTime.Today), "pp2201", "CC"), (details.PaymentAmount, details.PaymentDate, details.PaymentProfileId, details.AccountType));
+                Assert.Contains(All(phone.CurrentPage).OfType<Button>(), b => b.Text == "Update payment" && Visible(b));
+            }
 
             await EnterAmount(phone, details, "3000");
             await Until(() => details.PaymentAmount == "$30.00");
@@ -469,7 +497,8 @@ namespace TelneTra.Tests
         }
 
         // P-09: the secure payment page asks for a session and opens the provider's pay page for the account (PayNow); paying there
-        // returns to the bill summary, and the gateway's balance and history change.
+        // returns to the bill summary, and the gateway's balance and history change. When the provider's page is unavailable, the page
+        // says there's a problem with payment processing and goes back.
         [Fact]
         public async Task ACustomerPaysOnTheSecurePaymentPage()
         {
@@ -491,6 +520,15 @@ namespace TelneTra.Tests
             var after = await AccountAsync(Jane);
             Assert.Equal(Balance(before) - 30, Balance(after));
             Assert.Contains(after["payments"].AsArray(), p => (string)p["amount"] == "30.00" && (string)p["description"] == "Payment-Portal");
+
+            // With the provider's page unavailable, the page says so and goes back to the bill summary.
+            await DataAsync("{\"jalsariaAvailable\":false}");
+            await Go<PaymentAuthenticatedWebViewModel>(phone);
+            var down = await Alert(phone);
+            Assert.Equal("There's a problem with payment processing. Please try again later.", down.Message);
+            down.SetResult(true);
+            await phone.WaitForPage<BillSummaryView>();
+            Assert.Empty(phone.Crashes);
         }
 
         // P-15: the older list of posted payments shows them newest first; tapping a row only clears the selection.
@@ -510,7 +548,8 @@ namespace TelneTra.Tests
         }
 
         // P-16: the (unbound) scheduled-payments command records the terms acceptance and opens the provider's page on the payment
-        // history (PayHist) with a new session; leaving it ("cancel") returns to the bill summary.
+        // history (PayHist) with a new session; leaving it ("cancel") returns to the bill summary. When the provider's page is
+        // unavailable, the page says there's a problem with editing payments and goes back.
         [Fact]
         public async Task TheScheduledPaymentsPageOpensTheProvidersHistory()
         {
@@ -531,6 +570,15 @@ namespace TelneTra.Tests
 
             await Navigating(phone, page, await Gateway + "/LANLAVIK/cancel");
             await phone.WaitForPage<BillSummaryView>();
+
+            // With the provider's page unavailable, the page says so and goes back to the bill summary.
+            await DataAsync("{\"jalsariaAvailable\":false}");
+            await Go<PaymentScheduledViewModel>(phone);
+            var down = await Alert(phone);
+            Assert.Equal("There's a problem with editing your payments. Please try again later.", down.Message);
+            down.SetResult(true);
+            await phone.WaitForPage<BillSummaryView>();
+            Assert.Empty(phone.Crashes);
         }
 
         // P-17: the JS-bridge payment page loads its address with the bridge exposed; when the page's script calls

@@ -77,7 +77,7 @@ namespace TelneTra.Services
         public Task SetMasterDetailAsync(ViewName viewName)
         {
             var navigationPage = Application.Current.MainPage as CustomNavigationView;
-            foreach (var page in navigationPage.Navigation.NavigationStack.ToList())
+            foreach (var page in navigationPage.Navigation.NavigationStack.Reverse())
             {
                 if (page.GetType().Name.ToLower().Equals(ViewName.MainPageView.ToString().ToLower()))
                 {
@@ -92,7 +92,7 @@ namespace TelneTra.Services
                     }; 
                     // Hides the master pane after switching detail so the new view is visible.
                     masterDetailPage.IsPresented = false;
-                    // Only the first main page in the stack gets the new detail.
+                    // Only the main page on top, the one the user sees, gets the new detail.
                     break;
                 }
             }

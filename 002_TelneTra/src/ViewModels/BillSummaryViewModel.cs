@@ -56,7 +56,7 @@ namespace TelneTra.ViewModels
 		}
 
 		private bool _showPopUp;
-		private string _totalAmountDue;
+		private string _totalAmountDue = string.Empty;
 		private string _currentCharges;
 		private string _pastDueAmount;
 		private string _amountDueText;
@@ -105,7 +105,7 @@ namespace TelneTra.ViewModels
 			get
 			{
 				var show = false;
-				if (!string.IsNullOrEmpty(SelectedAccount.BillingInformation.TotalAmountDue))
+				if (!string.IsNullOrEmpty(SelectedAccount.BillingInformation?.TotalAmountDue))
 				{
 					if (Convert.ToDouble(SelectedAccount.BillingInformation.TotalAmountDue) > 0)
 					{
@@ -248,7 +248,7 @@ namespace TelneTra.ViewModels
 		{
 			get
 			{
-				if (!string.IsNullOrEmpty(SelectedAccount.AccountInformation.HasEFT))
+				if (!string.IsNullOrEmpty(SelectedAccount.AccountInformation?.HasEFT))
 				{
 					if (Convert.ToBoolean(SelectedAccount.AccountInformation.HasEFT))
 					{
@@ -306,7 +306,7 @@ namespace TelneTra.ViewModels
 			get
 			{
 				var show = false;
-				if (!string.IsNullOrEmpty(SelectedAccount.BillingInformation.TotalAmountDue))
+				if (!string.IsNullOrEmpty(SelectedAccount.BillingInformation?.TotalAmountDue))
 				{
 					if (Convert.ToDouble(SelectedAccount.BillingInformation.TotalAmountDue) > 0)
 					{
@@ -323,7 +323,7 @@ namespace TelneTra.ViewModels
 			{
 				_payText = "Make a payment";
 
-				if (!string.IsNullOrEmpty(SelectedAccount.BillingInformation.TotalAmountDue))
+				if (!string.IsNullOrEmpty(SelectedAccount.BillingInformation?.TotalAmountDue))
 				{
 					if (Convert.ToDouble(SelectedAccount.BillingInformation.TotalAmountDue) > 0)
 					{
@@ -339,7 +339,7 @@ namespace TelneTra.ViewModels
 		{
 			get
 			{
-				if (string.IsNullOrEmpty(SelectedAccount.BillingInformation.CurrentDueDate))
+				if (string.IsNullOrEmpty(SelectedAccount.BillingInformation?.CurrentDueDate))
 				{
 					return string.Empty;
 				}

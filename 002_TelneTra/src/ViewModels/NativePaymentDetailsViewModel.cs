@@ -1,4 +1,4 @@
-using Plugin.GoogleAnalytics;
+﻿using Plugin.GoogleAnalytics;
 using TelneTra.Helpers;
 using TelneTra.Models;
 using TelneTra.Services;
@@ -364,7 +364,7 @@ namespace TelneTra.ViewModels
             LanlavikMessenger.Subscribe<ChangePaymentAmount>(this, UpdatePaymentAmount);
 
             // Not awaited, so construction returns while profiles and balances are still loading.
-            // LoadModel is read only after the first await, which lets an InitializeAsync call
+            // LoadModel is read again after each await, which lets an InitializeAsync call
             // that runs in the meantime stop the default fill.
             LoadViewModel();
         }
@@ -397,7 +397,7 @@ namespace TelneTra.ViewModels
                 TotalAmountDue = data.TotalAmountDue;
                 PastDueBalance = data.PastDueBalance;
                 // Stops LoadViewModel from replacing the restored values with the first profile
-                // and fresh balances if it has not yet reached its LoadModel check.
+                // and fresh balances.
                 LoadModel = false;
                 // A restored profile id means a method is already chosen. An empty id leaves
                 // HasPaymentMethods at its previous value.
@@ -541,7 +541,7 @@ namespace TelneTra.ViewModels
 
                     var paymentInfo = await _paymentService.GetPaymentInfo(contractAccount);
 
-                    if(paymentInfo != null && paymentInfo.PaymentInfo != null)
+                    if(LoadModel && paymentInfo != null && paymentInfo.PaymentInfo != null)
                     {
                         decimal currentBalance = 0, oldBalance = 0;
                         // TotalAmountDue and PastDueBalance are formatted even when the raw values
@@ -573,9 +573,12 @@ namespace TelneTra.ViewModels
                         ManageButtonDisableState();
                     }
                     // New payments always default to today, whatever the method type.
-                    PaymentDate = ConversionHelpers.ConvertDateFormatFrom_MMDDYY_To_MMM_DD_YYYY(DateTime.Now.ToString("MM/dd/yy"));
-                    AutoPayEnrolled = false;
-                    EditingScheduledPayment = false;
+                    if (LoadModel)
+                    {
+                        PaymentDate = ConversionHelpers.ConvertDateFormatFrom_MMDDYY_To_MMM_DD_YYYY(DateTime.Now.ToString("MM/dd/yy"));
+                        AutoPayEnrolled = false;
+                        EditingScheduledPayment = false;
+                    }
 
                     // Covers the case where the profile id was set before this load, even when the
                     // service returned no profiles.
@@ -585,7 +588,7 @@ namespace TelneTra.ViewModels
 
                     // Assumes autoPayResponse is not null. Any exception here falls to the
                     // system-unavailable alert.
-                    AutoPayEnrolled = Convert.ToBoolean(autoPayResponse.HasRecurringPayment) ? true : false;
+                    if (LoadModel) AutoPayEnrolled = Convert.ToBoolean(autoPayResponse.HasRecurringPayment) ? true : false;
                 }
             }
             catch(Exception)

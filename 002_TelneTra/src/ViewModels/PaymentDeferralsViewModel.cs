@@ -164,7 +164,7 @@ namespace TelneTra.ViewModels
         private async void Cancel()
         {
             GoogleAnalytics.Current.Tracker.SendEvent("Payment deferrals", "User clicked cancel on payment deferrals page.");
-            await navigationService.NavigateToAsync<PaymentArrangementsViewModel>();
+            await navigationService.PopAsync();
         }
 
         private async void GoToPaymentHistory()

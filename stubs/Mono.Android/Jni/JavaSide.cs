@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Android.Runtime;
 
 namespace Java.Interop
@@ -78,10 +79,11 @@ namespace Java.Interop
 			for (var t = peer.GetType (); t != null; t = t.BaseType)
 				types.Add (t);
 			var member = types.SelectMany (t => t.GetMethods (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				.Select (mi => mi.GetCustomAttribute<RegisterAttribute> (false))
-				.First (r => r != null && r.Name == m.Name && r.Signature == m.Signature && !string.IsNullOrEmpty (r.Connector));
-			var connector = member.Connector.Split (new [] { ':' }, 2);
-			var handlerType = Type.GetType (connector [1].Replace ('/', '+'), true);
+				.Select (mi => (Register: mi.GetCustomAttribute<RegisterAttribute> (false), mi.DeclaringType))
+				.First (r => r.Register != null && r.Register.Name == m.Name && r.Register.Signature == m.Signature && !string.IsNullOrEmpty (r.Register.Connector));
+			// A connector names the handler and its type; without a type, the handler is on the type that declares the member.
+			var connector = member.Register.Connector.Split (new [] { ':' }, 2);
+			var handlerType = connector.Length > 1 ? Type.GetType (connector [1].Replace ('/', '+'), true) : member.DeclaringType;
 			var handler = (Delegate) handlerType.GetMethod (connector [0], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke (null, null);
 			var parameters = handler.GetType ().GetMethod ("Invoke").GetParameters ();
 			var values = Args (m.Signature, args);
@@ -98,7 +100,9 @@ namespace Java.Interop
 
 		// A call on a Java object of this table, or a static one (self 0). A setter keeps its arguments and an adder
 		// appends to its list; a getter gives back what was kept. Any other call (and a getter of something never
-		// given) answers with a new object of its return type, or 0; "build" copies what the builder kept.
+		// given) answers with a new object of its return type, or 0; "build" copies what the builder kept. A builder
+		// made (newBuilder) from an object of the class starts with its values; one made from other data keeps it as
+		// Data and its kind as Type (the data's class name: InAppMessage gives "in_app_message").
 		internal static unsafe long Call (IntPtr self, string cls, string encodedMember, long* rawArgs)
 		{
 			int dot = encodedMember.IndexOf ('.');
@@ -129,9 +133,12 @@ namespace Java.Interop
 			if (ret [0] != 'L' && ret [0] != '[')
 				return 0;
 			var made = New (ret [0] == 'L' ? ret.Substring (1, ret.Length - 2) : ret);
-			if (name == "build")
-				foreach (var v in obj.Values)
-					Get (made).Values [v.Key] = v.Value;
+			var given = name == "newBuilder" ? Get ((IntPtr) args [0]) : null;
+			var source = name == "build" ? obj.Values : given == null ? new Dictionary<string, long> () : given.Class == cls ? given.Values
+				: new Dictionary<string, long> { ["Data"] = args [0], ["Type"] = (long) New ("java/lang/String",
+					Regex.Replace (given.Class.Substring (given.Class.LastIndexOf ('/') + 1), "(?<=[a-z])(?=[A-Z])", "_").ToLowerInvariant ()) };
+			foreach (var v in source)
+				Get (made).Values [v.Key] = v.Value;
 			return (long) made;
 		}
 
