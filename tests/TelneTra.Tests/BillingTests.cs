@@ -313,12 +313,7 @@ namespace TelneTra.Tests
         public async Task ABillWithoutADigitalViewIsDownloadedAsAPdf()
         {
             using var phone = await SignedIn("sam.rivera", "Telnetra5!");
-            var menu = (MainPageViewModel)((NavigationPage)Application.Current.MainPage).RootPage.BindingContext;
-            await phone.Run(() =>
-            {
-                if (menu.SelectedAccount.AccountInformation.ContractAccount != "3000000708")
-                    menu.AccountSelectedCommand.Execute(menu.CustomerAccounts.Single(a => a.AccountInformation.ContractAccount == "3000000708"));
-            });
+            await SelectAccount(phone, "3000000708", (MainPageViewModel)((NavigationPage)Application.Current.MainPage).RootPage.BindingContext);
             var account = await AccountAsync("3000000708");
             var (page, bill) = await BillSummary(phone);
             Assert.Equal(("3000000708", false, true), (bill.SelectedAccount.AccountInformation.ContractAccount, bill.ShowDigitalBill, bill.IsDownloadPDFVisible));

@@ -76,17 +76,6 @@ namespace TelneTra.Tests
             return await phone.WaitForPage<DashboardView>();
         }
 
-        // The customer picks the account in the side menu's account list.
-        static async Task SelectAccount(Phone phone, string contractAccount)
-        {
-            var menu = (MainPageViewModel)(await Main(phone)).BindingContext;
-            await phone.Run(() =>
-            {
-                if (menu.SelectedAccount.AccountInformation.ContractAccount != contractAccount)
-                    menu.AccountSelectedCommand.Execute(menu.CustomerAccounts.Single(a => a.AccountInformation.ContractAccount == contractAccount));
-            });
-        }
-
         static async Task<string> Balance(string contractAccount) => "$" + (string)(await AccountAsync(contractAccount))["balance"];
 
         static string Today(int days, string format) => DateTime.Today.AddDays(days).ToString(format);

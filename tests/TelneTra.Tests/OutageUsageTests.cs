@@ -45,11 +45,7 @@ namespace TelneTra.Tests
         {
             await SignInAsync(phone, "sam.rivera", "Telnetra5!");
             var menu = (MainPageViewModel)((NavigationPage)Application.Current.MainPage).RootPage.BindingContext;
-            await phone.Run(() =>
-            {
-                if (menu.SelectedAccount.AccountInformation.ContractAccount != account)
-                    menu.AccountSelectedCommand.Execute(menu.CustomerAccounts.Single(a => a.AccountInformation.ContractAccount == account));
-            });
+            await SelectAccount(phone, account, menu);
             return menu;
         }
 
@@ -277,12 +273,7 @@ namespace TelneTra.Tests
         {
             using var phone = await StartBehindTheCheckAsync();
             await SignInAsync(phone, user, password);
-            var menu = await Menu(phone);
-            await phone.Run(() =>
-            {
-                if (menu.SelectedAccount.AccountInformation.ContractAccount != account)
-                    menu.AccountSelectedCommand.Execute(menu.CustomerAccounts.Single(a => a.AccountInformation.ContractAccount == account));
-            });
+            await SelectAccount(phone, account);
             var usage = await Usage(phone);
             Assert.True(usage.IsNonTODLegendVisible && !usage.IsTODChartVisible);
 

@@ -521,11 +521,16 @@ namespace TelneTra.Tests
             Assert.Equal(Balance(before) - 30, Balance(after));
             Assert.Contains(after["payments"].AsArray(), p => (string)p["amount"] == "30.00" && (string)p["description"] == "Payment-Portal");
 
-            // With the provider's page unavailable, the page says so and goes back to the bill summary.
+            await OpenWithTheProviderDown<PaymentAuthenticatedWebViewModel>(phone, "There's a problem with payment processing. Please try again later.");
+        }
+
+        // P-09's and P-16's pages with the provider's page unavailable: the page says so and goes back to the bill summary.
+        static async Task OpenWithTheProviderDown<TViewModel>(Phone phone, string message) where TViewModel : BaseViewModel
+        {
             await DataAsync("{\"jalsariaAvailable\":false}");
-            await Go<PaymentAuthenticatedWebViewModel>(phone);
+            await Go<TViewModel>(phone);
             var down = await Alert(phone);
-            Assert.Equal("There's a problem with payment processing. Please try again later.", down.Message);
+            Assert.Equal(message, down.Message);
             down.SetResult(true);
             await phone.WaitForPage<BillSummaryView>();
             Assert.Empty(phone.Crashes);
@@ -571,14 +576,7 @@ namespace TelneTra.Tests
             await Navigating(phone, page, await Gateway + "/LANLAVIK/cancel");
             await phone.WaitForPage<BillSummaryView>();
 
-            // With the provider's page unavailable, the page says so and goes back to the bill summary.
-            await DataAsync("{\"jalsariaAvailable\":false}");
-            await Go<PaymentScheduledViewModel>(phone);
-            var down = await Alert(phone);
-            Assert.Equal("There's a problem with editing your payments. Please try again later.", down.Message);
-            down.SetResult(true);
-            await phone.WaitForPage<BillSummaryView>();
-            Assert.Empty(phone.Crashes);
+            await OpenWithTheProviderDown<PaymentScheduledViewModel>(phone, "There's a problem with editing your payments. Please try again later.");
         }
 
         // P-17: the JS-bridge payment page loads its address with the bridge exposed; when the page's script calls

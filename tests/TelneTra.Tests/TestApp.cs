@@ -112,6 +112,17 @@ namespace TelneTra.Tests
         public static Task<MainPageViewModel> Menu(Phone phone) => phone.Run(() =>
             (MainPageViewModel)Application.Current.MainPage.Navigation.NavigationStack.Last(p => p is MainPageView).BindingContext);
 
+        /// <summary>The customer picks the account in the side menu's account list (of the menu given, else the one on top).</summary>
+        public static async Task SelectAccount(Phone phone, string contractAccount, MainPageViewModel menu = null)
+        {
+            menu ??= await Menu(phone);
+            await phone.Run(() =>
+            {
+                if (menu.SelectedAccount.AccountInformation.ContractAccount != contractAccount)
+                    menu.AccountSelectedCommand.Execute(menu.CustomerAccounts.Single(a => a.AccountInformation.ContractAccount == contractAccount));
+            });
+        }
+
         /// <summary>Taps the side menu's item with that title.</summary>
         public static async Task ChooseInMenu(Phone phone, string title)
         {

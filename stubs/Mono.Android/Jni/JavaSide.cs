@@ -133,12 +133,16 @@ namespace Java.Interop
 			if (ret [0] != 'L' && ret [0] != '[')
 				return 0;
 			var made = New (ret [0] == 'L' ? ret.Substring (1, ret.Length - 2) : ret);
+			var values = Get (made).Values;
 			var given = name == "newBuilder" ? Get ((IntPtr) args [0]) : null;
-			var source = name == "build" ? obj.Values : given == null ? new Dictionary<string, long> () : given.Class == cls ? given.Values
-				: new Dictionary<string, long> { ["Data"] = args [0], ["Type"] = (long) New ("java/lang/String",
-					Regex.Replace (given.Class.Substring (given.Class.LastIndexOf ('/') + 1), "(?<=[a-z])(?=[A-Z])", "_").ToLowerInvariant ()) };
-			foreach (var v in source)
-				Get (made).Values [v.Key] = v.Value;
+			if (name == "build" || given?.Class == cls) {
+				foreach (var v in (name == "build" ? obj : given).Values)
+					values [v.Key] = v.Value;
+			} else if (given != null) {
+				values ["Data"] = args [0];
+				values ["Type"] = (long) New ("java/lang/String",
+					Regex.Replace (given.Class.Substring (given.Class.LastIndexOf ('/') + 1), "(?<=[a-z])(?=[A-Z])", "_").ToLowerInvariant ());
+			}
 			return (long) made;
 		}
 
