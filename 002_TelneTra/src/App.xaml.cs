@@ -70,7 +70,7 @@ namespace TelneTra
                 {
                     navigationService.PushModalAsync(new ErrorView());
                 }
-                else if (Connectivity.NetworkAccess == NetworkAccess.Internet)
+                else if (Connectivity.NetworkAccess == NetworkAccess.Internet && Application.Current.MainPage?.Navigation.ModalStack.LastOrDefault() is Page modal && ((modal as NavigationPage)?.CurrentPage ?? modal) is ErrorView)
                 {
                     navigationService.PopModalAsync();
                 }
@@ -168,6 +168,7 @@ namespace TelneTra
                             #region Fetch Account Info
                             string accounts = await SecureStorageHelper.GetKey(StorageKey.Accounts);
                             ObservableCollection<UserInfo> customerAccounts = new ObservableCollection<UserInfo>();
+                            bool guestDashboardShown = false;
 
                             if (!string.IsNullOrEmpty(accounts))
                             {
@@ -195,7 +196,7 @@ namespace TelneTra
                                                 // shapes are expected to share ContractAccount at
                                                 // the top level.
                                                 string acct = await SecureStorageHelper.GetKey(StorageKey.SelectedAccount);
-                                                var sAccount = JsonConvert.DeserializeObject<AccountInfo>(acct);
+                                                var sAccount = string.IsNullOrEmpty(acct) ? null : JsonConvert.DeserializeObject<AccountInfo>(acct);
 
                                                 UserInfo ca;
 
@@ -218,10 +219,10 @@ namespace TelneTra
                                             {
                                                 // An empty or missing server reply means the session
                                                 // cannot be restored, so the guest dashboard opens.
-                                                // customerAccounts still holds the stored list, so
-                                                // the dashboard block below runs too.
+                                                // The dashboard block below is then skipped.
                                                 IsUserLoggedIn = false;
                                                 await GoToDashboard(ViewName.DashboardUnauthView);
+                                                guestDashboardShown = true;
                                             }
                                         }
 
@@ -229,20 +230,21 @@ namespace TelneTra
                                     else
                                     {
                                         await GoToDashboard(ViewName.DashboardUnauthView);
+                                        guestDashboardShown = true;
                                     }
                                 }
                                 catch (Exception ex)
                                 {
                                     // Stored account data that cannot be deserialized, or a failed
-                                    // fetch, falls back to the guest dashboard. customerAccounts
-                                    // may still hold data, so the block below can navigate a
-                                    // second time.
+                                    // fetch, falls back to the guest dashboard, and the block
+                                    // below is then skipped.
                                     await GoToDashboard(ViewName.DashboardUnauthView);
+                                    guestDashboardShown = true;
                                 }
                                 #endregion Fetch Account Info
 
                                 #region Go to dashboard
-                                if (customerAccounts != null && customerAccounts.Count > 0)
+                                if (!guestDashboardShown && customerAccounts != null && customerAccounts.Count > 0)
                                 {
                                     IsUserLoggedIn = true;
                                     // Only the first account decides the legit-code flow and
@@ -285,7 +287,7 @@ namespace TelneTra
                                         await GoToDashboard(ViewName.DashboardUnauthView);
                                     }
                                 }
-                                else
+                                else if (!guestDashboardShown)
                                 {
                                     await GoToDashboard(ViewName.DashboardUnauthView);
                                 }
@@ -753,9 +755,9 @@ namespace TelneTra
                     string selectedAcct = await SecureStorageHelper.GetKey(StorageKey.SelectedAccount);
                     var currentAccount = JsonConvert.DeserializeObject<UserInfo>(selectedAcct);
                     // The stored selection is read back as a UserInfo. If the account is no longer
-                    // returned, ca is null, and ca is then both dereferenced and written as
-                    // "null".
-                    UserInfo ca = userInfoList.FirstOrDefault(x => x.AccountInformation.ContractAccount == currentAccount.AccountInformation.ContractAccount);
+                    // returned, the first account is used instead.
+                    UserInfo ca = userInfoList.FirstOrDefault(x => x.AccountInformation.ContractAccount == currentAccount.AccountInformation.ContractAccount)
+                        ?? userInfoList.FirstOrDefault();
 
                     IIdentityService identityService = ViewModelLocator.Resolve<IIdentityService>();
 

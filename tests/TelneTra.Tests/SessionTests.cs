@@ -191,6 +191,20 @@ namespace TelneTra.Tests
             Assert.True(App.IsUserLoggedIn);
         }
 
+        // S-06: the phone switches networks while the Internet stays: no offline page was shown, so the sign-in sheet on top stays.
+        [Fact]
+        public async Task ANetworkSwitchLeavesTheSignInSheetOpen()
+        {
+            using var phone = await StartBehindTheCheckAsync();
+            await phone.RunAsync(() => Nav.PushModalAsync(new SignInView()));
+            await phone.WaitForPage<SignInView>();
+
+            await Network(phone, NetworkAccess.Internet);
+
+            await Task.Delay(300);
+            Assert.IsType<SignInView>(await phone.Run(() => Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack.LastOrDefault()));
+        }
+
         // S-07: a signed-in user brings the app back: the start's expiry check is in force on resume too (end-of-life page on top); the
         // session stays stored and no downtime notice is shown when the gateway has no maintenance window.
         [Fact]
