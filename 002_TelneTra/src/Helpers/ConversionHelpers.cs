@@ -28,12 +28,12 @@ namespace TelneTra.Helpers
         }
 
         /// <summary>
-        /// The "hh" needs a two-digit 12-hour value, so "1/5/2024 9:05:00 AM" fails and returns
-        /// empty, while "1/5/2024 09:05:00 AM" becomes "Jan 05, 2024".
+        /// The "h" takes a one- or two-digit 12-hour value, so "1/5/2024 9:05:00 AM" and
+        /// "1/5/2024 09:05:00 AM" both become "Jan 05, 2024".
         /// </summary>
         public static string ConvertDateFormatFrom_M_D_YYYY_HH_MM_SS_TT_To_MMM_DD_YYYY(string dateString)
         {
-            var result = DateTime.TryParseExact(dateString, "M/d/yyyy hh:mm:ss tt", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime);
+            var result = DateTime.TryParseExact(dateString, "M/d/yyyy h:mm:ss tt", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime);
             return result ? dateTime.ToString("MMM dd, yyyy") : string.Empty;
         }
 
