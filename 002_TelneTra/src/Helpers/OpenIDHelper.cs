@@ -87,14 +87,14 @@ namespace TelneTra.Helpers
 
         /// <summary>
         /// Reads the middle part of a JWT, restores the "=" padding base64 needs, and returns the
-        /// "exp" claim in local time. The segment is not converted from base64url, so a payload
-        /// with "-" or "_" fails to decode.
+        /// "exp" claim in local time. The segment is converted from base64url first, so a payload
+        /// with "-" or "_" decodes.
         /// </summary>
         public static DateTime GetAccessTokenExpiryDate(string accessToken)
         {
             var tokenPayload = accessToken.Split('.');
 
-            var base64 = tokenPayload[1];
+            var base64 = tokenPayload[1].Replace('-', '+').Replace('_', '/');
             // Base64 length must be a multiple of 4; for example a 22-character segment gets 2 "="
             // added.
             var mod = tokenPayload[1].Length % 4;
