@@ -7,8 +7,8 @@ namespace TelneTra.Helpers
     public class PaymentHelper
     {
         /// <summary>
-        /// Builds a page that posts to the payment portal as soon as it loads. Values are joined in
-        /// as they are, without HTML encoding, so a quote in any of them ends the attribute early.
+        /// Builds a page that posts to the payment portal as soon as it loads. The account is
+        /// HTML encoded, so a quote in it stays inside its attribute.
         /// </summary>
         public static string GenerateForm(string token1, string token2, string contractAccount, JalsariaPageType page)
         {
@@ -20,7 +20,7 @@ namespace TelneTra.Helpers
             // The portal receives the numeric value of the page enum, not its name.
             form.Append("<input type=\"hidden\" name=\"LANDINGPAGE\" value=\"" + ((int)page).ToString() + "\">");
             form.Append("<input type=\"hidden\" name=\"RETURNURL\" value=\"" + Constants.ReturnUrl + "\">");
-            form.Append("<input type=\"hidden\" name=\"ACCOUNTLIST\" value=\"" + contractAccount + "\">");
+            form.Append("<input type=\"hidden\" name=\"ACCOUNTLIST\" value=\"" + HttpUtility.HtmlAttributeEncode(contractAccount) + "\">");
             form.Append("</form><script>t.submit();</script>");
 
             return form.ToString();
@@ -34,7 +34,7 @@ namespace TelneTra.Helpers
             // MOBILE is always sent as "1".
             form.Append("<input type=\"hidden\" name=\"MOBILE\" value=\"" +  "1" + "\">");
             form.Append("<input type=\"hidden\" name=\"TOKEN2\" value=\"" + token2 + "\">");
-            form.Append("<input type=\"hidden\" name=\"ACCOUNTNUMBER\" value=\"" + contractAccount + "\">");
+            form.Append("<input type=\"hidden\" name=\"ACCOUNTNUMBER\" value=\"" + HttpUtility.HtmlAttributeEncode(contractAccount) + "\">");
             form.Append("</form><script>t.submit();</script>");
 
             return form.ToString();
@@ -46,10 +46,10 @@ namespace TelneTra.Helpers
 
             form.Append("<form name=\"t\" id=\"t\" action=\"" + Constants.RetryOTPUrl + "\" method=\"post\">");
             form.Append("<input type=\"hidden\" name=\"MOBILE\" value=\"" + "1" + "\">");
-            form.Append("<input type=\"hidden\" name=\"TOKEN2\" value=\"" + token2 + "\">");
-            form.Append("<input type=\"hidden\" name=\"PAYMENTAMOUNT\" value=\"" + paymentAmount + "\">");
-            form.Append("<input type=\"hidden\" name=\"CUSTOMEREMAIL\" value=\"" + emailAddress + "\">");
-            form.Append("<input type=\"hidden\" name=\"ACCOUNTNUMBER\" value=\"" + contractAccount + "\">");
+            form.Append("<input type=\"hidden\" name=\"TOKEN2\" value=\"" + HttpUtility.HtmlAttributeEncode(token2) + "\">");
+            form.Append("<input type=\"hidden\" name=\"PAYMENTAMOUNT\" value=\"" + HttpUtility.HtmlAttributeEncode(paymentAmount) + "\">");
+            form.Append("<input type=\"hidden\" name=\"CUSTOMEREMAIL\" value=\"" + HttpUtility.HtmlAttributeEncode(emailAddress) + "\">");
+            form.Append("<input type=\"hidden\" name=\"ACCOUNTNUMBER\" value=\"" + HttpUtility.HtmlAttributeEncode(contractAccount) + "\">");
             form.Append("</form><script>t.submit();</script>");
 
             return form.ToString();
@@ -65,7 +65,7 @@ namespace TelneTra.Helpers
             form.Append("<input type=\"hidden\" name=\"PAYMENTPROFILETOKEN\" value=\"" + profileToken + "\">");
             form.Append("<input type=\"hidden\" name=\"LANDINGPAGE\" value=\"" + ((int)page).ToString() + "\">");
             form.Append("<input type=\"hidden\" name=\"RETURNURL\" value=\"" + Constants.ReturnUrl + "\">");
-            form.Append("<input type=\"hidden\" name=\"ACCOUNTLIST\" value=\"" + contractAccount + "\">");
+            form.Append("<input type=\"hidden\" name=\"ACCOUNTLIST\" value=\"" + HttpUtility.HtmlAttributeEncode(contractAccount) + "\">");
             form.Append("</form><script>t.submit();</script>");
 
             return form.ToString();
