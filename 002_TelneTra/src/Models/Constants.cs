@@ -107,9 +107,9 @@ namespace TelneTra.Models
         public static string PaymentsSSOUrl = $"https://payments.utility.example/LANLAVIK/SsoLogin.aspx";
         public static string PaymentsOTPUrl = $"https://payments.utility.example/LANLAVIK/OneTimeLogin_NPE.aspx";
         /// <summary>
-        /// Unlike the neighbouring payment URLs, this one uses plain http.
+        /// Like the neighbouring payment URLs, this one uses https.
         /// </summary>
-        public static string RetryOTPUrl = $"http://payments.utility.example/LANLAVIK/RetryOTP_NPE.aspx";
+        public static string RetryOTPUrl = $"https://payments.utility.example/LANLAVIK/RetryOTP_NPE.aspx";
         public static string ReturnUrl = $"https://myaccount.utility.example";
         #endregion
         #region Web view outage Url's
