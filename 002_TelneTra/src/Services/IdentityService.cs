@@ -45,10 +45,17 @@ namespace TelneTra.Services
                 if (response.IsSuccessStatusCode)
                 {
                     // The code is taken from the URI of the last request HttpClient made, which is
-                    // the redirect target after the authorize redirects are followed. It assumes
-                    // the code is the first query parameter. A URI with no query string throws
-                    // IndexOutOfRangeException here.
-                    code = response.RequestMessage.RequestUri.OriginalString.Split('?')[1].Split('&')[0].Split('=')[1];
+                    // the redirect target after the authorize redirects are followed. The code is
+                    // read from the query parameter named "code". If there is none, code stays empty.
+                    foreach (var pair in response.RequestMessage.RequestUri.Query.TrimStart('?').Split('&'))
+                    {
+                        var parts = pair.Split(new[] { '=' }, 2);
+                        if (parts.Length == 2 && parts[0] == "code")
+                        {
+                            code = Uri.UnescapeDataString(parts[1]);
+                            break;
+                        }
+                    }
                 }
                 else
                 {
