@@ -21,23 +21,22 @@ namespace TelneTra.Services
         Task<PreviewInstallmentList> PreviewInstallments(string contractAccount, string maxInstallments);
         Task<InstallmentOutput> GetInstallmentsHistory(string contractAccount);
         /// <summary>
-        /// Returns void with no task, so callers can neither await completion nor observe a
-        /// failure.
+        /// Returns a task, so callers can await completion and observe a failure.
         /// </summary>
-        void CreateInstallments(SelectedInstallment selectedInstallment);
+        Task CreateInstallments(SelectedInstallment selectedInstallment);
         /// <summary>
-        /// Also returns void, so the caller cannot tell when the offer has been posted.
+        /// Also returns a task, so the caller can tell when the offer has been posted.
         /// </summary>
-        void PostMinimumPaymentOffer(MinimumPaymentRequest minimumPaymentRequest);
+        Task PostMinimumPaymentOffer(MinimumPaymentRequest minimumPaymentRequest);
         /// <summary>
-        /// Returns void, so the caller receives no confirmation that the payment was queued.
+        /// Returns a task, so the caller knows when the payment was queued.
         /// </summary>
-        void QueueMinimumPayment(string contractAccount, MinPayPaymentRequest minPayPaymentRequest);
+        Task QueueMinimumPayment(string contractAccount, MinPayPaymentRequest minPayPaymentRequest);
         Task<PaymentDeferralResponse> GetPaymentDeferral(string contractAccount);
         /// <summary>
-        /// Returns void like the other arrangement posts.
+        /// Returns a task like the other arrangement posts.
         /// </summary>
-        void PostPaymentDeferral(PaymentDeferralRequest paymentDeferralRequest);
+        Task PostPaymentDeferral(PaymentDeferralRequest paymentDeferralRequest);
         // Jalsaria
         Task<JalsariaBillHistoryList> GetJalsariaBillHistory(string contractAccount, string startDate, string endDate);
 

@@ -37,22 +37,22 @@ namespace TelneTra.Services
         /// <summary>
         /// Does nothing, so no minimum payment offer is ever recorded by this service.
         /// </summary>
-        public void PostMinimumPaymentOffer(MinimumPaymentRequest minimumPaymentRequest)
+        public Task PostMinimumPaymentOffer(MinimumPaymentRequest minimumPaymentRequest)
         {
-            return;
+            return Task.CompletedTask;
         }
 
-        public void QueueMinimumPayment(string contractAccount, MinPayPaymentRequest minPayPaymentRequest)
+        public Task QueueMinimumPayment(string contractAccount, MinPayPaymentRequest minPayPaymentRequest)
         {
-            return;
+            return Task.CompletedTask;
         }
 
         public Task<PaymentDeferralResponse> GetPaymentDeferral(string contractAccount)
             => Task.FromResult(new PaymentDeferralResponse());
 
-        public void PostPaymentDeferral(PaymentDeferralRequest paymentDeferralRequest)
+        public Task PostPaymentDeferral(PaymentDeferralRequest paymentDeferralRequest)
         {
-            return;
+            return Task.CompletedTask;
         }
 
         public Task<PreviewInstallmentList> PreviewInstallments(string contractAccount, string maxInstallments)
@@ -61,9 +61,9 @@ namespace TelneTra.Services
         public Task<InstallmentOutput> GetInstallmentsHistory(string contractAccount)
             => Task.FromResult(new InstallmentOutput());
 
-        public void CreateInstallments(SelectedInstallment selectedInstallment)
+        public Task CreateInstallments(SelectedInstallment selectedInstallment)
         {
-            return;
+            return Task.CompletedTask;
         }
 
         /// <summary>

@@ -97,10 +97,9 @@ namespace TelneTra.Services
         }
 
         /// <summary>
-        /// async void: the caller cannot await completion, and the response is discarded. An
-        /// exception thrown after the first await is not returned to the caller.
+        /// The caller awaits completion, and an exception reaches it; the response is discarded.
         /// </summary>
-        public async void PostPaymentDeferral(PaymentDeferralRequest paymentDeferralRequest)
+        public async Task PostPaymentDeferral(PaymentDeferralRequest paymentDeferralRequest)
         {
             var url = Constants.PaymentDeferral;
             var bodyString = JsonConvert.SerializeObject(paymentDeferralRequest);
@@ -114,10 +113,9 @@ namespace TelneTra.Services
         }
 
         /// <summary>
-        /// async void, like PostPaymentDeferral: completion and response are invisible to the
-        /// caller.
+        /// Like PostPaymentDeferral, the caller awaits completion; the response is discarded.
         /// </summary>
-        public async void PostMinimumPaymentOffer(MinimumPaymentRequest minimumPaymentRequest)
+        public async Task PostMinimumPaymentOffer(MinimumPaymentRequest minimumPaymentRequest)
         {
             var url = Constants.MinimumPayment;
             var bodyString = JsonConvert.SerializeObject(minimumPaymentRequest);
@@ -127,7 +125,7 @@ namespace TelneTra.Services
         /// <summary>
         /// The contractAccount argument is unused; only the serialised request body is sent.
         /// </summary>
-        public async void QueueMinimumPayment(string contractAccount, MinPayPaymentRequest minPayPaymentRequest)
+        public async Task QueueMinimumPayment(string contractAccount, MinPayPaymentRequest minPayPaymentRequest)
         {
             var url = Constants.QueueMinimumPayment;
             var bodyString = JsonConvert.SerializeObject(minPayPaymentRequest);
@@ -152,9 +150,9 @@ namespace TelneTra.Services
         }
 
         /// <summary>
-        /// async void; the CreateInstallmentParent response is discarded.
+        /// The caller awaits completion; the CreateInstallmentParent response is discarded.
         /// </summary>
-        public async void CreateInstallments(SelectedInstallment selectedInstallment)
+        public async Task CreateInstallments(SelectedInstallment selectedInstallment)
         {
             var url = Constants.CreateInstallments;
             var bodyString = JsonConvert.SerializeObject(selectedInstallment);
