@@ -18,9 +18,9 @@ namespace TelneTra.Services
 
         public async Task<EmailProfile> CheckUnqiuenessByEmail(string email)
         {
-            // The email is placed in the query without encoding, so characters such as '+' reach
+            // The email is escaped for the query, so characters such as '+' reach
             // the server as written.
-            var url = Constants.EmailProfile + "?email=" + email;
+            var url = Constants.EmailProfile + "?email=" + Uri.EscapeDataString(email);
             return await HttpClientService.Client.GetItem<EmailProfile>(url);
         }
 
