@@ -18,9 +18,8 @@ namespace TelneTra.Templates
             var sender = ((LanlavikBanner)bindable);
             var type = (BannerType)newValue;
 
-            // The changed callback runs only when the value actually changes, so a banner left at
-            // the SuccessBanner default never gets here and shows no icon or accent colour until
-            // the type is set to something else.
+            // The changed callback runs only when the value actually changes, so the constructor
+            // calls it once to apply the SuccessBanner default icon and accent colour.
             switch (type)
             {
                 case BannerType.SuccessBanner:
@@ -57,7 +56,7 @@ namespace TelneTra.Templates
         {
             var sender = (LanlavikBanner)bindable;
 
-            var enteredText = newValue.ToString();
+            var enteredText = newValue?.ToString();
 
             sender.BannerText.Text = enteredText;
         }
@@ -100,6 +99,7 @@ namespace TelneTra.Templates
             // This creates the named elements, so it must run before any of the property callbacks
             // touch BannerIcon, BannerColor, BannerText or RightButton.
             InitializeComponent();
+            BannerTypePropertyChanged(this, BannerType, BannerType);
         }
     }
 }
