@@ -626,9 +626,9 @@ namespace TelneTra.ViewModels
         {
             try
             {
-                // The issue date is parsed with the current culture and sent as both start and end
+                // The issue date is parsed with the invariant culture and sent as both start and end
                 // of a single-day range.
-                var date = DateTime.Parse(invoiceItem.IssueDate).ToString("MM-dd-yyyy");
+                var date = DateTime.Parse(invoiceItem.IssueDate, CultureInfo.InvariantCulture).ToString("MM-dd-yyyy", CultureInfo.InvariantCulture);
                 BillPdfResponse response = await digitalBillService.GetBillPdfUrl(SelectedAccount.AccountInformation.ContractAccount, invoiceItem.InvoiceNumber, date, date);
                 if (response != null && !string.IsNullOrEmpty(response.URL))
                 {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using TelneTra.Models;
@@ -148,7 +149,7 @@ namespace TelneTra.ViewModels
                 // of the range, so the lookup spans exactly that one day. For example, "Mar 5,
                 // 2021" becomes "03-05-2021". An IssueDate that cannot be parsed throws and lands
                 // in the catch.
-                var date = DateTime.Parse(Invoice.IssueDate).ToString("MM-dd-yyyy");  
+                var date = DateTime.Parse(Invoice.IssueDate, CultureInfo.InvariantCulture).ToString("MM-dd-yyyy", CultureInfo.InvariantCulture);  
                 BillPdfResponse billPdfResponse = await _digitalBillService.GetBillPdfUrl(SelectedAccount.AccountInformation.ContractAccount, Invoice.InvoiceNumber, date, date);
                 // A null response or an empty URL hides the button, so DownloadPDF is only
                 // reachable with a non-empty address.
