@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -156,15 +157,15 @@ namespace TelneTra.ViewModels
 
                 }
             }
+
+            // The history loads once JalsariaBillHistoryList has been set.
+            await GetBillHistory();
         }
 
         public BillHistoryViewModel(IDigitalBillService digitalBillService, IPaymentService paymentService)
         {
             _digitalBillService = digitalBillService;
             _paymentService = paymentService;
-            // Called without waiting, so the history loads in the background and can run before
-            // InitializeAsync has set JalsariaBillHistoryList.
-            GetBillHistory();
             LanlavikMessenger.Subscribe<RefreshBillHistoryMessage>(this, RefreshBillHistory);
         }
 
@@ -186,14 +187,14 @@ namespace TelneTra.ViewModels
                     var invoiceItems = invoicesList.Invoices;
                     // Invoices are sorted newest first, so index 0 is the latest. An empty list
                     // would throw at the next step and end up in the catch.
-                    invoiceItems = invoiceItems.OrderByDescending(x => DateTime.Parse(x.IssueDate)).ToList();
+                    invoiceItems = invoiceItems.OrderByDescending(x => DateTime.Parse(x.IssueDate, CultureInfo.InvariantCulture)).ToList();
 
                     // Remove latest invoice 
                     var latestInvoice = invoiceItems[0];
                     // An invoice issued today or yesterday is held back. For example, one issued
                     // Jan 9 is hidden on Jan 9 and Jan 10 and shown from Jan 11, when it is
                     // flagged as the latest.
-                    if (Convert.ToDateTime(latestInvoice.IssueDate).AddDays(1).Date >= DateTime.Now.Date)
+                    if (Convert.ToDateTime(latestInvoice.IssueDate, CultureInfo.InvariantCulture).AddDays(1).Date >= DateTime.Now.Date)
                     {
                         invoiceItems.Remove(latestInvoice);
                     }
