@@ -176,6 +176,22 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
+        // B-01: once the past-due part is paid, the summary shows the rest as due and no past-due balance.
+        [Fact]
+        public async Task PayingThePastDuePartLeavesNoPastDueBalance()
+        {
+            using var phone = await SignedIn("bob.smith", "Telnetra2!");
+            var (page, bill) = await BillSummary(phone);
+            Assert.Contains("Past due balance", Texts(page));
+            await PayOnTheSecurePage(phone, "pp2201", (string)(await AccountAsync("3000000202"))["pastDue"]);
+
+            await Summary(phone);
+            Assert.Equal("0.00", (string)(await AccountAsync("3000000202"))["pastDue"]);
+            Assert.Equal("Total amount due", bill.AmountDueText);
+            Assert.DoesNotContain("Past due balance", Texts(page));
+            Assert.Empty(phone.Crashes);
+        }
+
         // B-02, B-03, B-08, B-09: "View my bill" opens the latest bill: its amount, due date, period and electricity charges worked out
         // from the usage, with no alerts; the electricity charges page lists each rate period and the taxes, with help on the taxes;
         // "Avoid late fees" gives 1.5% of the charges (the bill has no late-fee message); the legal information and the FAQs open in the browser.

@@ -1037,10 +1037,7 @@ namespace TelneTra.ViewModels
 							var pastDue = 0.0;
 							double.TryParse(paymentInfoResponse.PaymentInfo.PastDueAmount, out pastDue);
 
-							if (pastDue > 0)
-							{
-								IsPastDueAmountVisible = true;
-							}
+							IsPastDueAmountVisible = pastDue > 0;
 						}
 					}
 				}
@@ -1118,11 +1115,11 @@ namespace TelneTra.ViewModels
 				if (billResponse != null && billResponse.Invoices != null && billResponse.Invoices.Count > 0)
 				{
 					var listInvoices = billResponse.Invoices;
-					// Invoices are ordered newest first by IssueDate; DateTime.Parse uses the
-					// current culture, and an unparsable date throws into the catch, which marks
+					// Invoices are ordered newest first by IssueDate; DateTime.Parse reads it in the
+					// invariant culture, and an unparsable date throws into the catch, which marks
 					// invoices as unavailable.
 					var bill = listInvoices.OrderByDescending(x => {
-						return DateTime.Parse(x.IssueDate);
+						return DateTime.Parse(x.IssueDate, CultureInfo.InvariantCulture);
 					});
 					var billList = bill.ToList();
 					AreInvoicesAvailable = true;
@@ -1169,15 +1166,15 @@ namespace TelneTra.ViewModels
 					// link only shows when it is not shown as a digital bill and its invoice
 					// number appears in the bill history; otherwise IsDownloadPDFVisible keeps its
 					// earlier value.
-					if (Convert.ToDateTime(latestInvoice.IssueDate).AddDays(1).Date >= DateTime.Now.Date)
+					if (Convert.ToDateTime(latestInvoice.IssueDate, CultureInfo.InvariantCulture).AddDays(1).Date >= DateTime.Now.Date)
 					{
 						IsDownloadPDFVisible = false;
 					}
-					else if (ShowDigitalBill == true && Convert.ToDateTime(latestInvoice.IssueDate).AddDays(1).Date < DateTime.Now.Date)
+					else if (ShowDigitalBill == true && Convert.ToDateTime(latestInvoice.IssueDate, CultureInfo.InvariantCulture).AddDays(1).Date < DateTime.Now.Date)
 					{
 						IsDownloadPDFVisible = false;
 					}
-					else if (JalsariaBillHistoryList.Bills.Any(x => x.DocumentNumber == latestInvoice.InvoiceNumber))
+					else if (JalsariaBillHistoryList?.Bills != null && JalsariaBillHistoryList.Bills.Any(x => x.DocumentNumber == latestInvoice.InvoiceNumber))
 					{
 						IsDownloadPDFVisible = true;
 					}
