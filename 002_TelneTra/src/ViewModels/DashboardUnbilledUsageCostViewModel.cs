@@ -388,11 +388,16 @@ namespace TelneTra.ViewModels
 
         /// <summary>
         /// async void: an exception here is not returned to the command. RateResponse is null until
-        /// a summary load has reached the service call.
+        /// a summary load has reached the service call; a tap before then does nothing.
         /// </summary>
         private async void NavigateTRateInfo()
         {
             GoogleAnalytics.Current.Tracker.SendEvent("Usage", "User clicked on dashboard rate info");
+
+            if (RateResponse == null)
+            {
+                return;
+            }
 
             // A category containing RT01 or RT02 goes to the time-of-day rate screen. Any other
             // category goes to the fixed rate screen.
