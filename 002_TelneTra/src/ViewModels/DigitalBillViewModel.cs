@@ -453,7 +453,7 @@ namespace TelneTra.ViewModels
                 // MMDDYY, and the day count comes from the invoice as is.
                 BillingPeriod = ConversionHelpers.ConvertDateFormatFrom_MMDDYY_To_MMM_DD_YYYY(billPeriod.CompareBills.CurrentBillPeriodFromDate) + " - " + ConversionHelpers.ConvertDateFormatFrom_MMDDYY_To_MMM_DD_YYYY(billPeriod.CompareBills.CurrentBillPeriodToDate) + " (" + billPeriod.CompareBills.CurrentBillPeriodDays + " days)";
                 // Only the first meter read's number is shown.
-                MeterNumber = billPeriod.ElectrictyCharges.MeterReads.FirstOrDefault().MeterNumber;
+                MeterNumber = billPeriod.ElectrictyCharges.MeterReads.FirstOrDefault()?.MeterNumber;
                 LoadAlerts(billPeriod);
             }
         }
