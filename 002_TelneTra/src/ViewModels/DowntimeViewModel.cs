@@ -105,14 +105,15 @@ namespace TelneTra.ViewModels
             if (navigationData is OutageBannerInfo)
             {
                 OutageBannerInfo = (OutageBannerInfo)navigationData;
-                SetProperties(OutageBannerInfo);
-                // IsBusy is cleared only when a model arrives. The generic-message branch leaves
+                // IsBusy is cleared before the dates are parsed, so a parse failure doesn't leave
                 // it true.
                 IsBusy = false;
+                SetProperties(OutageBannerInfo);
             }
             else
             {
                 // If we passed a null model we just want to show a generic failure msg
+                IsBusy = false;
                 IsDowntimeActive = true;
                 CurrentTime = DateTime.Now.ToString();
                 IsGenericMessageVisible = true;
@@ -134,7 +135,10 @@ namespace TelneTra.ViewModels
                 if (outageInfo != null)
                 {
                     if(outageInfo.IsDowntimeActive)
+                    {
                         SetProperties(outageInfo);
+                        IsGenericMessageVisible = false;
+                    }
                     else
                     {
                         if(App.IsUserLoggedIn)
