@@ -151,11 +151,12 @@ namespace TelneTra.ViewModels
                     ToolTipText = item.ToolTipType,
                     CommandType = ToolTipHelpCommand
                 });
-                // Sums the raw ExtendedAmount string, not the formatted Amount. decimal.Parse
-                // throws on an empty or non-numeric value, so one bad row stops the screen from
-                // loading. Example: "12.50" + "3.25" gives a UsageTotal of 15.75 before
-                // formatting.
-                usageTotal = usageTotal + decimal.Parse(item.ExtendedAmount);
+                // Sums the raw ExtendedAmount string, not the formatted Amount. A row whose
+                // value is empty or non-numeric adds nothing to the total. Example: "12.50" +
+                // "3.25" gives a UsageTotal of 15.75 before formatting.
+                decimal usageAmount;
+                if (decimal.TryParse(item.ExtendedAmount, out usageAmount))
+                    usageTotal = usageTotal + usageAmount;
             }
 
             foreach (var item in electricityCharges.TaxesFeesCreditsDetails)
@@ -169,8 +170,8 @@ namespace TelneTra.ViewModels
                     CommandType = ToolTipHelpCommand
                 });
 
-                // Same rule as the usage rows. A credit such as "-2.00" lowers TaxTotal because
-                // the amounts are summed with their signs.
+                // Sums the raw ExtendedAmount with decimal.Parse. A credit such as "-2.00" lowers
+                // TaxTotal because the amounts are summed with their signs.
                 chargesTotal = chargesTotal + decimal.Parse(item.ExtendedAmount);
             }
 
