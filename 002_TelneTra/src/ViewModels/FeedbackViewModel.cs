@@ -80,10 +80,11 @@ namespace TelneTra.ViewModels
             }
 
             IsBusy = true;
+            bool sent = false;
             try
             {
-                // Rating must be set by the view before submitting, or this throws into the empty
-                // catch and nothing is sent.
+                // Rating must be set by the view before submitting, or this throws into the
+                // catch below and nothing is sent.
                 var rating = Rating.Value.ToString();
                 var deviceType = DeviceHelper.DeviceType;
                 var strFeedback = Feedback + " - " + rating + " Star Rating";
@@ -114,16 +115,23 @@ namespace TelneTra.ViewModels
                     sender = "Anonymous";
                     email = "Anonymous@utility.example";
                 }
-                // Any failure here is swallowed, so the thank-you alert and navigation below
-                // always follow, even if no e-mail went out.
+                // The thank-you alert and navigation below follow only once the e-mail went out.
                 await _feedbackService.SendFeedbackEmail(sender, email, strFeedback);
+                sent = true;
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                Crashes.TrackError(ex);
+            }
             finally
             {
                 // The loader is hidden before the alert so the overlay does not cover the dialog.
                 HideLoader();
+            }
+            if (!sent)
+            {
+                await dialogService.ShowAlertAsync("System unavailable", "We’re sorry. Our system isn't available right now. Please try again later.", "Close");
+                return;
             }
             await dialogService.ShowAlertAsync("Thanks for your feedback", "We update the app regularly to improve your experience.", "Ok");
             if (App.IsUserLoggedIn)
