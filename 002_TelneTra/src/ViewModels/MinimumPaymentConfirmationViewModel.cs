@@ -122,20 +122,20 @@ namespace TelneTra.ViewModels
                 var minPayRequest = new MinPayPaymentRequest();
                 minPayRequest.ContractAccount = SelectedAccount.AccountInformation.ContractAccount;
                 minPayRequest.MinimumPaymentAmount = SelectedMinimumPayment.MinimumPaymentAmount.ToString();
-                // ToShortDateString follows the current culture, but the parse expects MM/dd/yyyy;
-                // under another culture it yields an empty DueDate. Example: 3/5/2024 fails the
-                // exact two-digit pattern too, since it needs 03/05/2024.
-                minPayRequest.DueDate = ChangeDateFormatForBackend(SelectedMinimumPayment.DueDate.ToShortDateString());
+                // The date is written as MM/dd/yyyy with the invariant culture, e.g. 03/05/2024,
+                // matching the exact pattern the parse expects.
+                minPayRequest.DueDate = ChangeDateFormatForBackend(SelectedMinimumPayment.DueDate.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
                 minPayRequest.OptionalPaymentText = "MinimumPayment";
                 minPayRequest.CustomerConfirmationMessage = string.Empty;
 
-                // Not awaited, so BasePayNow runs straight after the call is started.
-                _paymentService.QueueMinimumPayment(SelectedAccount.AccountInformation.ContractAccount, minPayRequest);
+                // Awaited, so BasePayNow runs only after the payment has been queued.
+                await _paymentService.QueueMinimumPayment(SelectedAccount.AccountInformation.ContractAccount, minPayRequest);
             }
 
             catch (Exception ex)
             {
                 await SignInIfTokenExpired();
+                return;
             }
 
             BasePayNow();
