@@ -195,9 +195,9 @@ namespace TelneTra.ViewModels
                         DunningLevel = SelectedAccount.DunningInformation.DunningLevel,
                     };
 
-                    // Not awaited, so the analytics event and navigation go ahead before the post
+                    // Awaited, so the analytics event and navigation go ahead only after the post
                     // completes.
-                    _paymentService.PostMinimumPaymentOffer(request);
+                    await _paymentService.PostMinimumPaymentOffer(request);
 
                     GoogleAnalytics.Current.Tracker.SendEvent("Payment Arrangements", "User enrolled in minimum payment");
                     IsBannerVisible = false;
@@ -227,7 +227,7 @@ namespace TelneTra.ViewModels
             DateTime returnDate;
             if (DateTime.TryParseExact(dateString, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out returnDate))
             {
-                return returnDate.ToString("MMM dd, yyyy");
+                return returnDate.ToString("MMM dd, yyyy", CultureInfo.InvariantCulture);
             }
             return string.Empty;
         }
@@ -244,12 +244,12 @@ namespace TelneTra.ViewModels
 
 
         /// <summary>
-        /// Parses with the current culture; it throws on empty text, and the catch then sends it to
+        /// Parses with the invariant culture; it throws on empty text, and the catch then sends it to
         /// the token check.
         /// </summary>
         private DateTime GetDateFromString(string dateString)
         {
-            return DateTime.Parse(dateString);
+            return DateTime.Parse(dateString, CultureInfo.InvariantCulture);
         }
 
         /// <summary>
