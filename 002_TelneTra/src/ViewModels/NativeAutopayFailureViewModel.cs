@@ -322,8 +322,8 @@ namespace TelneTra.ViewModels
         /// </summary>
         public async void GoToPaymentDetails()
         {
-            GetAutoPaymentDetails();
-            await navigationService.NavigateToAsync<NativeAutopaySetupViewModel>();
+            var paymentDetails = GetAutoPaymentDetails();
+            await navigationService.NavigateToAsync<NativeAutopaySetupViewModel>(paymentDetails);
         }
 
         /// <summary>
@@ -332,8 +332,8 @@ namespace TelneTra.ViewModels
         /// </summary>
         public async void GoToAutopaySetup()
         {
-            GetAutoPaymentDetails();
-            await navigationService.NavigateToAsync<NativeAutopaySetupViewModel>();
+            var paymentDetails = GetAutoPaymentDetails();
+            await navigationService.NavigateToAsync<NativeAutopaySetupViewModel>(paymentDetails);
         }
 
         /// <summary>
