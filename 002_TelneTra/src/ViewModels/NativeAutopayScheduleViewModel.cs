@@ -220,22 +220,22 @@ namespace TelneTra.ViewModels
                 EditAutoPay = model.EditAutoPay;
                 SetupAutoPay = model.SetupAutoPay;
                 // Comparison is case-insensitive against the enum member names. A null
-                // AutoPaySchedule throws on ToUpper.
-                if (AutoPaySchedule.ToUpper() == AutopayScheduleDay.billarrives.ToString().ToUpper())
+                // AutoPaySchedule matches none of them.
+                if (AutoPaySchedule?.ToUpper() == AutopayScheduleDay.billarrives.ToString().ToUpper())
                 {
                     IsIssueDateSelected = true;
                     IsDueDateSelected = false;
                     IsDaysBeforeDueDateSelected = false;
                     ShowDayOptions = false;
                 }
-                else if (AutoPaySchedule.ToUpper() == AutopayScheduleDay.onduedate.ToString().ToUpper())
+                else if (AutoPaySchedule?.ToUpper() == AutopayScheduleDay.onduedate.ToString().ToUpper())
                 {
                     IsIssueDateSelected = false;
                     IsDueDateSelected = true;
                     IsDaysBeforeDueDateSelected = false;
                     ShowDayOptions = false;
                 }
-                else if (AutoPaySchedule.ToUpper() == AutopayScheduleDay.beforeduedate.ToString().ToUpper())
+                else if (AutoPaySchedule?.ToUpper() == AutopayScheduleDay.beforeduedate.ToString().ToUpper())
                 {
                     IsIssueDateSelected = false;
                     IsDueDateSelected = false;
