@@ -8,6 +8,7 @@ using TelneTra.Models;
 using TelneTra.Services;
 using Xamarin.Forms;
 using System.Windows.Input;
+using System.Globalization;
 
 namespace TelneTra.ViewModels
 {
@@ -95,13 +96,19 @@ namespace TelneTra.ViewModels
             if (invoiceList != null && invoiceList.Invoices != null && invoiceList.Invoices.Count > 0)
             {
                 // Bills whose amount contains "-" are dropped as credits. The ordering compares
-                // the amount text, not its number, so "99.00" sorts above "150.00".
-                var invoice = invoiceList.Invoices.Where(x => !x.TotalAmountDue.Contains("-")).ToList().OrderByDescending(x=>x.TotalAmountDue).FirstOrDefault();
+                // the amount as a number, so "150.00" sorts above "99.00".
+                var invoice = invoiceList.Invoices.Where(x => !x.TotalAmountDue.Contains("-")).ToList().OrderByDescending(x=>ParseAmount(x.TotalAmountDue)).FirstOrDefault();
                 if (invoice != null)
                 {
                     HighestPastBillText = "Your highest past bill was " + invoice.FormattedTotalAmountDue;
                 }
             }
+        }
+
+        private static decimal ParseAmount(string amount)
+        {
+            decimal parsed;
+            return decimal.TryParse(amount, NumberStyles.Any, CultureInfo.InvariantCulture, out parsed) ? parsed : 0m;
         }
 
         public ICommand SetAutopayAmountCommand => new Command(() => SetAutopayAmount());
