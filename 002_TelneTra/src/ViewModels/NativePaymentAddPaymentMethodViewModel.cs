@@ -108,9 +108,8 @@ namespace TelneTra.ViewModels
 
         void ParsePaymentMethodUri(string uri)
         {
-            // The whole URI is parsed, not just its query, so a key placed first after "?" comes
-            // back with the path glued to its name.
-            NameValueCollection queryparams = HttpUtility.ParseQueryString(uri);
+            // Only the part after "?" is parsed, so the first key comes back under its own name.
+            NameValueCollection queryparams = HttpUtility.ParseQueryString(uri.Substring(uri.IndexOf('?') + 1));
             // Keeps the last four characters of the masked account, e.g. "XXXX1234" gives "Visa
             // ending in 1234 was saved."; a value shorter than four characters throws.
             Message = queryparams["PaymentType"] + " ending in " + queryparams["PaymentAccountMasked"].Substring(queryparams["PaymentAccountMasked"].Length - 4) +" was saved.";

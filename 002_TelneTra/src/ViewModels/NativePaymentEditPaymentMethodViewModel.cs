@@ -159,7 +159,7 @@ namespace TelneTra.ViewModels
         /// </summary>
         private void ParsePaymentMethodUri(string uri)
         {
-            var x = HttpUtility.ParseQueryString(uri);
+            var x = HttpUtility.ParseQueryString(uri.Substring(uri.IndexOf('?') + 1));
             if (x["PaymentMethod"] == "CC")
             {
 
