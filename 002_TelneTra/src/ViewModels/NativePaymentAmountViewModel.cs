@@ -331,9 +331,9 @@ namespace TelneTra.ViewModels
         {
             GoogleAnalytics.Current.Tracker.SendEvent("Payment Amount", "User changed payment amount");
             var amount = PaymentAmountDouble;
-            // Throws if TotalAmountDue is null or not a currency string, because Parse is used
-            // here rather than TryParse.
-            var totalAmountDue = double.Parse(TotalAmountDue, NumberStyles.Currency);
+            // Gives 0 if TotalAmountDue is null or not a dollar currency string, so any amount
+            // then asks for confirmation.
+            double.TryParse(TotalAmountDue, NumberStyles.Currency, new CultureInfo("en-US"), out var totalAmountDue);
             // An amount of exactly 1.00 is rejected, so the smallest accepted amount is just above
             // one dollar.
             if (amount <= 1)
