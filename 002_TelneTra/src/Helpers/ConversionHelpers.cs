@@ -34,20 +34,20 @@ namespace TelneTra.Helpers
         public static string ConvertDateFormatFrom_M_D_YYYY_HH_MM_SS_TT_To_MMM_DD_YYYY(string dateString)
         {
             var result = DateTime.TryParseExact(dateString, "M/d/yyyy h:mm:ss tt", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime);
-            return result ? dateTime.ToString("MMM dd, yyyy") : string.Empty;
+            return result ? dateTime.ToString("MMM dd, yyyy", CultureInfo.InvariantCulture) : string.Empty;
         }
 
         public static string ConvertDateFormatFrom_MMDDYY_To_MMM_DD_YYYY(string dateString)
         {
             // A two-digit year resolves through the invariant calendar's two-digit-year cutoff.
             var result = DateTime.TryParseExact(dateString, "MM/dd/yy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime);
-            return result ? dateTime.ToString("MMM dd, yyyy") : string.Empty;
+            return result ? dateTime.ToString("MMM dd, yyyy", CultureInfo.InvariantCulture) : string.Empty;
         }
 
         public static string ConvertDateFormatFrom_MMDDYYYY_To_MMM_DD_YYYY(string dateString)
         {
             var result = DateTime.TryParseExact(dateString, "MM/dd/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime);
-            return result ? dateTime.ToString("MMM dd, yyyy") : string.Empty;
+            return result ? dateTime.ToString("MMM dd, yyyy", CultureInfo.InvariantCulture) : string.Empty;
         }
 
         public static string ConvertDateFormatFrom_MMDDYYYY_To_YYYY_MM_DD(string dateString)
@@ -59,19 +59,19 @@ namespace TelneTra.Helpers
         public static string ConvertDateFormatFrom_YYYY_MM_DD_To_MMM_DD_YYYY(string dateString)
         {
             var result = DateTime.TryParseExact(dateString, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime);
-            return result ? dateTime.ToString("MMM dd, yyyy") : string.Empty;
+            return result ? dateTime.ToString("MMM dd, yyyy", CultureInfo.InvariantCulture) : string.Empty;
         }
 
         public static string ConvertDateFormatFrom_YYYY_MM_DD_To_MMDDYY(this string dateString)
         {
             var result = DateTime.TryParseExact(dateString, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime);
-            return result ? dateTime.ToString("MM/dd/yy") : string.Empty;
+            return result ? dateTime.ToString("MM/dd/yy", CultureInfo.InvariantCulture) : string.Empty;
         }
 
         public static string ConvertDateFormatFrom_YYYY_MM_DD_To_MMDDYYYY(string dateString)
         {
             var result = DateTime.TryParseExact(dateString, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime);
-            return result ? dateTime.ToString("MM/dd/yyyy") : string.Empty;
+            return result ? dateTime.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture) : string.Empty;
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using TelneTra.Models;
 using TelneTra.Helpers;
 using System.Linq;
+using System.Globalization;
 
 namespace TelneTra.ViewModels
 {
@@ -582,7 +583,7 @@ namespace TelneTra.ViewModels
             var request = new PaymentRequest();
             // The payment date is today on the device clock, reformatted from MM/dd/yyyy to the
             // service's year-month-day form.
-            string laDateStr = ConversionHelpers.ConvertDateFormatFrom_MMDDYYYY_To_YYYY_MM_DD(DateTime.Now.ToString("MM/dd/yyyy"));
+            string laDateStr = ConversionHelpers.ConvertDateFormatFrom_MMDDYYYY_To_YYYY_MM_DD(DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
             request.PaymentProfileId = PaymentProfileId;
             request.PaymentType = AccountType;
             request.ContractAccount = SelectedAccount.AccountInformation.ContractAccount;
@@ -596,7 +597,7 @@ namespace TelneTra.ViewModels
             // accepting the comma.
             decimal paymentAmountText = string.IsNullOrEmpty(TotalAmountDue) ? decimal.Zero : decimal.Parse(TotalAmountDue.Replace("$", ""));
             autoPayResult.PaymentAmount = "$" + paymentAmountText.ToString("0.00");
-            autoPayResult.PaymentDate = ConversionHelpers.ConvertDateFormatFrom_MMDDYYYY_To_MMM_DD_YYYY(DateTime.Now.ToString("MM/dd/yyyy"));
+            autoPayResult.PaymentDate = ConversionHelpers.ConvertDateFormatFrom_MMDDYYYY_To_MMM_DD_YYYY(DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
             autoPayResult.ConfirmationNumber = paymentResponse.ConfirmationCode;
             return autoPayResult;
         }

@@ -316,7 +316,7 @@ namespace TelneTra.ViewModels
             DateTime sDate = e.Calendar.SelectedDate ?? DateTime.Now;
             // This goes through an "MM/dd/yyyy" string that the two helpers below parse again.
             // Both must use the same pattern, or they return empty strings.
-            string frenchDate = sDate.Date.ToString("MM/dd/yyyy");
+            string frenchDate = sDate.Date.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
             PaymentDateText = ChangeDateFormatForView(frenchDate); // For showing the date on the Native Payment Date screen.            
             // PaymentDate must stay in "MMM dd, yyyy" form, because ChangeDateFormatForThisPage
             // and GetMaxDate parse that form when the screen opens again.
@@ -354,7 +354,7 @@ namespace TelneTra.ViewModels
         private string ChangeDateFormatForBackend(string dateString)
         {
             if (DateTime.TryParseExact(dateString, "MM/dd/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime dateTime))
-                return dateTime.ToString("MMM dd, yyyy");
+                return dateTime.ToString("MMM dd, yyyy", CultureInfo.InvariantCulture);
             else
                 return string.Empty;
         }

@@ -3,6 +3,7 @@ using TelneTra.Helpers;
 using TelneTra.Models;
 using TelneTra.Services;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -405,7 +406,7 @@ namespace TelneTra.ViewModels
                 // Only bank (ACH) payments keep a chosen date. Any other method type, including an
                 // empty one, is forced back to today's date in the MMM DD YYYY display form, which
                 // matches SetAutoPayText turning off date changes for cards.
-                if (AccountType != "ACH") PaymentDate = ConversionHelpers.ConvertDateFormatFrom_MMDDYY_To_MMM_DD_YYYY(DateTime.Now.ToString("MM/dd/yy"));
+                if (AccountType != "ACH") PaymentDate = ConversionHelpers.ConvertDateFormatFrom_MMDDYY_To_MMM_DD_YYYY(DateTime.Now.ToString("MM/dd/yy", CultureInfo.InvariantCulture));
                 SetAutoPayText();
                 // Runs last so the button state reflects the restored amount and payment method.
                 ManageButtonDisableState();
@@ -448,7 +449,7 @@ namespace TelneTra.ViewModels
                 HasPaymentMethods = true;
             // Same rule as in InitializeAsync: a switch to a non-ACH method resets the date to
             // today.
-            if (AccountType != "ACH") PaymentDate = ConversionHelpers.ConvertDateFormatFrom_MMDDYY_To_MMM_DD_YYYY(DateTime.Now.ToString("MM/dd/yy"));
+            if (AccountType != "ACH") PaymentDate = ConversionHelpers.ConvertDateFormatFrom_MMDDYY_To_MMM_DD_YYYY(DateTime.Now.ToString("MM/dd/yy", CultureInfo.InvariantCulture));
             SetAutoPayText();
         }
         /// <summary>
@@ -575,7 +576,7 @@ namespace TelneTra.ViewModels
                     // New payments always default to today, whatever the method type.
                     if (LoadModel)
                     {
-                        PaymentDate = ConversionHelpers.ConvertDateFormatFrom_MMDDYY_To_MMM_DD_YYYY(DateTime.Now.ToString("MM/dd/yy"));
+                        PaymentDate = ConversionHelpers.ConvertDateFormatFrom_MMDDYY_To_MMM_DD_YYYY(DateTime.Now.ToString("MM/dd/yy", CultureInfo.InvariantCulture));
                         AutoPayEnrolled = false;
                         EditingScheduledPayment = false;
                     }
