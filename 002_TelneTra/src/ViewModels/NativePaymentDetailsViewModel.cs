@@ -724,13 +724,20 @@ namespace TelneTra.ViewModels
                     nativePayResult = await PostBillPay(nativePayResult);
                     // After a plain payment, the auto pay status is read again from the service so
                     // the confirmation shows the account's actual enrollment. If this call fails
-                    // after the payment posted, the generic alert appears and no confirmation
-                    // screen is shown.
-                    var autoPayResponse = await _paymentService.GetPaymentStatus(Username, SelectedAccount.AccountInformation.ContractAccount, AuthenticationProvider);
+                    // after the payment posted, the screen's last known status is used and the
+                    // confirmation screen is still shown.
+                    try
+                    {
+                        var autoPayResponse = await _paymentService.GetPaymentStatus(Username, SelectedAccount.AccountInformation.ContractAccount, AuthenticationProvider);
 
-                    var hasRecurringPayment = Convert.ToBoolean(autoPayResponse.HasRecurringPayment) ? true : false;
+                        var hasRecurringPayment = Convert.ToBoolean(autoPayResponse.HasRecurringPayment) ? true : false;
 
-                    nativePayResult.AutoPayEnrolled = hasRecurringPayment;
+                        nativePayResult.AutoPayEnrolled = hasRecurringPayment;
+                    }
+                    catch (Exception)
+                    {
+                        nativePayResult.AutoPayEnrolled = AutoPayEnrolled;
+                    }
 
                     await navigationService.NavigateToAsync<NativePaymentConfirmationViewModel>(nativePayResult);
                 }
