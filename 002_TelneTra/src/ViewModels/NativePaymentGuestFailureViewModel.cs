@@ -175,9 +175,16 @@ namespace TelneTra.ViewModels
         /// </summary>
         private async void PaymentDetails()
         {
-            var token2 = await _paymentService.CreateUnauthSession(ContractAccount);
-            Token2 = token2.SessionGuid;
-            await navigationService.NavigateToAsync<PaymentUnauthenticatedViewModel>(this);
+            try
+            {
+                var token2 = await _paymentService.CreateUnauthSession(ContractAccount);
+                Token2 = token2.SessionGuid;
+                await navigationService.NavigateToAsync<PaymentUnauthenticatedViewModel>(this);
+            }
+            catch (Exception)
+            {
+                await dialogService.ShowAlertAsync("System unavailable", "We’re sorry. Our system isn't available right now. Please try again later.", "Close");
+            }
         }
     }
 }
