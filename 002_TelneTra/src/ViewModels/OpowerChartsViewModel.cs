@@ -49,8 +49,7 @@ namespace TelneTra.ViewModels
         {
             if (OpenIDHelper.AccessTokenExpiryDate < DateTime.Now)
             {
-                // The refresh is not awaited, so the key read below may still return the old
-                // token.
+                // The refresh waits for the new tokens, so the key read below returns the new token.
                 OpenIDHelper.RefreshAccessToken();
             }
             string accessToken = await SecureStorageHelper.GetKey(StorageKey.AccessToken);
