@@ -59,13 +59,15 @@ namespace TelneTra.ViewModels
                 SendEmailCommand.ChangeCanExecute();
             }
         }
+        private Command _sendEmailCommand;
+
         /// <summary>
-        /// A new Command is built on each read, so ChangeCanExecute reaches only the instance the
+        /// The Command is built once and reused, so ChangeCanExecute reaches the instance the
         /// view took when it bound.
         /// </summary>
-        public Command SendEmailCommand => new Command(
+        public Command SendEmailCommand => _sendEmailCommand ?? (_sendEmailCommand = new Command(
             async () => await SendEmailButtonClick(),
-            () => !IsBusy);
+            () => !IsBusy));
 
         public ICommand CancelCommand => new Command(() => CancelButtonClick());
 
@@ -89,6 +91,9 @@ namespace TelneTra.ViewModels
                 }
                 catch
                 {
+                    await Application.Current.MainPage.DisplayAlert("", "We are unable to complete your request at this time. Please check your internet connection and try again later.", "OK");
+                    IsBusy = false;
+                    return;
                 }
 
                 await navigationService.NavigateToAsync<PasswordRecoveryConfirmationViewModel>(EmailAddress.Value);
