@@ -143,7 +143,12 @@ namespace TelneTra.ViewModels
                 {
                     var history = await GetInstallmentsHistory();
                     // GetInstallmentsHistory returns null when no plan is in progress or the call
-                    // fails, so history may be null here; the catch below then swallows the error.
+                    // fails, so history may be null here; the user is then told it is unavailable.
+                    if (history == null)
+                    {
+                        await Application.Current.MainPage.DisplayAlert("Payment Installments", "Installment history is not available right now. Please try again later.", "OK");
+                        return;
+                    }
                     if (history.LatestPaidInstallment != null && !String.IsNullOrEmpty(history.LatestPaidInstallment.InstallmentAmount))
                     {                       
                         await navigationService.NavigateToAsync<PaymentInstallmentsCurrentHistoryViewModel>(history);
@@ -248,7 +253,7 @@ namespace TelneTra.ViewModels
                 paidInstallmentsList.Add(new Installment
                 {
                     Index = int.Parse(paidInstallment.Number),
-                    InstallmentAmount = $"${paidInstallment.Unpaid}",
+                    InstallmentAmount = $"${paidInstallment.Amount}",
                     DueDate = $"{paidInstallment.DueDate.ConvertDateFormatFrom_YYYY_MM_DD_To_MMDDYY()}"
                 });
             }
