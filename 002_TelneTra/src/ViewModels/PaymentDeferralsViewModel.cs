@@ -111,14 +111,26 @@ namespace TelneTra.ViewModels
         /// </summary>
         private async Task LoadViewModel()
         {
-            PaymentDeferralResponse paymentDeferralResponse = await _paymentService.GetPaymentDeferral(SelectedAccount.AccountInformation.ContractAccount);
-            if (paymentDeferralResponse != null)
+            try
             {
-                DeferralAmount = paymentDeferralResponse.DeferralAmount;
-                DeferralDate = paymentDeferralResponse.DeferralDate;
-                // For example, a DeferralAmount of "45.10" shows as "$45.10".
-                DeferralAmountText = "$" + DeferralAmount;
-                DeferralDateText = ConversionHelpers.ConvertDateFormatFrom_YYYY_MM_DD_To_MMDDYYYY(DeferralDate);
+                PaymentDeferralResponse paymentDeferralResponse = await _paymentService.GetPaymentDeferral(SelectedAccount.AccountInformation.ContractAccount);
+                if (paymentDeferralResponse != null)
+                {
+                    DeferralAmount = paymentDeferralResponse.DeferralAmount;
+                    DeferralDate = paymentDeferralResponse.DeferralDate;
+                    // For example, a DeferralAmount of "45.10" shows as "$45.10".
+                    DeferralAmountText = "$" + DeferralAmount;
+                    DeferralDateText = ConversionHelpers.ConvertDateFormatFrom_YYYY_MM_DD_To_MMDDYYYY(DeferralDate);
+                }
+            }
+            catch (Exception)
+            {
+                GoogleAnalytics.Current.Tracker.SendEvent("Payment deferrals", "User had a problem loading payment deferrals.");
+                Page mainPage = Application.Current?.MainPage;
+                if (mainPage != null)
+                {
+                    await mainPage.DisplayAlert("Payment deferrals", "Payment deferral details could not be loaded. Please try again later.", "OK");
+                }
             }
         }
 
@@ -147,15 +159,16 @@ namespace TelneTra.ViewModels
                     paymentDeferralRequest.FirstName = userProfileInfo.FirstName;
                 }
 
-                // The post is not awaited, so navigation to the confirmation page happens whether
-                // or not the post succeeds. Its failures never reach the catch below.
-                _paymentService.PostPaymentDeferral(paymentDeferralRequest);
+                // The post is awaited, so navigation to the confirmation page happens only
+                // when the post succeeds. Its failures reach the catch below.
+                await _paymentService.PostPaymentDeferral(paymentDeferralRequest);
 
                 await navigationService.NavigateToAsync<PaymentDeferralsConfirmationViewModel>();
             }
             catch (Exception)
             {
                 GoogleAnalytics.Current.Tracker.SendEvent("Payment deferrals", "User had a problem enrolling in payment deferrals.");
+                await Application.Current.MainPage.DisplayAlert("Payment deferrals", "Payment deferral enrollment could not be completed. Please try again later.", "OK");
             }
 
             IsBusy = false;
