@@ -125,6 +125,21 @@ namespace TelneTra.Tests
             Assert.Equal(detail.Installments.Select(x => x.InstallmentAmount), Arr(plan, "items").Select(x => "$" + x["amount"]));
         }
 
+        // PA-04: while a plan is in progress the gateway refuses a second one: the app says so and shows no confirmation.
+        [Fact]
+        public async Task ASecondInstallmentPlanIsRefusedWithAMessage()
+        {
+            using var phone = await SignedIn();
+            await SetUpPlan(phone, 3);
+            var (_, detail) = await OpenPlan(phone, 2);
+
+            await phone.Run(() => detail.SubmitCommand.Execute(null));
+
+            Assert.Equal("Installment plan enrollment could not be completed. Please try again later.", (await Alert(phone)).Message);
+            Assert.IsType<PaymentInstallmentsDetailView>(phone.CurrentPage);
+            Assert.Single(Arr(await Arrangements(), "plans"));
+        }
+
         // PA-05: with a plan just set up, the installments tile opens its history: the unpaid installments and their amounts.
         [Fact]
         public async Task TheInstallmentsTileShowsThePlanInProgress()
@@ -192,6 +207,22 @@ namespace TelneTra.Tests
             Assert.Equal("Bob", (string)enrolment["firstName"]);
         }
 
+        // PA-06 without an offer (jane.doe's account): the page says its details could not be loaded, and submitting anyway is
+        // refused with a message; no confirmation shows.
+        [Fact]
+        public async Task WithoutADeferralOfferNothingIsConfirmed()
+        {
+            using var phone = await StartSignedInAsync();
+            await phone.RunAsync(() => Nav.NavigateToAsync<PaymentDeferralsViewModel>());
+            var deferral = (PaymentDeferralsViewModel)(await phone.WaitForPage<PaymentDeferralsView>()).BindingContext;
+            Assert.Equal("Payment deferral details could not be loaded. Please try again later.", (await Alert(phone)).Message);
+
+            await phone.Run(() => deferral.SubmitCommand.Execute(null));
+
+            Assert.Equal("Payment deferral enrollment could not be completed. Please try again later.", (await Alert(phone)).Message);
+            Assert.IsType<PaymentDeferralsView>(phone.CurrentPage);
+        }
+
         static async Task<Phone> SignedIn()
         {
             var phone = await StartSignedInAsync("bob.smith", "Telnetra2!");
@@ -219,6 +250,15 @@ namespace TelneTra.Tests
         // PA-04's steps: choose the number of months, continue, submit the agreement.
         static async Task<(PaymentInstallmentsViewModel, PaymentInstallmentsDetailViewModel, PaymentInstallmentsConfirmationViewModel)> SetUpPlan(Phone phone, int months)
         {
+            var (choice, detail) = await OpenPlan(phone, months);
+            await phone.Run(() => detail.SubmitCommand.Execute(null));
+            var confirmation = (PaymentInstallmentsConfirmationViewModel)(await phone.WaitForPage<PaymentInstallmentsConfirmationView>()).BindingContext;
+            return (choice, detail, confirmation);
+        }
+
+        // PA-04's first steps: choose the number of months and continue to the agreement.
+        static async Task<(PaymentInstallmentsViewModel, PaymentInstallmentsDetailViewModel)> OpenPlan(Phone phone, int months)
+        {
             await phone.RunAsync(() => Nav.NavigateToAsync<PaymentInstallmentsViewModel>());
             var page = await phone.WaitForPage<PaymentInstallmentsView>();
             var choice = (PaymentInstallmentsViewModel)page.BindingContext;
@@ -226,9 +266,7 @@ namespace TelneTra.Tests
             await phone.Run(() => page.FindByName<SfComboBox>("ComboBox").SelectedItem = choice.InstallmentOptions[months - 1]);
             await phone.Run(() => choice.ContinueCommand.Execute(null));
             var detail = (PaymentInstallmentsDetailViewModel)(await phone.WaitForPage<PaymentInstallmentsDetailView>()).BindingContext;
-            await phone.Run(() => detail.SubmitCommand.Execute(null));
-            var confirmation = (PaymentInstallmentsConfirmationViewModel)(await phone.WaitForPage<PaymentInstallmentsConfirmationView>()).BindingContext;
-            return (choice, detail, confirmation);
+            return (choice, detail);
         }
 
         static bool HasPlan(JsonNode arrangements) => Arr(arrangements, "plans").Any(p => (string)p["status"] == "InProgress");

@@ -66,8 +66,9 @@ namespace TelneTra.ViewModels
 
         public async void SubmitInstallments()
         {
-            // SelectedInstallment being null throws here, outside the try, and async void lets it
-            // escape.
+            // With no plan passed in there is nothing to submit.
+            if (SelectedInstallment == null)
+                return;
             int installmentCount = Convert.ToInt32(SelectedInstallment.Number);
 
             SelectedInstallment selectedInstallments = new SelectedInstallment();
@@ -78,14 +79,15 @@ namespace TelneTra.ViewModels
             try
             {
                 GoogleAnalytics.Current.Tracker.SendEvent("Payment Arrangements", "User enrolled in payment installments");
-                // Not awaited, so the confirmation page opens without waiting for the create call,
-                // and its errors bypass this catch.
-                _paymentService.CreateInstallments(selectedInstallments);
+                // Awaited, so the confirmation page opens only after the create call completes,
+                // and its errors reach this catch.
+                await _paymentService.CreateInstallments(selectedInstallments);
                 await navigationService.NavigateToAsync<PaymentInstallmentsConfirmationViewModel>();
             }
             catch (Exception)
             {
                 await SignInIfTokenExpired();
+                await Application.Current.MainPage.DisplayAlert("Payment Installments", "Installment plan enrollment could not be completed. Please try again later.", "OK");
             }
         }
 
