@@ -513,6 +513,13 @@ namespace TelneTra.Tests
             await phone.Run(() => phone.CurrentPage.FindByName<LanlavikWebView>("JalsariaWebView").SendNavigating(
                 new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, Gateway.Result + "/LANLAVIK/cancel?r=1")));
             await phone.WaitForPage<BillSummaryView>();
+
+            // The provider's "Back" link has no query string.
+            await phone.RunAsync(() => Nav.NavigateToAsync<PaymentWalletViewModel>());
+            await phone.WaitForPage<PaymentWalletView>();
+            await phone.Run(() => phone.CurrentPage.FindByName<LanlavikWebView>("JalsariaWebView").SendNavigating(
+                new WebNavigatingEventArgs(WebNavigationEvent.NewPage, null, Gateway.Result + "/LANLAVIK/cancel")));
+            await phone.WaitForPage<BillSummaryView>();
             Assert.Empty(phone.Crashes);
         }
     }

@@ -49,9 +49,8 @@ namespace TelneTra.ViewModels
         {
             if (e.Url.ToLower().Contains("bill-summary") || e.Url.ToLower().Contains("cancel"))
             {
-                // Assumes the URL has a query string. Without "?", IndexOf returns -1 and
-                // Substring throws before the navigation happens.
-                var qs = HttpUtility.ParseQueryString(e.Url.Substring(e.Url.IndexOf("?")));
+                // Reads the query string when the URL has one; otherwise the parameters are empty.
+                var qs = HttpUtility.ParseQueryString(e.Url.Contains("?") ? e.Url.Substring(e.Url.IndexOf("?")) : string.Empty);
                 var parameter1 = qs["parameter1"];
                 var paramter2 = qs["parameter2"];
 
