@@ -199,6 +199,8 @@ namespace TelneTra.ViewModels
                 }
             }
 
+            private Command _nextCommand;
+
             /// <summary>
             /// Can execute only while not busy, which blocks a second tap during the account check
             /// and navigation.
@@ -207,10 +209,10 @@ namespace TelneTra.ViewModels
             {
                 get
                 {
-                    return new Command( async() =>
+                    return _nextCommand ?? (_nextCommand = new Command( async() =>
                     {
                         await NextButtonClick();
-                    }, () => !IsBusy);
+                    }, () => !IsBusy));
                 }
             }
 
