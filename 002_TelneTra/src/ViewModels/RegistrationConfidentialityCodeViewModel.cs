@@ -61,8 +61,8 @@ namespace TelneTra.ViewModels
                 {
                     _isBusy = value;
                     OnPropertyChanged("IsBusy");
-                    // NextCommand is rebuilt on each get, so this ChangeCanExecute does not update
-                    // a command the view already holds.
+                    // NextCommand is created once, so this ChangeCanExecute updates the command
+                    // the view already holds.
                     NextCommand.ChangeCanExecute();
                 }
             }
@@ -136,14 +136,15 @@ namespace TelneTra.ViewModels
                 }
             }
 
+            private Command _nextCommand;
             public Command NextCommand
             {
                 get
                 {
-                    return new Command(async () =>
+                    return _nextCommand ?? (_nextCommand = new Command(async () =>
                     {
                         await NextButtonClick();
-                    }, () => !IsBusy);
+                    }, () => !IsBusy));
                 }
             }
 
