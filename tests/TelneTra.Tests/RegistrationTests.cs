@@ -55,6 +55,8 @@ namespace TelneTra.Tests
             {
                 password.Password.Value = "Dana#2024x";
                 password.CreateUserIDCommand.Execute(null);
+                // Submit is off while the registration runs, so a second tap registers nothing.
+                Assert.False(TestApp.All(phone.CurrentPage).OfType<Button>().Single(b => b.Text == "Submit").IsEnabled);
             });
 
             Assert.Equal("Your account has been created. We've sent a verification email to dana.reyes@example.com.", done.ConfirmationMessage);

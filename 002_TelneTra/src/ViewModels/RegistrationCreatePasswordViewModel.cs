@@ -284,14 +284,15 @@ namespace TelneTra.ViewModels
                 }
             }
 
+            private Command _createUserIDCommand;
             public Command CreateUserIDCommand
             {
                 get
                 {
-                    return new Command(async () =>
+                    return _createUserIDCommand ?? (_createUserIDCommand = new Command(async () =>
                     {
                         await CreateUserIDButtonClick();
-                    }, () => !IsBusy);
+                    }, () => !IsBusy));
                 }
             }
         #endregion
