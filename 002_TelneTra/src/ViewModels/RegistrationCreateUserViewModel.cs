@@ -343,10 +343,11 @@ namespace TelneTra.ViewModels
         }
 
         public Command BackCommand => new Command(async () => await BackButtonClick());
-        public Command CreateUserIDCommand => new Command(async () => await CreateUserIDButtonClick(),
+        Command _createUserIDCommand;
+        public Command CreateUserIDCommand => _createUserIDCommand ?? (_createUserIDCommand = new Command(async () => await CreateUserIDButtonClick(),
             () => {
                 return !IsBusy;
-            });
+            }));
         #endregion
 
         public RegistrationCreateUserViewModel(IProfileService profileService, IRegistrationService registrationService)
@@ -403,7 +404,7 @@ namespace TelneTra.ViewModels
                 catch
                 {
                     IsVisible = true;
-                    ErrorMessage = "Email already associated with an account. Please sign in.";
+                    ErrorMessage = "Sorry, your request could not be processed. Please try again later.";
                     IsBusy = false;
                     return;
                 }
