@@ -358,14 +358,15 @@ namespace TelneTra.ViewModels
         }
 
         public Command BackCommand => new Command(async () => await BackButtonClick());
+        Command _createUserIDCommand;
         /// <summary>
-        /// Built anew on each get, so ChangeCanExecute in IsBusy acts on a fresh instance, not
-        /// necessarily the one the button holds.
+        /// Built once on first get, so ChangeCanExecute in IsBusy acts on the same instance the
+        /// button holds.
         /// </summary>
-        public Command CreateUserIDCommand => new Command(async () => await CreateUserIDButtonClick(),
+        public Command CreateUserIDCommand => _createUserIDCommand ?? (_createUserIDCommand = new Command(async () => await CreateUserIDButtonClick(),
             () => {
                 return !IsBusy;
-            });
+            }));
         #endregion
 
         public RegistrationCreateUsernameViewModel(IProfileService profileService, IDigitalBillService digitalBillService, IRegistrationService registrationService)
@@ -433,7 +434,7 @@ namespace TelneTra.ViewModels
                 catch
                 {
                     IsVisible = true;
-                    ErrorMessage = "Email already associated with an account. Please sign in.";
+                    ErrorMessage = "Unable to verify your email right now. Please try again.";
                     IsBusy = false;
                     return;
                 }
