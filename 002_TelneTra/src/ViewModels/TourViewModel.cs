@@ -89,9 +89,8 @@ namespace TelneTra.ViewModels
 
 		public void AdvanceTouringCards()
 		{
-			// The position can reach Count, one past the last card, where FinalCard is false
-			// again.
-			if (CarouselPosition < CarouselItemsSource.Count)
+			// The position stops at the last card, where FinalCard is true.
+			if (CarouselPosition < CarouselItemsSource.Count - 1)
 				CarouselPosition++;
 		}
 	}
