@@ -894,6 +894,7 @@ namespace TelneTra.ViewModels
             var hasPVData = false;
 
             decimal evCredit = 0;
+            EVCredit = 0;
             if (response.EV != null && !string.IsNullOrEmpty(response.EV.Credit))
             {
                 EVCredit = evCredit = decimal.Parse(response.EV.Credit);
@@ -1214,11 +1215,9 @@ namespace TelneTra.ViewModels
             // comparison with cost. Example: credits -3.2 and -7.5 give maxCredit 7.5.
             var maxCredit = CostChart.OrderBy(x => x.Credit).FirstOrDefault().Credit * (-1);
             var maxUsage = UsageChart.OrderByDescending(x => x.Kwh).FirstOrDefault().Kwh;
-            // Same sign flip as credits, so Generation must also be stored as a negative value for
-            // this to be a magnitude; AddOffPeakCharts and its siblings keep Generation positive,
-            // so here maxGeneration comes out as minus the smallest generation and usually loses
-            // to maxUsage.
-            var maxGeneration = UsageChart.OrderBy(x => x.Generation).FirstOrDefault().Generation * (-1);
+            // AddOffPeakCharts and its siblings keep Generation positive, so the largest
+            // Generation is already the magnitude to compare with usage.
+            var maxGeneration = UsageChart.OrderByDescending(x => x.Generation).FirstOrDefault().Generation;
 
             // The axis must fit whichever side of zero reaches further, because
             // MaximumCostLimitNegative mirrors this limit below zero.
