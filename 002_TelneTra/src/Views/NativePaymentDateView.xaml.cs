@@ -32,14 +32,19 @@ namespace TelneTra.Views
         /// </summary>
         void calendar_OnMonthCellLoaded(object sender, MonthCellLoadedEventArgs e)
         {
-            List<DateTime> dates = new List<DateTime>();
+            List<DateTime> dates = calendar.BlackoutDates != null
+                ? new List<DateTime>(calendar.BlackoutDates)
+                : new List<DateTime>();
 
             switch(e.Date.DayOfWeek)
             {
                 case DayOfWeek.Sunday:
                 case DayOfWeek.Saturday:
-                   dates.Add(e.Date);
-                   calendar.BlackoutDates = dates;
+                   if (!dates.Contains(e.Date))
+                   {
+                       dates.Add(e.Date);
+                       calendar.BlackoutDates = dates;
+                   }
                    break;
             }  
         }
