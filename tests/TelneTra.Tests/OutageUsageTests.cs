@@ -325,6 +325,30 @@ namespace TelneTra.Tests
             Assert.Equal("3000000101", (string)JsonNode.Parse(await http.GetStringAsync(await Gateway + "/OpowerWidget/usage"))["contractAccount"]);
         }
 
+        // U-05: switching accounts on the detailed charts page reloads the widget; the next page load polls the widget once.
+        [Fact]
+        public async Task SwitchingAccountsOnTheChartsPollsTheWidgetOnce()
+        {
+            using var phone = await StartBehindTheCheckAsync();
+            var menu = await SignInSam(phone, "3000000708");
+            await Usage(phone);
+            await Tap(phone, phone.CurrentPage, "Usage charts");
+            var charts = await On<OpowerChartsView, OpowerChartsViewModel>(phone, c => c.FunctionCall != "");
+            var web = Find<LanlavikWebView>(phone.CurrentPage);
+            var refreshed = false;
+            charts.PropertyChanged += (s, e) => refreshed |= e.PropertyName == nameof(OpowerChartsViewModel.FunctionCall);
+
+            await SelectAccount(phone, "3000000709", menu);
+            await Until(() => refreshed);
+            var polls = 0;
+            web.EvaluateJavaScriptRequested += script => { polls++; return Task.FromResult("true"); };
+            await phone.Run(() => web.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, null, ((UrlWebViewSource)web.Source).Url, WebNavigationResult.Success)));
+            await Until(() => !charts.IsBusy);
+            await phone.Run(() => { });
+
+            Assert.Equal(1, polls);
+        }
+
         // U-06: a solar account's usage (9 days of Sam's daily kWh) shows what it sent to the grid and took from it, its home solar
         // use and approximate totals, net of each period's credit.
         [Fact]

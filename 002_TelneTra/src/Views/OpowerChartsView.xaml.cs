@@ -30,14 +30,16 @@ namespace TelneTra.Views
             viewModel = (OpowerChartsViewModel)BindingContext;
 
             OpowerWebView.Source = Constants.OpowerWidgetSource;
-            OpowerWebView.Navigated += (o, s) =>
+            OpowerWebView.Navigated += OnOpowerWebViewNavigated;
+        }
+
+        private void OnOpowerWebViewNavigated(object o, WebNavigatedEventArgs s)
+        {
+            // load until Widget === "RUNNING";
+            Device.BeginInvokeOnMainThread(async () =>
             {
-                // load until Widget === "RUNNING";
-                Device.BeginInvokeOnMainThread(async () =>
-                {
-                    await LoadOpowerWidget();
-                });
-            };
+                await LoadOpowerWidget();
+            });
         }
 
         private async Task LoadOpowerWidget()
@@ -69,14 +71,8 @@ namespace TelneTra.Views
             // the new value when Navigated fires.
             viewModel.FormFunctionCall();
             OpowerWebView.Source = Constants.OpowerWidgetSource;
-            OpowerWebView.Navigated += (o, s) =>
-            {
-                // load until Widget === "RUNNING";
-                Device.BeginInvokeOnMainThread(async () =>
-                {
-                    await LoadOpowerWidget();
-                });
-            };
+            OpowerWebView.Navigated -= OnOpowerWebViewNavigated;
+            OpowerWebView.Navigated += OnOpowerWebViewNavigated;
         }
 
         /// <summary>
