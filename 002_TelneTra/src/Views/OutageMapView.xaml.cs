@@ -78,12 +78,12 @@ namespace TelneTra.Views
         private async Task LoadOutageMap()
         {
             await OutageMap.EvaluateJavaScriptAsync(OutageMap.InitializerCall);
-            // Busy stays on 2 seconds after the script call returns, and the flag is cleared off
+            // Busy stays on 2 seconds after the script call returns, and the flag is cleared on
             // the UI thread.
             await Task.Run(async () =>
             {
                 await Task.Delay(2000);
-                viewModel.IsBusy = false;
+                Device.BeginInvokeOnMainThread(() => viewModel.IsBusy = false);
             });
         }
 
