@@ -301,9 +301,9 @@ namespace TelneTra.Views
 
             if (BindingContext is UsageViewModel viewModel)
             {
-                // This work runs on a thread-pool task that is not awaited. The method returns and
+                // This work is queued on the main thread and is not awaited. The method returns and
                 // the analytics event below is sent without waiting for the charts to be assigned.
-                Task.Run(async () =>
+                Device.BeginInvokeOnMainThread(() =>
                 {
                     /*******************************************************************
                      * Line chart
@@ -490,9 +490,10 @@ namespace TelneTra.Views
                     
                     // Once the current date has reached the cycle start, the window opens 10 days
                     // earlier than the start. Before that it opens on the start date.
-                    minDate = viewModel.CurrentDate >= viewModel.UsageData.BillCycle.StartDate ? viewModel.UsageData.BillCycle.StartDate.AddDays(-10) : viewModel.UsageData.BillCycle.StartDate;
+                    // Without a cycle the window is left unbounded.
+                    minDate = viewModel.UsageData.BillCycle == null ? DateTimeOffset.MinValue : (viewModel.CurrentDate >= viewModel.UsageData.BillCycle.StartDate ? viewModel.UsageData.BillCycle.StartDate.AddDays(-10) : viewModel.UsageData.BillCycle.StartDate);
                     // Both branches give the end date plus 10 days.
-                    maxDate = viewModel.CurrentDate >= viewModel.UsageData.BillCycle.EndDate ? viewModel.UsageData.BillCycle.EndDate.AddDays(10) : viewModel.UsageData.BillCycle.EndDate.AddDays(10);
+                    maxDate = viewModel.UsageData.BillCycle == null ? DateTimeOffset.MaxValue : (viewModel.CurrentDate >= viewModel.UsageData.BillCycle.EndDate ? viewModel.UsageData.BillCycle.EndDate.AddDays(10) : viewModel.UsageData.BillCycle.EndDate.AddDays(10));
 
                     // Where is lazy, so DailyData holds a query over the source list rather than a
                     // copy. A null usage object or list gives an empty sequence instead of null.
