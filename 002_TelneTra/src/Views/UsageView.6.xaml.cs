@@ -7,7 +7,7 @@ namespace TelneTra.Views
     /// Compiles XAML at build time, so markup errors fail the build.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public class UsageView : ContentPage
+    public partial class UsageView : ContentPage
     {
     }
 }
