@@ -64,7 +64,7 @@ namespace Lanlavik.Droid.Renderers
                     // fresh.
                     oldPhoneNum = "";
                 }
-                else if (oldPhoneNum.Length > selectionIndex && oldPhoneNum.Length > 0 && oldPhoneNum[selectionIndex] == '-')
+                else if (newPhoneText.Length < oldPhoneNum.Length && oldPhoneNum.Length > selectionIndex && oldPhoneNum.Length > 0 && oldPhoneNum[selectionIndex] == '-')
                 {
                     // Backspace, so remove the preceding number instead of the dash
                     var removedPhoneText = oldPhoneNum.Remove(selectionIndex - 1, 1);
