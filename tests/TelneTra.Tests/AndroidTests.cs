@@ -47,7 +47,7 @@ namespace TelneTra.Tests
             public void Invoke(string origin, bool allow, bool retain) => Allowed = allow;
         }
 
-        // AND-02, S-08: a link tapped in another app, under the web address MainActivity's intent filters name or in the lanlavik-app
+        // A link tapped in another app, under the web address MainActivity's intent filters name or in the lanlavik-app
         // scheme, starts MainActivity, which hands it to App.OnAppLinkRequestReceived; the menu opens the named section (the new start
         // still ends on the end-of-life page). Each of App.Items, named in a link's query, sets its page as the new start loads, before
         // any sign-in.
@@ -74,7 +74,7 @@ namespace TelneTra.Tests
         public static IEnumerable<object[]> AppItems => ((string[])typeof(App).GetField("Items", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))
             .Select(name => new object[] { "https://myaccount.example/manage/mobile/residentialdashboard?view=" + name, typeof(App).Assembly.GetType("TelneTra.Views." + name + "View") });
 
-        // AND-02: MainActivity's filters take only the app's own path on the site; a link elsewhere on it opens in the browser and the app
+        // MainActivity's filters take only the app's own path on the site; a link elsewhere on it opens in the browser and the app
         // is not started again.
         [Fact]
         public async Task ALinkOutsideTheAppsPathOpensInTheBrowser()
@@ -89,9 +89,9 @@ namespace TelneTra.Tests
             Assert.False(App.ArrivedByDeepLink);
         }
 
-        // AND-03, AND-06, A-02: the push SDK took off with the application context at the start. With the app's notifications off on
+        // The push SDK took off with the application context at the start. With the app's notifications off on
         // the phone (what the notification service reads), the first sign-in still names the device for push but enrols it in no alert.
-        // (AND-07, the device's notification page asked for, is SettingsContactTests.WithNotificationsOffTheAlertsPageOpensTheDeviceSettings.)
+        // (That the device's notification page is asked for is tested by SettingsContactTests.WithNotificationsOffTheAlertsPageOpensTheDeviceSettings.)
         [Fact]
         public async Task WithNotificationsOffTheFirstSignInNamesTheDeviceButEnrolsNoAlert()
         {
@@ -113,7 +113,7 @@ namespace TelneTra.Tests
             }
         }
 
-        // AND-05, D-09: the menu's Facebook icon asks the phone for the Facebook app (fb://page/…); this phone has none, so the page opens
+        // The menu's Facebook icon asks the phone for the Facebook app (fb://page/…); this phone has none, so the page opens
         // on the web.
         [Fact]
         public async Task TheMenusFacebookIconOpensThePageOnTheWebWhenTheAppIsMissing()
@@ -126,7 +126,7 @@ namespace TelneTra.Tests
             Assert.Equal(new[] { "Intent { act=android.intent.action.VIEW dat=https://www.facebook.com/exampleutility }" }, Intents(phone));
         }
 
-        // AND-08, AND-09, S-03, S-09: the user skips the tour; back on the end-of-life page, "Yes" closes the app with all its
+        // The user skips the tour; back on the end-of-life page, "Yes" closes the app with all its
         // activities; started again on the same phone, the app's shared preferences still hold that the tour was completed.
         [Fact]
         public async Task TheSkippedTourIsRememberedAfterTheAppIsClosedAndStartedAgain()
@@ -152,7 +152,7 @@ namespace TelneTra.Tests
             Assert.True(onboarding.IsTouringCardOnboardingComplete());
         }
 
-        // AND-10, P-17: on the hosted payment page (an orphan screen, opened with the app's navigation) the renderer loads the page
+        // On the hosted payment page (an orphan screen, opened with the app's navigation) the renderer loads the page
         // with JavaScript and gives its script jsBridge; the script's invokeAction (on a WebView thread) makes the app leave the page.
         [Fact]
         public async Task ThePaymentPagesScriptCallsBackIntoTheAppThroughTheBridge()
@@ -170,7 +170,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // AND-11, AND-14, O-01: the user denies the location prompt; MainActivity hands the answer on to the permission plugin, so the
+        // The user denies the location prompt; MainActivity hands the answer on to the permission plugin, so the
         // guest's outage map gets no coordinates. The map's web view has JavaScript, no cache, text at 100 % and grants the map page's
         // own location prompts.
         [Fact]
@@ -196,7 +196,7 @@ namespace TelneTra.Tests
             }
         }
 
-        // AND-12, O-03: the number typed into the guest outage check's phone field is shown with dashes as it is typed, and a 13th
+        // The number typed into the guest outage check's phone field is shown with dashes as it is typed, and a 13th
         // character is refused; the view model gets the formatted number. Backspace just after a dash removes the digit before the
         // dash instead, and the rest is formatted again.
         [Fact]
@@ -227,7 +227,7 @@ namespace TelneTra.Tests
             Assert.Equal("555-550-101", ((OutageReportVerifyViewModel)page.BindingContext).TelephoneNumber.Value);
         }
 
-        // AND-13, D-05, O-02: the brand look on a signed-in customer's screens: the billing-cycle bar's colour and height, the top bar's
+        // The brand look on a signed-in customer's screens: the billing-cycle bar's colour and height, the top bar's
         // title in Avenir Heavy 20 dp, a bold label in Avenir Heavy and the address picker in Avenir Book, the report button in Avenir
         // at its size and not in capitals, and its orange "busy" look while the app works.
         [Fact]

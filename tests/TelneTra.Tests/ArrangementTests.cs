@@ -22,7 +22,7 @@ namespace TelneTra.Tests
     {
         const string Account = "3000000202";
 
-        // PA-01, PA-06: the bill summary adds "Payment arrangements" and its page shows the tiles the gateway's data allows; the
+        // The bill summary adds "Payment arrangements" and its page shows the tiles the gateway's data allows; the
         // deferral tile's Cancel returns to that page.
         [Fact]
         public async Task BillSummaryOpensTheArrangementsTheAccountQualifiesFor()
@@ -46,7 +46,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // PA-02: the offer lists the due date and the alternate date (collection fee "$15" at dunning level 02); choosing the
+        // The offer lists the due date and the alternate date (collection fee "$15" at dunning level 02); choosing the
         // alternate date and accepting records it with the gateway and shows the confirmation.
         [Fact]
         public async Task AcceptingTheMinimumPaymentOfferOnTheAlternateDate()
@@ -72,7 +72,7 @@ namespace TelneTra.Tests
             Assert.Equal("60.00", (string)accepted["minPaymentAmount"]);
         }
 
-        // PA-02 rule: accepting before choosing a date shows the page's banner and posts nothing.
+        // Accepting before choosing a date shows the page's banner and posts nothing.
         [Fact]
         public async Task AcceptingWithoutChoosingADateShowsTheBanner()
         {
@@ -85,7 +85,7 @@ namespace TelneTra.Tests
             Assert.IsType<MinimumPaymentView>(phone.CurrentPage);
         }
 
-        // PA-03: after accepting the offer on its regular due date, "Make a payment" queues the minimum with the gateway and opens the
+        // After accepting the offer on its regular due date, "Make a payment" queues the minimum with the gateway and opens the
         // payment details.
         [Fact]
         public async Task PayingTheMinimumNowQueuesItAndOpensThePayment()
@@ -109,7 +109,7 @@ namespace TelneTra.Tests
             Assert.Equal("MinimumPayment", (string)last["optionalPaymentText"]);
         }
 
-        // PA-04: picking 3 of the MaxInstallmentsAllowed plans the gateway previews, continuing and submitting sets up that plan.
+        // Picking 3 of the MaxInstallmentsAllowed plans the gateway previews, continuing and submitting sets up that plan.
         [Fact]
         public async Task SettingUpAThreeMonthInstallmentPlan()
         {
@@ -125,7 +125,7 @@ namespace TelneTra.Tests
             Assert.Equal(detail.Installments.Select(x => x.InstallmentAmount), Arr(plan, "items").Select(x => "$" + x["amount"]));
         }
 
-        // PA-04: while a plan is in progress the gateway refuses a second one: the app says so and shows no confirmation.
+        // While a plan is in progress the gateway refuses a second one: the app says so and shows no confirmation.
         [Fact]
         public async Task ASecondInstallmentPlanIsRefusedWithAMessage()
         {
@@ -140,7 +140,7 @@ namespace TelneTra.Tests
             Assert.Single(Arr(await Arrangements(), "plans"));
         }
 
-        // PA-05: with a plan just set up, the installments tile opens its history: the unpaid installments and their amounts.
+        // With a plan just set up, the installments tile opens its history: the unpaid installments and their amounts.
         [Fact]
         public async Task TheInstallmentsTileShowsThePlanInProgress()
         {
@@ -159,7 +159,7 @@ namespace TelneTra.Tests
             Assert.Empty(history.PaidInstallments);
         }
 
-        // PA-05: Sam's account 3000000709 has paid the first of three installments: the tile opens the current plan, with the latest
+        // Sam's account 3000000709 has paid the first of three installments: the tile opens the current plan, with the latest
         // paid installment and the two unpaid ones; "Make a payment" opens the payment page.
         [Fact]
         public async Task TheInstallmentsTileShowsTheLatestPaidInstallment()
@@ -185,7 +185,7 @@ namespace TelneTra.Tests
             await phone.WaitForPage<PaymentAuthenticatedWebView>();
         }
 
-        // PA-06: the extension page shows the gateway's deferral offer; submitting enrols it with the profile's name and email.
+        // The extension page shows the gateway's deferral offer; submitting enrols it with the profile's name and email.
         [Fact]
         public async Task DeferringThePastDueAmount()
         {
@@ -207,7 +207,7 @@ namespace TelneTra.Tests
             Assert.Equal("Bob", (string)enrolment["firstName"]);
         }
 
-        // PA-06 without an offer (jane.doe's account): the page says its details could not be loaded, and submitting anyway is
+        // Without an offer (jane.doe's account), the extension page says its details could not be loaded, and submitting anyway is
         // refused with a message; no confirmation shows.
         [Fact]
         public async Task WithoutADeferralOfferNothingIsConfirmed()
@@ -247,7 +247,7 @@ namespace TelneTra.Tests
             ((TapGestureRecognizer)view.GestureRecognizers[0]).SendTapped(view);
         }
 
-        // PA-04's steps: choose the number of months, continue, submit the agreement.
+        // The installment plan's steps: choose the number of months, continue, submit the agreement.
         static async Task<(PaymentInstallmentsViewModel, PaymentInstallmentsDetailViewModel, PaymentInstallmentsConfirmationViewModel)> SetUpPlan(Phone phone, int months)
         {
             var (choice, detail) = await OpenPlan(phone, months);
@@ -256,7 +256,7 @@ namespace TelneTra.Tests
             return (choice, detail, confirmation);
         }
 
-        // PA-04's first steps: choose the number of months and continue to the agreement.
+        // The installment plan's first steps: choose the number of months and continue to the agreement.
         static async Task<(PaymentInstallmentsViewModel, PaymentInstallmentsDetailViewModel)> OpenPlan(Phone phone, int months)
         {
             await phone.RunAsync(() => Nav.NavigateToAsync<PaymentInstallmentsViewModel>());

@@ -19,7 +19,7 @@ using static TelneTra.Tests.TestApp;
 
 namespace TelneTra.Tests
 {
-    /// <summary>Autopay and the wallet (W-01 to W-12), mostly as jane.doe (3000000101: a bill due, no autopay, a Visa and a checking account).</summary>
+    /// <summary>Autopay and the wallet, mostly as jane.doe (3000000101: a bill due, no autopay, a Visa and a checking account).</summary>
     [Collection("App")]
     public class AutopayWalletTests
     {
@@ -34,7 +34,7 @@ namespace TelneTra.Tests
             return await On<NativeAutopaySetupView, NativeAutopaySetupViewModel>(phone, s => !s.IsBusy);
         }
 
-        // W-02 with the defaults, through the app; leaves the confirmation page shown.
+        // Enrols in autopay with the defaults, through the app; leaves the confirmation page shown.
         static async Task<NativeAutopayConfirmationViewModel> Enrol(Phone phone)
         {
             var setup = await OpenSetup(phone);
@@ -49,7 +49,7 @@ namespace TelneTra.Tests
             return await On<NativeAutopayManageView, NativeAutopayManageViewModel>(phone, m => !m.IsBusy && m.RecurringPaymentId != null);
         }
 
-        // W-04's steps on the schedule page: the radio button of the schedule and, for "a few days before", the number of days.
+        // The steps on the autopay schedule page: the radio button of the schedule and, for "a few days before", the number of days.
         static async Task<NativeAutopayScheduleViewModel> ChooseSchedule(Phone phone, string value, string days = null)
         {
             var page = await phone.WaitForPage<NativeAutopayScheduleView>();
@@ -59,7 +59,7 @@ namespace TelneTra.Tests
             return (NativeAutopayScheduleViewModel)page.BindingContext;
         }
 
-        // W-05's step on the amount page: the user types into its entry.
+        // The step on the budget amount page: the user types into its entry.
         static async Task<NativeAutopaySetAmountViewModel> TypeBudget(Phone phone, string typed)
         {
             var page = await phone.WaitForPage<NativeAutopaySetAmountView>();
@@ -144,7 +144,7 @@ namespace TelneTra.Tests
             await OnProvider(phone, add.WebViewSource.Html, "add", entries);
         }
 
-        // W-01: the bill summary's "Auto bill pay" explains autopay to a customer without it; "Setup and save time!" opens the setup,
+        // The bill summary's "Auto bill pay" explains autopay to a customer without it; "Setup and save time!" opens the setup,
         // "Maybe later" goes back to the bill summary.
         [Fact]
         public async Task AutoBillPayExplainsAutopayAndLeadsToTheSetup()
@@ -165,7 +165,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // W-02: autopay with the defaults (the newest method, on the due date, no budget); the gateway records it and the overview's
+        // Autopay with the defaults (the newest method, on the due date, no budget); the gateway records it and the overview's
         // tile, after "Return to overview", shows "Auto pay".
         [Fact]
         public async Task SetUpAutopay()
@@ -191,7 +191,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // W-02, W-08: jane.second has no saved method: "Enroll in auto pay" stays disabled and the setup offers "Add a payment method";
+        // The user jane.second has no saved method: "Enroll in auto pay" stays disabled and the setup offers "Add a payment method";
         // the card saved on the provider's page becomes the setup's method and is the one enrolled.
         [Fact]
         public async Task SetUpAutopayWithAMethodAddedOnTheWay()
@@ -214,7 +214,7 @@ namespace TelneTra.Tests
             Assert.Equal((string)(await Wallet("jane.second")).Single()["paymentProfileToken"], (string)(await Autopay(Jane)).Single()["paymentProfileToken"]);
         }
 
-        // W-03: ticking "pay my balance" pays the whole balance today with the chosen method and enrols; both show on the confirmation
+        // Ticking "pay my balance" pays the whole balance today with the chosen method and enrols; both show on the confirmation
         // and in the gateway (payment history, balance, autopay).
         [Fact]
         public async Task PayTheBalanceWhileEnrolling()
@@ -236,7 +236,7 @@ namespace TelneTra.Tests
             Assert.Single(account["autopay"].AsArray());
         }
 
-        // W-04, W-05: "3 days before the due date" and a $125.00 budget, chosen on their pages, show on the setup and are what the gateway
+        // "3 days before the due date" and a $125.00 budget, chosen on their pages, show on the setup and are what the gateway
         // records. "A few days before" cannot be saved until the number of days is picked; the budget emptied shows $0.00 and is refused
         // with "Set a budget amount". The amount page tells the highest past bill.
         [Fact]
@@ -276,7 +276,7 @@ namespace TelneTra.Tests
             Assert.Equal(("beforeduedate", "3", "125.00"), ((string)autopay["autoPaySchedule"], (string)autopay["autoNumberOfDays"], (string)autopay["maxPaymentAmount"]));
         }
 
-        // W-06: on the settings of an enrolled account, another method, "on the issue date" and a $150.00 budget; "Save changes" updates
+        // On the settings of an enrolled account, another method, "on the issue date" and a $150.00 budget; "Save changes" updates
         // the same enrolment at the gateway and shows the edit confirmation.
         [Fact]
         public async Task ChangeAutopaySettings()
@@ -307,7 +307,7 @@ namespace TelneTra.Tests
                 ((string)autopay["recurringProfileToken"], (string)autopay["paymentProfileToken"], (string)autopay["autoPaySchedule"], (string)autopay["maxPaymentAmount"]));
         }
 
-        // W-05, W-06: a budget set at enrolment shows on the settings; changing it to $0.00 there shows "Set a budget amount" and the
+        // A budget set at enrolment shows on the settings; changing it to $0.00 there shows "Set a budget amount" and the
         // update removes the cap at the gateway ("Not set" on the confirmation).
         [Fact]
         public async Task ClearingTheBudgetRemovesTheCap()
@@ -335,7 +335,7 @@ namespace TelneTra.Tests
             Assert.Equal("", (string)(await Autopay(Jane)).Single()["maxPaymentAmount"]);
         }
 
-        // W-07: "Cancel auto pay", confirmed, ends the enrolment at the gateway; the bill summary's "Auto bill pay" then explains autopay
+        // "Cancel auto pay", confirmed, ends the enrolment at the gateway; the bill summary's "Auto bill pay" then explains autopay
         // again. "Go back" keeps it.
         [Fact]
         public async Task CancelAutopay()
@@ -376,7 +376,7 @@ namespace TelneTra.Tests
             await phone.WaitForPage<NativeAutopaySetupView>();
         }
 
-        // W-03 error path: Bob's old Discover is declined by the processor (530): "Payment failed" with the app's text for the code;
+        // Paying the balance at enrolment, Bob's old Discover is declined by the processor (530): "Payment failed" with the app's text for the code;
         // neither the payment nor the enrolment is made.
         [Fact]
         public async Task ADeclinedBalancePaymentEnrolsNothing()
@@ -398,7 +398,7 @@ namespace TelneTra.Tests
             Assert.Equal(((string)before["balance"], 0), ((string)after["balance"], after["autopay"].AsArray().Count));
         }
 
-        // W-08: the wallet's "Add a payment method" opens the provider's page; a card and then a bank account saved there come back as the
+        // The wallet's "Add a payment method" opens the provider's page; a card and then a bank account saved there come back as the
         // banner and at the top of the list (the newest first; the two were added within a second). A card the provider refuses (a bad expiry) adds nothing and shows no banner.
         [Fact]
         public async Task AddACardAndABankAccount()
@@ -423,7 +423,7 @@ namespace TelneTra.Tests
             Assert.Equal(new[] { "ACH", "CC" }, (await Wallet("jane.doe")).Skip(2).Select(w => (string)w["accountType"]).Reverse());
         }
 
-        // W-09: a row of the wallet opens the provider's edit page for that method: a new expiry is "updated", a deletion "removed".
+        // A row of the wallet opens the provider's edit page for that method: a new expiry is "updated", a deletion "removed".
         [Fact]
         public async Task EditAndRemoveASavedMethod()
         {
@@ -445,7 +445,7 @@ namespace TelneTra.Tests
             Assert.Equal(new[] { "pp1101" }, (await Wallet("jane.doe")).Select(w => (string)w["paymentProfileToken"]));
         }
 
-        // W-10: the wallet lists the saved methods newest first with their last digits and expiry; an expired card is marked red and
+        // The wallet lists the saved methods newest first with their last digits and expiry; an expired card is marked red and
         // one that expires this month is warned about.
         [Fact]
         public async Task TheWalletListsTheSavedMethods()
@@ -468,7 +468,7 @@ namespace TelneTra.Tests
             Assert.Equal(new[] { "Expired", "Expiring" }, wallet.PaymentMethods.Take(2).Select(m => m.ProfileName).OrderBy(n => n));
         }
 
-        // W-11: Bob's second account is drafted by EFT: its "Auto bill pay" says so with the bank account's last digits, and "Contact us"
+        // Bob's second account is drafted by EFT: its "Auto bill pay" says so with the bank account's last digits, and "Contact us"
         // opens the contact page.
         [Fact]
         public async Task AnEftAccountIsToldItsBankDraftsTheBill()
@@ -488,7 +488,7 @@ namespace TelneTra.Tests
             await phone.WaitForPage<ContactView>();
         }
 
-        // W-12 (orphan): the hosted recurring-payment pages get a provider session for the account (landing page Recurring); paying on
+        // Orphan pages: the hosted recurring-payment pages get a provider session for the account (landing page Recurring); paying on
         // the provider's page returns to the bill summary, as does "Cancel" on the hosted wallet page.
         [Fact]
         public async Task TheHostedAutopayAndWalletPagesReturnToTheBillSummary()

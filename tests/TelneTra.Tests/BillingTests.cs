@@ -98,7 +98,7 @@ namespace TelneTra.Tests
             return (energy, fee, tax, energy + fee + tax);
         }
 
-        // B-01: the bill summary of an account with a past-due part and a scheduled payment: what is owed (current charges from the
+        // The bill summary of an account with a past-due part and a scheduled payment: what is owed (current charges from the
         // balance less the past-due part), the scheduled payment, the buttons, and the bill and payment lists.
         [Fact]
         public async Task TheBillSummaryShowsWhatIsOwedWhatIsScheduledAndWhatIsNext()
@@ -137,7 +137,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // B-01: an account paid by bank draft shows the draft notice of its latest bill, and "Pay now" asks before paying on top of it.
+        // An account paid by bank draft shows the draft notice of its latest bill, and "Pay now" asks before paying on top of it.
         [Fact]
         public async Task TheBillSummaryOfABankDraftAccountShowsTheDraft()
         {
@@ -157,7 +157,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // B-01: once the balance is paid in full, the summary says no payment is due and shows no charges.
+        // Once the balance is paid in full, the summary says no payment is due and shows no charges.
         [Fact]
         public async Task ABillPaidInFullLeavesNoPaymentDue()
         {
@@ -176,7 +176,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // B-01: once the past-due part is paid, the summary shows the rest as due and no past-due balance.
+        // Once the past-due part is paid, the summary shows the rest as due and no past-due balance.
         [Fact]
         public async Task PayingThePastDuePartLeavesNoPastDueBalance()
         {
@@ -192,7 +192,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // B-02, B-03, B-08, B-09: "View my bill" opens the latest bill: its amount, due date, period and electricity charges worked out
+        // "View my bill" opens the latest bill: its amount, due date, period and electricity charges worked out
         // from the usage, with no alerts; the electricity charges page lists each rate period and the taxes, with help on the taxes;
         // "Avoid late fees" gives 1.5% of the charges (the bill has no late-fee message); the legal information and the FAQs open in the browser.
         [Fact]
@@ -216,20 +216,20 @@ namespace TelneTra.Tests
             Assert.Equal("M300101", bill.MeterNumber);
             Assert.False(bill.HasAlert);
 
-            // B-08
+            // Late fees
             await phone.Run(() => Tap(page, "Avoid late fees"));
             var alert = await Alert(phone);
             Assert.Equal(("Avoid late fees", $"Please pay all current charges by the due date to avoid a one-time late fee of up to {Money(Math.Round(c.Total * 0.015m, 2))} (1.5% of current charges). Energy Assistance Program Rate (EAPR) customers are not charged a late fee."),
                 (alert.Title, alert.Message));
             alert.SetResult(true);
 
-            // B-09
+            // Legal information and FAQs
             await phone.Run(() => Tap(page, "Legal information about your bill"));
             Assert.Equal("https://www.utility.example/BackOfBill", await Intent(phone, "BackOfBill"));
             await phone.Run(() => Tap(page, "View our payment FAQs"));
             Assert.Equal("https://www.utility.example/en/Customer-Support/Billing-FAQs", await Intent(phone, "Billing-FAQs"));
 
-            // B-03
+            // Electricity charges
             await phone.Run(() => Tap(page, "Electricity charges"));
             var chargesPage = await phone.WaitForPage<ElectricityChargesView>();
             var charges = (ElectricityChargesViewModel)chargesPage.BindingContext;
@@ -245,7 +245,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // B-02, B-04 to B-08: a budget-billing bill with messages, other charges, an optional program and a payment since the last bill:
+        // A budget-billing bill with messages, other charges, an optional program and a payment since the last bill:
         // its alert joins the bill's messages and "Avoid late fees" gives the bill's own late-fee message; each part's row carries its
         // subtotal and opens its page; the budget page compares the electricity charges with the budget, this bill and the year so far.
         [Fact]
@@ -268,7 +268,7 @@ namespace TelneTra.Tests
                 bill.ListItems.Select(i => (i.Description, i.Amount)));
             Assert.Equal(Money(c.Total + program + other), bill.TotalAmountDue);
 
-            // B-02, B-08
+            // Alerts and the late-fee message
             Assert.True(bill.HasAlert);
             Assert.Equal("Your charges are prorated for a rate change during this period. This bill replaces an earlier bill for the same period. " +
                 "Your meter was not read this month, so your usage is estimated. Thank you for paying with budget billing. New budget billing charge $58.00. ", bill.AlertMessage);
@@ -277,7 +277,7 @@ namespace TelneTra.Tests
             Assert.Equal("Please pay by the due date to avoid a late fee of $1.00. Energy Assistance Program Rate (EAPR) customers are not charged a late fee.", late.Message);
             late.SetResult(true);
 
-            // B-07
+            // Budget billing
             await phone.Run(() => Tap(page, "Budget billing"));
             var budgetPage = await phone.WaitForPage<BudgetBillingView>();
             var bb = (BudgetBillingViewModel)budgetPage.BindingContext;
@@ -291,7 +291,7 @@ namespace TelneTra.Tests
             Assert.Contains(Money(earlier.Total - budget + c.Total - budget), Texts(budgetPage));
             await phone.PressBack();
 
-            // B-05
+            // Optional programs
             page = await phone.WaitForPage<DigitalBillView>();
             await phone.Run(() => Tap(page, "Optional programs"));
             var programs = await On<OptionalProgramsView, OptionalProgramsViewModel>(phone, p => !p.IsBusy);
@@ -301,7 +301,7 @@ namespace TelneTra.Tests
             Assert.Equal("Green power adds $0.0100 for each kWh you use.", (await Alert(phone)).Message);
             await phone.PressBack();
 
-            // B-04
+            // Other charges and credits
             page = await phone.WaitForPage<DigitalBillView>();
             await phone.Run(() => Tap(page, "Other charges & credits"));
             var othersPage = await phone.WaitForPage<OtherChargesView>();
@@ -313,7 +313,7 @@ namespace TelneTra.Tests
             Assert.Equal("Charged when a bank returns a payment unpaid.", (await Alert(phone)).Message);
             await phone.PressBack();
 
-            // B-06
+            // Recent activity
             page = await phone.WaitForPage<DigitalBillView>();
             await phone.Run(() => Tap(page, "Recent activity"));
             var activity = await On<RecentActivityView, RecentActivityViewModel>(phone, a => !a.IsBusy);
@@ -322,7 +322,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // B-10: a bill with no digital view (a solar account's) offers its PDF on the bill summary; "Download pdf" hands the bill's
+        // A bill with no digital view (a solar account's) offers its PDF on the bill summary; "Download pdf" hands the bill's
         // address to the phone's viewer, and the file there is that bill. In the bill history the same bill shows the PDF icon and
         // opens its PDF too.
         [Fact]
@@ -362,7 +362,7 @@ namespace TelneTra.Tests
             return text;
         }
 
-        // B-11, B-10: "Bill history" lists the bills, newest first; an older bill opens as a digital bill with its own charges and
+        // "Bill history" lists the bills, newest first; an older bill opens as a digital bill with its own charges and
         // no "Pay now", and its "Download PDF" gives that bill's file; the digital bill's own "Bill history" opens the list again.
         [Fact]
         public async Task AnOlderBillOpensFromTheBillHistory()
@@ -397,7 +397,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // B-12: "Paperless Billing" shows that the account is enrolled and where bills go; turning the switch off stops paperless
+        // "Paperless Billing" shows that the account is enrolled and where bills go; turning the switch off stops paperless
         // billing at the gateway and shows the mailing address bills go to instead; turning it on enrols again.
         [Fact]
         public async Task PaperlessBillingIsTurnedOffAndOn()
@@ -430,7 +430,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // B-13: a customer who has not accepted the e-billing terms accepts them (stamped now) on the way to a payment screen, once:
+        // A customer who has not accepted the e-billing terms accepts them (stamped now) on the way to a payment screen, once:
         // the next payment screen sends nothing.
         [Fact]
         public async Task TheEBillingTermsAreAcceptedOnceOnTheWayToPaying()
@@ -457,7 +457,7 @@ namespace TelneTra.Tests
 
         static async Task<JsonObject> User(string name) => (await DataAsync())["users"].AsArray().Single(u => (string)u["username"] == name).AsObject();
 
-        // Pays on the secure payment page, as P-09 does: the latest bill's "Pay now", the provider's pay form with the customer's card.
+        // Pays on the secure payment page, as PaymentTests.ACustomerPaysOnTheSecurePaymentPage does: the latest bill's "Pay now", the provider's pay form with the customer's card.
         static async Task PayOnTheSecurePage(Phone phone, string profile, string amount)
         {
             var (summary, _) = await Summary(phone);
@@ -472,7 +472,7 @@ namespace TelneTra.Tests
             Assert.Contains("bill-summary", url);
         }
 
-        // B-14: after the fourth payment on the secure payment page, the bill summary of an account still on paper invites the
+        // After the fourth payment on the secure payment page, the bill summary of an account still on paper invites the
         // customer to go paperless; "Yes" enrols the account at the gateway and confirms; "Finish" returns to the bill summary.
         // "No" returns to the bill summary without enrolling, and the invitation is not shown again after the next payment.
         [Theory]
@@ -516,7 +516,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // B-15 (orphan): the bill detail page of a bill asks for its PDF's address and offers it; the address opens in the phone's
+        // Orphan page: the bill detail page of a bill asks for its PDF's address and offers it; the address opens in the phone's
         // viewer or in the in-app PDF page's web view.
         [Fact]
         public async Task TheBillDetailAndPdfPagesOpenTheBillsPdf()
@@ -542,7 +542,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // B-16 (orphan): the enrol-and-continue page: "Yes" enrols the account in paperless billing and accepts the e-billing terms at
+        // Orphan page: the enrol-and-continue page: "Yes" enrols the account in paperless billing and accepts the e-billing terms at
         // the gateway, thanks the customer and goes on to the payment page it was opened for; "No" only accepts the terms and goes
         // on; a customer who has accepted the terms is not asked again.
         [Theory]

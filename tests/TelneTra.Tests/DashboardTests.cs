@@ -80,8 +80,8 @@ namespace TelneTra.Tests
 
         static string Today(int days, string format) => DateTime.Today.AddDays(days).ToString(format);
 
-        // D-01: signed in, the overview greets the customer for the time of day and shows its tiles; energy tips opens the tips (U-04),
-        // the contact tile the contact page (C-01), whose back button leads to the overview again.
+        // Signed in, the overview greets the customer for the time of day and shows its tiles; energy tips opens the tips,
+        // the contact tile the contact page, whose back button leads to the overview again.
         [Fact]
         public async Task TheSignedInOverviewGreetsTheCustomerAndItsTilesOpenTheirPages()
         {
@@ -105,7 +105,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // D-02: the bill tile shows the balance the gateway holds and the account's status: Jane's bill is due on its due date, Bob's
+        // The bill tile shows the balance the gateway holds and the account's status: Jane's bill is due on its due date, Bob's
         // 3000000202 is past due (alert icon), his 3000000203 is paid by bank draft ("Scheduled"); "View my bill" opens the bill.
         [Theory]
         [InlineData("jane.doe", "Telnetra1!", "3000000101", "Due {0}")]
@@ -131,7 +131,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // D-03, B-13: "Pay my bill" stamps the e-bill terms Jane has not accepted yet (the gateway records them) and opens the payment details;
+        // "Pay my bill" stamps the e-bill terms Jane has not accepted yet (the gateway records them) and opens the payment details;
         // once the bill is paid, "Return to overview" shows an overview with the new balance and status.
         [Fact]
         public async Task PayMyBillFromTheOverviewAcceptsTheTermsAndOpensThePayment()
@@ -157,7 +157,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // D-04: once Jane has set up autopay (W-02's defaults), the tile says "Auto pay" and offers "Manage auto pay" instead of "Pay my
+        // Once Jane has set up autopay (with the defaults), the tile says "Auto pay" and offers "Manage auto pay" instead of "Pay my
         // bill"; it opens the autopay settings.
         [Fact]
         public async Task ManageAutoPayFromTheOverviewOpensTheAutopaySettings()
@@ -180,9 +180,9 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // D-05: Jane's cycle so far, from her gateway data: 15 days since her last bill's period (14 left of 30), each 14.2 kWh off-peak at
+        // Jane's cycle so far, from her gateway data: 15 days since her last bill's period (14 left of 30), each 14.2 kWh off-peak at
         // $0.0812 and 4.6 kWh peak at $0.2234: 282.0 kWh, $17.30 + $15.41. The help icon explains the figures, "Usage overview" opens the
-        // usage page (U-01) and "View rate info" the time-of-day rates of her RT01 rate (U-02). An account the gateway marks ineligible
+        // usage page and "View rate info" the time-of-day rates of her RT01 rate. An account the gateway marks ineligible
         // (Bob's 3000000202) shows no usage tile.
         [Fact]
         public async Task TheUsageTileShowsTheCostAndUsageOfTheCycleSoFar()
@@ -225,7 +225,7 @@ namespace TelneTra.Tests
             Assert.Empty(bob.Crashes);
         }
 
-        // D-06: the outage tile checks the selected account's address: none at Bob's 3000000202; after he switches to 3000000203 the tile
+        // The outage tile checks the selected account's address: none at Bob's 3000000202; after he switches to 3000000203 the tile
         // shows the gateway's outage E20001 ("Power is out") and opens the outage map.
         [Fact]
         public async Task TheOutageTileShowsAnOutageAtTheAccountsAddressAndOpensTheMap()
@@ -248,7 +248,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // D-07: the guest overview asks the gateway whether this version is deprecated: it is (the end-of-life page opens again); once the
+        // The guest overview asks the gateway whether this version is deprecated: it is (the end-of-life page opens again); once the
         // gateway's data says it is not, the overview greets the guest and each of its tiles opens its page.
         [Fact]
         public async Task TheGuestOverviewChecksTheVersionAndItsTilesOpenTheirPages()
@@ -292,7 +292,7 @@ namespace TelneTra.Tests
             return items.Select(i => i.Title).ToArray();
         }
 
-        // D-08 (guest): the menu offers the guest's pages and opens each; "Sign in" opens the sign-in sheet.
+        // For a guest, the menu offers the guest's pages and opens each; "Sign in" opens the sign-in sheet.
         [Fact]
         public async Task TheGuestsSideMenuOpensEachOfItsPages()
         {
@@ -308,7 +308,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // D-08 (signed in), A-08: the customer's menu adds Usage and Sign out and opens each page; "Sign out" ends on the guest overview
+        // Signed in, the customer's menu adds Usage and Sign out and opens each page; "Sign out" ends on the guest overview
         // with the guest's menu.
         [Fact]
         public async Task TheCustomersSideMenuOpensEachOfItsPagesAndSignsOut()
@@ -325,7 +325,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // D-09: the menu's social icons hand the utility's pages to the phone; with no social apps installed, their web pages open.
+        // The menu's social icons hand the utility's pages to the phone; with no social apps installed, their web pages open.
         [Fact]
         public async Task TheSocialIconsOpenTheUtilitysPages()
         {
@@ -344,7 +344,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // D-10: with the phone cut off from the gateway, the overview's bill, usage and outage tiles fail and show "Couldn't load"; once
+        // With the phone cut off from the gateway, the overview's bill, usage and outage tiles fail and show "Couldn't load"; once
         // the link is back, tapping each reloads it in place.
         [Fact]
         public async Task ATileThatFailedToLoadReloadsWhenTapped()
@@ -381,7 +381,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // D-11 (orphan): the solar tile, and the energy tips tile's solar action, open the usage page; the guest load-shedding and action
+        // Orphan tiles: the solar tile, and the energy tips tile's solar action, open the usage page; the guest load-shedding and action
         // tiles are empty views that build.
         [Fact]
         public async Task TheSolarTilesOpenTheUsagePage()

@@ -17,7 +17,7 @@ namespace TelneTra.Tests
             return Java.Lang.Object.GetObject<T>(handle, JniHandleOwnership.TransferLocalRef);
         }
 
-        // LIB-01, LIB-02: a schedule built from its data (actions, an in-app message) gives that data back and its kind as Type; a builder
+        // A schedule built from its data (actions, an in-app message) gives that data back and its kind as Type; a builder
         // made from a schedule starts with that schedule's values.
         [Fact]
         public void ScheduleBuiltThroughTheBindingReadsBackTheValuesGiven()
@@ -51,7 +51,7 @@ namespace TelneTra.Tests
             Assert.Same(trigger, Assert.Single(edited.Triggers));
         }
 
-        // LIB-12, LIB-13: a C# AutomationDao, called from the Java side (as the SDK calls its DAO), runs its overrides.
+        // A C# AutomationDao, called from the Java side (as the SDK calls its DAO), runs its overrides.
         [Fact]
         public unsafe void TheJavaSideCallsACSharpAutomationDao()
         {

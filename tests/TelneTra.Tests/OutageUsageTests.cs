@@ -55,7 +55,7 @@ namespace TelneTra.Tests
             return await On<UsageView, UsageViewModel>(phone, u => !u.IsBusy);
         }
 
-        // O-01: the guest's outage tile opens the map, loaded with the phone's location (none when location is refused); back
+        // The guest's outage tile opens the map, loaded with the phone's location (none when location is refused); back
         // returns to the overview.
         [Theory]
         [InlineData(PermissionStatus.Granted, "'39.78', '-89.65'")]
@@ -83,7 +83,7 @@ namespace TelneTra.Tests
             }
         }
 
-        // O-02, D-06: a signed-in customer picks another of their addresses, gives a call-back phone and reports; that address then
+        // A signed-in customer picks another of their addresses, gives a call-back phone and reports; that address then
         // shows the outage on the map and on the dashboard's outage tile.
         [Fact]
         public async Task ACustomerReportsAnOutageAtOneOfTheirAddresses()
@@ -122,7 +122,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // O-03: a guest finds the account by house number and phone, changes the call-back phone and reports the outage.
+        // A guest finds the account by house number and phone, changes the call-back phone and reports the outage.
         [Fact]
         public async Task AGuestReportsAnOutageAfterVerifyingHouseNumberAndPhone()
         {
@@ -151,7 +151,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // O-03: the verify form refuses empty and malformed fields with its messages; a house number and phone that match no account
+        // The verify form refuses empty and malformed fields with its messages; a house number and phone that match no account
         // give the error banner.
         [Theory]
         [InlineData(null, null, "Please enter your house number", "A contact number is required")]
@@ -176,7 +176,7 @@ namespace TelneTra.Tests
             Assert.IsType<OutageReportVerifyView>(phone.CurrentPage);
         }
 
-        // O-02, O-03: the call-back phone is required and must be a phone number; nothing is reported until it is.
+        // The call-back phone is required and must be a phone number; nothing is reported until it is.
         [Theory]
         [InlineData("", "A contact number is required")]
         [InlineData("555-0100", "Please enter a valid phone number")]
@@ -196,7 +196,7 @@ namespace TelneTra.Tests
             Assert.IsType<OutageReportUnauthenticatedView>(phone.CurrentPage);
         }
 
-        // O-04: the report screens give emergency guidance and hand the outage line to the dialler.
+        // The report screens give emergency guidance and hand the outage line to the dialler.
         [Fact]
         public async Task TheOutageLineIsHandedToTheDialler()
         {
@@ -210,7 +210,7 @@ namespace TelneTra.Tests
             Assert.Equal(new[] { "Intent { act=android.intent.action.VIEW dat=tel:15555550101 }" }, Intents(phone));
         }
 
-        // O-05: the confirmation's FAQ link opens the outage FAQs in the browser.
+        // The confirmation's FAQ link opens the outage FAQs in the browser.
         [Fact]
         public async Task TheOutageFaqsOpenInTheBrowser()
         {
@@ -222,7 +222,7 @@ namespace TelneTra.Tests
             Assert.Equal(new[] { $"Intent {{ act=android.intent.action.VIEW dat={Constants.OutageFAQsUrl} }}" }, Intents(phone));
         }
 
-        // U-01: usage and cost so far this cycle, from the gateway's unbilled usage: 15 days of Jane's daily kWh at her time-of-use
+        // Usage and cost so far this cycle, from the gateway's unbilled usage: 15 days of Jane's daily kWh at her time-of-use
         // rates; the cycle (30 days, 14 left after today) is 16/30 done.
         [Fact]
         public async Task UsageShowsCostAndUsageSoFarThisCycle()
@@ -246,7 +246,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // U-02: from usage, the time-of-day rates: the periods with hours and prices, summer and winter.
+        // From usage, the time-of-day rates: the periods with hours and prices, summer and winter.
         [Fact]
         public async Task TimeOfDayRatesListThePeriodsAndPrices()
         {
@@ -264,7 +264,7 @@ namespace TelneTra.Tests
             Assert.Equal(("Winter rate", "Monday - Friday \n9 AM - 9 PM \n$0.1622 per kWh"), (rates.NonSummerText, rates.Rates[1].RateDescription));
         }
 
-        // U-03: a flat-rate account's usage links to its summer and winter prices: Sam's flat rate (RF01) and the standard rate (RSCH) of
+        // A flat-rate account's usage links to its summer and winter prices: Sam's flat rate (RF01) and the standard rate (RSCH) of
         // Bob's 3000000203.
         [Theory]
         [InlineData("sam.rivera", "Telnetra5!", "3000000709", "Residential flat", "Non-summer", "$0.1842", "$0.1153")]
@@ -284,7 +284,7 @@ namespace TelneTra.Tests
                 (rate.RateCategoryDescription, rate.SummerFlatFixedText, rate.SummerTimingsText, rate.NonSummerFlatFixedText, rate.NonSummerTimingsText));
         }
 
-        // U-04: from usage, the energy tips page, which hands its three links to the browser.
+        // From usage, the energy tips page, which hands its three links to the browser.
         [Fact]
         public async Task EnergyTipsOpenInTheBrowser()
         {
@@ -305,7 +305,7 @@ namespace TelneTra.Tests
                 .Select(url => $"Intent {{ act=android.intent.action.VIEW dat={url} }}"), Intents(phone));
         }
 
-        // U-05: from usage, the detailed charts page loads the usage widget with the signed-in session's token, which the widget's
+        // From usage, the detailed charts page loads the usage widget with the signed-in session's token, which the widget's
         // data call accepts for Jane's account.
         [Fact]
         public async Task DetailedChartsLoadTheWidgetWithTheSessionsToken()
@@ -325,7 +325,7 @@ namespace TelneTra.Tests
             Assert.Equal("3000000101", (string)JsonNode.Parse(await http.GetStringAsync(await Gateway + "/OpowerWidget/usage"))["contractAccount"]);
         }
 
-        // U-05: switching accounts on the detailed charts page reloads the widget; the next page load polls the widget once.
+        // Switching accounts on the detailed charts page reloads the widget; the next page load polls the widget once.
         [Fact]
         public async Task SwitchingAccountsOnTheChartsPollsTheWidgetOnce()
         {
@@ -349,7 +349,7 @@ namespace TelneTra.Tests
             Assert.Equal(1, polls);
         }
 
-        // U-06: a solar account's usage (9 days of Sam's daily kWh) shows what it sent to the grid and took from it, its home solar
+        // A solar account's usage (9 days of Sam's daily kWh) shows what it sent to the grid and took from it, its home solar
         // use and approximate totals, net of each period's credit.
         [Fact]
         public async Task SolarGenerationIsShownAgainstEnergyFromTheGrid()
@@ -368,7 +368,7 @@ namespace TelneTra.Tests
             Assert.Equal(2, phone.CurrentPage.FindByName<StackLayout>("SolarSummary").Children.Count);
         }
 
-        // U-07: the sample charts page (orphan) shows its demo series.
+        // The sample charts page (orphan) shows its demo series.
         [Fact]
         public async Task TheSampleChartsPageShowsItsDemoSeries()
         {

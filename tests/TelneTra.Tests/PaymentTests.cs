@@ -20,7 +20,7 @@ using static TelneTra.Tests.TestApp;
 
 namespace TelneTra.Tests
 {
-    /// <summary>One-time payments (P-01 to P-17): as a guest (Carol, 3000000304), signed in as jane.doe (3000000101: a Visa and a
+    /// <summary>One-time payments: as a guest (Carol, 3000000304), signed in as jane.doe (3000000101: a Visa and a
     /// checking account) and bob.smith (3000000202: a Mastercard, a Discover the processor declines, a card payment scheduled in 5 days).</summary>
     [Collection("App")]
     public class PaymentTests
@@ -89,7 +89,7 @@ namespace TelneTra.Tests
             list.NotifyRowTapped(list.ItemsSource.Cast<object>().ToList().IndexOf(item), null);
         });
 
-        // P-01: a guest verifies the account by its number and the bill's ID number (Carol's, and the bills of Sam's 3000000709 and
+        // A guest verifies the account by its number and the bill's ID number (Carol's, and the bills of Sam's 3000000709 and
         // Gwen's 3000000910), confirms the house, pays on the provider's page and sees the confirmation; the gateway's balance and
         // history change.
         [Theory]
@@ -118,7 +118,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // P-02: the processor declines the guest's card; the failure page gives the reason, "Return to payment details" opens a new
+        // The processor declines the guest's card; the failure page gives the reason, "Return to payment details" opens a new
         // session whose provider form holds the amount and e-mail, and another card pays.
         [Fact]
         public async Task AGuestRetriesADeclinedPayment()
@@ -147,7 +147,7 @@ namespace TelneTra.Tests
             Assert.Equal(Balance(before) - 15, Balance(await AccountAsync(Carol)));
         }
 
-        // P-03: the screen for accounts that may not pay online gives its message and hands the call, the pay-station finder and the
+        // The screen for accounts that may not pay online gives its message and hands the call, the pay-station finder and the
         // map of the service centre to the phone; "Ok" goes back.
         [Fact]
         public async Task AnAccountThatMayNotPayOnlineIsShownOtherWaysToPay()
@@ -175,8 +175,8 @@ namespace TelneTra.Tests
         [Theory]
         [InlineData(null, null, "Enter account number")]
         [InlineData("30000O0304", "8117740", "Please enter a valid account number")]
-        [InlineData("3000000304", "81177-40", "Please enter a valid ID number")]
-        [InlineData("3000000304", "9117740", "Sorry, the information you entered is incorrect")]
+        [InlineData(Carol, "81177-40", "Please enter a valid ID number")]
+        [InlineData(Carol, "9117740", "Sorry, the information you entered is incorrect")]
         [InlineData("3000000405", "8665521", "Sorry, payments are only available for residential accounts")]
         [InlineData("3000000999", "2000000", "Sorry, there was a problem with your request")]
         public async Task TheGuestVerifyFormRefusesWhatItCannotVerify(string account, string id, string message)
@@ -192,7 +192,7 @@ namespace TelneTra.Tests
         static async Task<NativePaymentDetailsViewModel> Details(Phone phone) =>
             await On<NativePaymentDetailsView, NativePaymentDetailsViewModel>(phone, d => !d.IsBusy);
 
-        // P-05's screen: the amount typed into its entry and "Save amount". Gives what the entry showed.
+        // The payment amount screen: the amount typed into its entry and "Save amount". Gives what the entry showed.
         static async Task<string> EnterAmount(Phone phone, NativePaymentDetailsViewModel details, string typed)
         {
             await phone.Run(() => details.ChangePaymentAmountCommand.Execute(null));
@@ -210,7 +210,7 @@ namespace TelneTra.Tests
             return ((BaseEntryRenderer)Xamarin.Forms.Platform.Android.Platform.GetRenderer(entry)).Control.Text;
         });
 
-        // P-07's screen: the user taps the row of the saved method with that name.
+        // The payment method screen: the user taps the row of the saved method with that name.
         static async Task PickMethod(Phone phone, NativePaymentDetailsViewModel details, string name)
         {
             await phone.Run(() => details.ChangePaymentMethodCommand.Execute(null));
@@ -226,7 +226,7 @@ namespace TelneTra.Tests
             return await On<NativePaymentConfirmationView, NativePaymentConfirmationViewModel>(phone);
         }
 
-        // P-04, P-05, P-10: "Pay now" on the bill summary opens the details, which start from the total due, today and the newest saved
+        // "Pay now" on the bill summary opens the details, which start from the total due, today and the newest saved
         // method; with another amount typed in, "Submit payment" pays it, the confirmation gives its number and the gateway's balance
         // and history change; "Return to overview" goes to the dashboard.
         [Fact]
@@ -256,7 +256,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // P-05's rules: the entry shows what is typed as the app formats it; an amount of $1.00 or less (an emptied entry too) and a card
+        // The payment amount screen's rules: the entry shows what is typed as the app formats it; an amount of $1.00 or less (an emptied entry too) and a card
         // amount of $25,000 or more are refused with the screen's alerts; one above the total due asks first and, when cancelled, stays
         // on the screen. The details keep their amount until one inside the limits ("$7.77", typed over it) is saved.
         [Theory]
@@ -284,7 +284,7 @@ namespace TelneTra.Tests
             Assert.Equal("$7.77", details.PaymentAmount);
         }
 
-        // P-07, P-06: choosing the saved checking account lets the date change; on the calendar a weekend day and a day past 60 days
+        // Choosing the saved checking account lets the date change; on the calendar a weekend day and a day past 60 days
         // are refused, the next weekday is taken and "Save date" brings it to the details; the payment is then scheduled (not posted)
         // for that day with that account.
         [Fact]
@@ -325,7 +325,7 @@ namespace TelneTra.Tests
                 ((string)scheduled["paymentMode"], (string)scheduled["paymentDate"], (string)scheduled["paymentStatus"], (string)after["balance"]));
         }
 
-        // P-08: ticking "Turn on automatic payments" shows the banner ("?" explains it); "Submit payment" pays and enrols the account in
+        // Ticking "Turn on automatic payments" shows the banner ("?" explains it); "Submit payment" pays and enrols the account in
         // autopay on the due date with that card; the confirmation says autopay is on.
         [Fact]
         public async Task ACustomerPaysAndTurnsOnAutopay()
@@ -348,7 +348,7 @@ namespace TelneTra.Tests
             Assert.Contains((await AccountAsync(Jane))["payments"].AsArray(), p => (string)p["paymentDocumentID"] == done.ConfirmationNumber);
         }
 
-        // P-11: bob pays with the card the processor declines; the failure page gives the mapped reason, "Return to payment details"
+        // Bob pays with the card the processor declines; the failure page gives the mapped reason, "Return to payment details"
         // reopens the details with the same amount and card, another card is chosen and the payment goes through.
         [Fact]
         public async Task ACustomerFixesAFailedPayment()
@@ -388,7 +388,7 @@ namespace TelneTra.Tests
             return (page, history);
         }
 
-        // P-12: "Payment history" on the bill summary lists the scheduled card payment (date, amount, card) and the posted payments.
+        // "Payment history" on the bill summary lists the scheduled card payment (date, amount, card) and the posted payments.
         [Fact]
         public async Task ACustomerSeesPaymentHistoryAndScheduledPayments()
         {
@@ -402,7 +402,7 @@ namespace TelneTra.Tests
             Assert.True(history.HasPendingPayments && history.HasPaymentHistory && !history.HasNoPaymentHistory);
         }
 
-        // P-12, P-15: an account with no payments shows each history page's message instead of a list.
+        // An account with no payments shows each history page's message instead of a list.
         [Fact]
         public async Task AnAccountWithoutPaymentsShowsTheNoPaymentsMessages()
         {
@@ -417,7 +417,7 @@ namespace TelneTra.Tests
             Assert.Contains(All(page).OfType<Label>(), l => l.Text == "No payments have posted to your account. Check scheduled payments to view pending or future payments." && Visible(l));
         }
 
-        // P-13: tapping the scheduled payment opens it for editing with its amount and card, each time it is opened (the new-payment
+        // Tapping the scheduled payment opens it for editing with its amount and card, each time it is opened (the new-payment
         // defaults never replace them); a new amount and "Update payment" change it at the gateway (a card payment is dated today, so
         // it posts) and the confirmation shows it.
         [Fact]
@@ -451,7 +451,7 @@ namespace TelneTra.Tests
             Assert.Equal(Balance(before) - 30, Balance(await AccountAsync(Bob)));
         }
 
-        // P-14: "Cancel payment" on a scheduled payment asks first; "Go back" keeps it; "Yes, I'm sure" removes it from the gateway's
+        // "Cancel payment" on a scheduled payment asks first; "Go back" keeps it; "Yes, I'm sure" removes it from the gateway's
         // scheduled payments and shows the cancellation with its number.
         [Fact]
         public async Task ACustomerCancelsAScheduledPayment()
@@ -474,7 +474,7 @@ namespace TelneTra.Tests
             Assert.Null(await Pending(Bob, scheduled.PaymentID));
         }
 
-        // P-14's error path: cancelling a payment the gateway no longer has (cancelled already) gives "System unavailable" and stays.
+        // Cancelling a payment the gateway no longer has (cancelled already) gives "System unavailable" and stays.
         [Fact]
         public async Task CancellingAPaymentThatIsGoneSaysTheSystemIsUnavailable()
         {
@@ -496,7 +496,7 @@ namespace TelneTra.Tests
             Assert.IsType<NativePaymentDetailsView>(phone.CurrentPage);
         }
 
-        // P-09: the secure payment page asks for a session and opens the provider's pay page for the account (PayNow); paying there
+        // The secure payment page asks for a session and opens the provider's pay page for the account (PayNow); paying there
         // returns to the bill summary, and the gateway's balance and history change. When the provider's page is unavailable, the page
         // says there's a problem with payment processing and goes back.
         [Fact]
@@ -524,7 +524,7 @@ namespace TelneTra.Tests
             await OpenWithTheProviderDown<PaymentAuthenticatedWebViewModel>(phone, "There's a problem with payment processing. Please try again later.");
         }
 
-        // P-09's and P-16's pages with the provider's page unavailable: the page says so and goes back to the bill summary.
+        // The secure payment page and the scheduled-payments page with the provider's page unavailable: the page says so and goes back to the bill summary.
         static async Task OpenWithTheProviderDown<TViewModel>(Phone phone, string message) where TViewModel : BaseViewModel
         {
             await DataAsync("{\"jalsariaAvailable\":false}");
@@ -536,7 +536,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // P-15: the older list of posted payments shows them newest first; tapping a row only clears the selection.
+        // The older list of posted payments shows them newest first; tapping a row only clears the selection.
         [Fact]
         public async Task ACustomerSeesPostedPayments()
         {
@@ -552,7 +552,7 @@ namespace TelneTra.Tests
             Assert.Null(page.FindByName<ListView>("PaymentListView").SelectedItem);
         }
 
-        // P-16: the (unbound) scheduled-payments command records the terms acceptance and opens the provider's page on the payment
+        // The (unbound) scheduled-payments command records the terms acceptance and opens the provider's page on the payment
         // history (PayHist) with a new session; leaving it ("cancel") returns to the bill summary. When the provider's page is
         // unavailable, the page says there's a problem with editing payments and goes back.
         [Fact]
@@ -579,7 +579,7 @@ namespace TelneTra.Tests
             await OpenWithTheProviderDown<PaymentScheduledViewModel>(phone, "There's a problem with editing your payments. Please try again later.");
         }
 
-        // P-17: the JS-bridge payment page loads its address with the bridge exposed; when the page's script calls
+        // The JS-bridge payment page loads its address with the bridge exposed; when the page's script calls
         // jsBridge.invokeAction(data), the page's action runs and the page closes. The empty failure screen can be shown.
         [Fact]
         public async Task TheBridgePaymentPageClosesWhenThePageCallsTheBridge()

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace TelneTra.Tests
 {
-    /// <summary>Registration, password recovery and password change (jobs R-01..R-05, ST-04).</summary>
+    /// <summary>Registration, password recovery and password change.</summary>
     [Collection("App")]
     public class RegistrationTests
     {
@@ -30,8 +30,8 @@ namespace TelneTra.Tests
 
         static async Task<int> Mails(string to) => (await TestApp.DataAsync())["outbox"]?.AsArray().Count(m => (string)m["to"] == to) ?? 0;
 
-        // "Register" on the sign-in sheet; account number and access code, e-mail with paperless on, password: the gateway
-        // holds the user with that password, the account is enrolled in e-bills, and the new user signs in.
+        // "Register" on the sign-in sheet; account number and access code, e-mail with paperless on, password: the gateway
+        // holds the user with that password, the account is enrolled in e-bills, and the new user signs in.
         [Fact]
         public async Task ANewCustomerRegistersWithPaperlessAndSignsIn()
         {
@@ -68,7 +68,7 @@ namespace TelneTra.Tests
             await TestApp.SignInAsync(phone, "dana.reyes@example.com", "Dana#2024x");
         }
 
-        // R-05 (orphan): the single-page registration, given the account the account step found: a malformed e-mail and a password with
+        // Orphan page: the single-page registration, given the account the account step found: a malformed e-mail and a password with
         // a '+' are refused with the form's messages; then e-mail and password together create the user.
         [Fact]
         public async Task TheSinglePageRegistrationCreatesTheUser()
@@ -98,7 +98,7 @@ namespace TelneTra.Tests
             Assert.Equal("Eli&Park99", (string)(await User("eli.park@example.com"))["password"]);
         }
 
-        // "Forgot password" on the sign-in sheet, e-mail address, Send: the confirmation page shows and the user is mailed.
+        // "Forgot password" on the sign-in sheet, e-mail address, Send: the confirmation page shows and the user is mailed.
         [Fact]
         public async Task AForgottenPasswordSendsARecoveryEmail()
         {
@@ -115,7 +115,7 @@ namespace TelneTra.Tests
             Assert.Equal(before + 1, await Mails("bob.second@example.com"));
         }
 
-        // "Resend email" on the recovery confirmation mails the user again and shows "Email sent"; "Sign in" opens the sign-in sheet.
+        // "Resend email" on the recovery confirmation mails the user again and shows "Email sent"; "Sign in" opens the sign-in sheet.
         [Fact]
         public async Task TheRecoveryEmailIsResentThenSignInOpens()
         {
@@ -130,9 +130,9 @@ namespace TelneTra.Tests
             await Then<SignInView, SignInViewModel>(phone, () => sent.SignInCommand.Execute(null));
         }
 
-        // ST-01, ST-04: signed in, menu "Settings" > "Change password", a new password, Save, "Yes": the confirmation shows (the app
+        // Signed in, menu "Settings" > "Change password", a new password, Save, "Yes": the confirmation shows (the app
         // signed in again with the new password), the gateway holds it, "Return to settings" shows the settings; after signing out
-        // the old password is refused and the new one signs in.
+        // the old password is refused and the new one signs in.
         [Fact]
         public async Task ASignedInUserChangesThePassword()
         {
@@ -172,7 +172,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // R-01 step 1 refuses an empty field, an unknown account, a commercial account and one that already has a profile.
+        // The first registration step refuses an empty field, an unknown account, a commercial account and one that already has a profile.
         [Theory]
         [InlineData("", "", "Enter account number")]
         [InlineData("3000009999", "1234", "No account found. Please try again.")]
@@ -194,7 +194,7 @@ namespace TelneTra.Tests
             Assert.IsType<RegistrationAccountView>(phone.CurrentPage);
         }
 
-        // R-01 with a confidentiality code: each later step refuses its mistakes with the app's message and goes on once mended
+        // Registration with a confidentiality code: each later step refuses its mistakes with the app's message and goes on once mended
         // (an empty or wrong code, a malformed or taken e-mail, a password that breaks RegExPassword); nothing is registered.
         [Fact]
         public async Task EachRegistrationStepRefusesItsMistakes()
@@ -252,7 +252,7 @@ namespace TelneTra.Tests
             Assert.Null(await User("carol.lee@example.com"));
         }
 
-        // a malformed address is refused with the app's message and nothing is sent.
+        // A malformed address is refused with the app's message and nothing is sent.
         [Fact]
         public async Task RecoveryRefusesAMalformedEmail()
         {
@@ -268,7 +268,7 @@ namespace TelneTra.Tests
             Assert.IsType<PasswordRecoveryView>(phone.CurrentPage);
         }
 
-        // ST-04: a new password that breaks the rule is refused with the app's message before any question or call.
+        // A new password that breaks the rule is refused with the app's message before any question or call.
         [Fact]
         public async Task ChangingThePasswordRefusesOneThatBreaksTheRule()
         {

@@ -55,7 +55,7 @@ namespace TelneTra.Tests
         /// <summary>The app coming back to the foreground (Android's platform calls Application.SendResume on the main thread).</summary>
         static Task Resume(Phone phone) => phone.Run(() => Xamarin.Forms.Application.Current.SendResume());
 
-        // S-05, S-09: every start ends on the end-of-life page; its button opens the app's store page, and back asks before closing the app.
+        // Every start ends on the end-of-life page; its button opens the app's store page, and back asks before closing the app.
         [Fact]
         public async Task TheEndOfLifePageSendsTheUserToTheStore()
         {
@@ -76,7 +76,7 @@ namespace TelneTra.Tests
             Assert.IsType<EndOfLifeView>(phone.CurrentPage);
         }
 
-        // S-01, S-06: a signed-in user closes the app and starts it again: the new start keeps the saved session (it is not a first launch)
+        // A signed-in user closes the app and starts it again: the new start keeps the saved session (it is not a first launch)
         // and still ends on the end-of-life page; behind it, the offline page's Retry restores the session from storage to the dashboard
         // and menu of the account selected.
         [Fact]
@@ -112,7 +112,7 @@ namespace TelneTra.Tests
             Assert.Contains("Sign out", await phone.Run(() => restored.NavigationItems.Select(i => i.Title).ToList()));
         }
 
-        // S-03, S-09: the tour pushed after a first launch shows four cards; Next goes through them, the last one closes it. Back on the
+        // The tour pushed after a first launch shows four cards; Next goes through them, the last one closes it. Back on the
         // tour closes the app.
         [Fact]
         public async Task TheTourGoesThroughItsCardsAndClosesOnTheLast()
@@ -138,7 +138,7 @@ namespace TelneTra.Tests
             Assert.True(phone.Activity.IsFinishing);
         }
 
-        // S-04: with a maintenance window in the gateway's data, the app coming back shows the downtime notice with the window's start
+        // With a maintenance window in the gateway's data, the app coming back shows the downtime notice with the window's start
         // and end; "Check now" keeps it while the window lasts and, once it is over, closes it onto the guest overview.
         [Fact]
         public async Task TheDowntimeNoticeStaysUntilTheWindowIsOver()
@@ -168,7 +168,7 @@ namespace TelneTra.Tests
             Assert.Empty(await phone.Run(() => Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack.ToList()));
         }
 
-        // S-06: the connection drops: the offline page covers the app and Retry does nothing while offline; the connection comes back and
+        // The connection drops: the offline page covers the app and Retry does nothing while offline; the connection comes back and
         // the page closes.
         [Fact]
         public async Task TheOfflinePageCoversTheAppUntilTheConnectionIsBack()
@@ -191,7 +191,7 @@ namespace TelneTra.Tests
             Assert.True(App.IsUserLoggedIn);
         }
 
-        // S-06: the phone switches networks while the Internet stays: no offline page was shown, so the sign-in sheet on top stays.
+        // The phone switches networks while the Internet stays: no offline page was shown, so the sign-in sheet on top stays.
         [Fact]
         public async Task ANetworkSwitchLeavesTheSignInSheetOpen()
         {
@@ -205,7 +205,7 @@ namespace TelneTra.Tests
             Assert.IsType<SignInView>(await phone.Run(() => Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack.LastOrDefault()));
         }
 
-        // S-07: a signed-in user brings the app back: the start's expiry check is in force on resume too (end-of-life page on top); the
+        // A signed-in user brings the app back: the start's expiry check is in force on resume too (end-of-life page on top); the
         // session stays stored and no downtime notice is shown when the gateway has no maintenance window.
         [Fact]
         public async Task ResumingASignedInAppEndsOnTheEndOfLifePage()
@@ -222,7 +222,7 @@ namespace TelneTra.Tests
             Assert.False(string.IsNullOrEmpty(await Stored(phone, StorageKey.AccessToken)));
         }
 
-        // S-08: a link delivered to the running app opens the section its path names (the residential dashboard link opens the overview);
+        // A link delivered to the running app opens the section its path names (the residential dashboard link opens the overview);
         // a link naming no section leaves the page as it is.
         [Fact]
         public async Task AnAppLinkOpensTheSectionItNames()
@@ -240,7 +240,7 @@ namespace TelneTra.Tests
             Assert.IsType<DashboardView>(await Section(phone));
         }
 
-        // sign in with the e-mail address; the dashboard and the menu are the first account's, with the customer's name.
+        // Sign in with the e-mail address; the dashboard and the menu are the first account's, with the customer's name.
         [Fact]
         public async Task SignInWithEmailShowsTheCustomersDashboardAndMenu()
         {
@@ -258,7 +258,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // the first sign-in on a phone names the device for push and enrols it in mid-bill alerts.
+        // The first sign-in on a phone names the device for push and enrols it in mid-bill alerts.
         [Fact]
         public async Task FirstSignInNamesTheDeviceForPushAndEnrolsMidBillAlerts()
         {
@@ -274,7 +274,7 @@ namespace TelneTra.Tests
             Assert.Equal(("MIDBIL", "Y006", "5000000101"), ((string)preference["program"], (string)preference["messageCode"], (string)preference["objectValue"]));
         }
 
-        // A-01 (errors): a wrong password, the back end down and empty fields are refused with the app's own messages.
+        // Sign-in errors: a wrong password, the back end down and empty fields are refused with the app's own messages.
         [Theory]
         [InlineData("jane.doe", "Wrong1!", true, "Your sign in information is incorrect")]
         [InlineData("jane.doe", "Telnetra1!", false, "Looks like something went wrong on our end. Please try again later.")]
@@ -299,7 +299,7 @@ namespace TelneTra.Tests
             }
         }
 
-        // S-02, A-03, S-09: a guest start shows the sign-in sheet over the guest overview; "Guest access" closes it; back on the
+        // A guest start shows the sign-in sheet over the guest overview; "Guest access" closes it; back on the
         // overview closes the app.
         [Fact]
         public async Task GuestAccessClosesTheSignInSheetAndBackLeavesTheApp()
@@ -319,7 +319,7 @@ namespace TelneTra.Tests
             Assert.True(phone.Activity.IsFinishing);
         }
 
-        // an account with a confidentiality code asks for it after sign-in; an empty or wrong code is refused, the right one opens
+        // An account with a confidentiality code asks for it after sign-in; an empty or wrong code is refused, the right one opens
         // the dashboard.
         [Fact]
         public async Task TheConfidentialityCodeFinishesSigningIn()
@@ -339,7 +339,7 @@ namespace TelneTra.Tests
             Assert.Equal("true", await Stored(phone, StorageKey.LegitCodeEntered));
         }
 
-        // a profile that must verify its e-mail or finish the clean-up stops at its page; going back signs out.
+        // A profile that must verify its e-mail or finish the clean-up stops at its page; going back signs out.
         [Theory]
         [InlineData("erin.moss", "Telnetra7!", typeof(SignInNotVerifiedView), "erin.moss@example.com")]
         [InlineData("finn.ward", "Telnetra8!", typeof(SignInAccountCleanupView), "We're in the process of cleaning up My Account. Before moving forward, we need your help:")]
@@ -360,7 +360,7 @@ namespace TelneTra.Tests
             Assert.False(App.IsUserLoggedIn);
         }
 
-        // a customer with two accounts switches in the menu; the gateway, the menu and the dashboard follow (and back again).
+        // A customer with two accounts switches in the menu; the gateway, the menu and the dashboard follow (and back again).
         [Fact]
         public async Task SwitchingAccountsInTheMenu()
         {
@@ -382,7 +382,7 @@ namespace TelneTra.Tests
             }
         }
 
-        // "Sign out" in the menu clears the stored session and shows the guest overview and menu.
+        // "Sign out" in the menu clears the stored session and shows the guest overview and menu.
         [Fact]
         public async Task SignOutClearsTheSession()
         {
@@ -400,7 +400,7 @@ namespace TelneTra.Tests
                 Assert.Null(await Stored(phone, key));
         }
 
-        // when the sign-in server has ended the session, the next token refresh fails and the app returns to guest mode.
+        // When the sign-in server has ended the session, the next token refresh fails and the app returns to guest mode.
         [Fact]
         public async Task AnEndedSessionReturnsToGuestMode()
         {
@@ -419,7 +419,7 @@ namespace TelneTra.Tests
             Assert.Null(await Stored(phone, StorageKey.AccessToken));
         }
 
-        // A-10 (orphan): the full-screen account list opens the dashboard for the account picked.
+        // Orphan page: the full-screen account list opens the dashboard for the account picked.
         [Fact]
         public async Task TheAccountListOpensTheDashboardForTheAccountPicked()
         {
@@ -436,7 +436,7 @@ namespace TelneTra.Tests
             Assert.Equal("3000000203", await phone.Run(() => menu.SelectedAccount.AccountInformation.ContractAccount));
         }
 
-        // A-11 (orphans): the web sign-in page opens with the app's navigation; the Okta-style page opens and its eye icon shows and hides
+        // Orphan pages: the web sign-in page opens with the app's navigation; the Okta-style page opens and its eye icon shows and hides
         // the password.
         [Fact]
         public async Task TheOrphanSignInPagesOpen()

@@ -19,8 +19,8 @@ using Xunit;
 
 namespace TelneTra.Tests
 {
-    /// <summary>Settings, notification preferences, terms and privacy, contact, feedback and the My Account hand-off (ST-01..ST-03, ST-05,
-    /// ST-06, C-01..C-04; ST-04 is in RegistrationTests).</summary>
+    /// <summary>Settings, notification preferences, terms and privacy, contact, feedback and the My Account hand-off (the password change is
+    /// in RegistrationTests).</summary>
     [Collection("App")]
     public class SettingsContactTests
     {
@@ -57,7 +57,7 @@ namespace TelneTra.Tests
         static async Task<string[]> Subscribed(string contract) => (await TestApp.DataAsync())["preferences"].AsArray()
             .Where(p => (string)p["objectValue"] == contract).Select(p => (string)p["messageCode"]).OrderBy(c => c).ToArray();
 
-        // ST-01, ST-05: a guest's settings list the terms and the privacy policy and the build; tapping the terms opens them in the browser.
+        // A guest's settings list the terms and the privacy policy and the build; tapping the terms opens them in the browser.
         [Fact]
         public async Task AGuestOpensSettingsAndReadsTheTerms()
         {
@@ -72,7 +72,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // ST-05, ST-06 (orphan in-app pages): SettingsView's own TermsConditionsModal and PrivacyPolicyModal show the terms' text and the
+        // Orphan in-app pages: SettingsView's own TermsConditionsModal and PrivacyPolicyModal show the terms' text and the
         // privacy page.
         [Fact]
         public async Task TheInAppTermsAndPrivacyPagesShow()
@@ -91,7 +91,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // ST-06: the privacy policy page opens the full policy in the browser and a mail to the privacy team.
+        // The privacy policy page opens the full policy in the browser and a mail to the privacy team.
         [Fact]
         public async Task TheSettingsPrivacyPolicyOpensThePolicyAndMailsThePrivacyTeam()
         {
@@ -106,7 +106,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // ST-01, ST-02: signed in, menu "Settings" > "Notification preferences": mid-bill is on (enrolled at sign-in) and past-due off;
+        // Signed in, menu "Settings" > "Notification preferences": mid-bill is on (enrolled at sign-in) and past-due off;
         // switching past-due on and mid-bill off is stored by the gateway and the switches show what it holds.
         [Fact]
         public async Task ASignedInUserChoosesTheBillAlerts()
@@ -133,7 +133,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // ST-02: for an account whose contract can't have mid-bill alerts (bob.smith's second account, chosen in the menu), the page
+        // For an account whose contract can't have mid-bill alerts (bob.smith's second account, chosen in the menu), the page
         // offers past-due alerts only.
         [Fact]
         public async Task MidBillAlertsAreOfferedOnlyForEligibleContracts()
@@ -151,7 +151,7 @@ namespace TelneTra.Tests
             Assert.Empty(await Subscribed("5000000203"));
         }
 
-        // ST-03: with the app's notifications off on the phone, switching mid-bill alerts on asks to turn them on; "Settings" opens the
+        // With the app's notifications off on the phone, switching mid-bill alerts on asks to turn them on; "Settings" opens the
         // phone's notification settings for the app.
         [Fact]
         public async Task WithNotificationsOffTheAlertsPageOpensTheDeviceSettings()
@@ -185,7 +185,7 @@ namespace TelneTra.Tests
             }
         }
 
-        // C-01: the contact page calls support, shows the office on the map and opens more options; back goes to the guest overview.
+        // The contact page calls support, shows the office on the map and opens more options; back goes to the guest overview.
         [Fact]
         public async Task AGuestCallsVisitsAndGetsMoreContactOptions()
         {
@@ -204,7 +204,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // C-02: a guest's star rating and comments go to the gateway as "Anonymous"; thanks, then the guest overview.
+        // A guest's star rating and comments go to the gateway as "Anonymous"; thanks, then the guest overview.
         [Fact]
         public async Task AGuestSendsFeedbackWithAStarRating()
         {
@@ -231,7 +231,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // C-02: a signed-in customer's feedback (menu "Feedback") is sent under the customer's name and e-mail; back to the dashboard.
+        // A signed-in customer's feedback (menu "Feedback") is sent under the customer's name and e-mail; back to the dashboard.
         [Fact]
         public async Task ACustomersFeedbackIsSentUnderTheirName()
         {
@@ -255,7 +255,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // C-02: feedback without comments is refused with the form's message and nothing is sent.
+        // Feedback without comments is refused with the form's message and nothing is sent.
         [Fact]
         public async Task FeedbackWithoutCommentsIsRefused()
         {
@@ -276,7 +276,7 @@ namespace TelneTra.Tests
             Assert.IsType<FeedbackView>(phone.CurrentPage);
         }
 
-        /// <summary>P-01 from the verify page to the guest overview: Carol's account and bill, $5 by card on the provider's page (the web
+        /// <summary>A guest payment from the verify page to the guest overview: Carol's account and bill, $5 by card on the provider's page (the web
         /// view's part: it posts the app's form, the user fills in the provider's, the web view reports where the provider sends it).</summary>
         static async Task PayAsAGuest(Phone phone)
         {
@@ -299,8 +299,8 @@ namespace TelneTra.Tests
             await phone.WaitForPage<DashboardUnauthView>();
         }
 
-        // C-03: back on the guest overview after the second payment (not the first), "Do you like this app?": Yes and Yes open the app's
-        // store page; No and Yes open the feedback form (C-02). The question is not asked again.
+        // Back on the guest overview after the second payment (not the first), "Do you like this app?": Yes and Yes open the app's
+        // store page; No and Yes open the feedback form. The question is not asked again.
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -337,7 +337,7 @@ namespace TelneTra.Tests
             Assert.Empty(phone.Crashes);
         }
 
-        // C-04: the hand-offs to the My Account web site: "Manage alerts" on the notification preferences, and "Change" where paper bills
+        // The hand-offs to the My Account web site: "Manage alerts" on the notification preferences, and "Change" where paper bills
         // are sent (paperless billing page).
         [Fact]
         public async Task ProfileChangesAreHandedToTheMyAccountSite()

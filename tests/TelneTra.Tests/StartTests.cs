@@ -11,7 +11,7 @@ namespace TelneTra.Tests
     [Collection("App")]
     public class StartTests
     {
-        // AND-01, S-05: the launcher starts MainActivity, which loads App; every start after Constants.ForceUpdateDate ends on the
+        // The launcher starts MainActivity, which loads App; every start after Constants.ForceUpdateDate ends on the
         // end-of-life page.
         [Fact]
         public async Task TheLauncherStartsTheAppOnTheEndOfLifePage()
@@ -22,7 +22,7 @@ namespace TelneTra.Tests
 
             Assert.Equal(new[] { "Activity: SplashScreenActivity", "Activity: MainActivity", "App loaded: App" }, phone.Log.Take(3));
             Assert.Empty(phone.Crashes);
-            // AND-04: App.OnStart gets the device service from DependencyService; it gives the screen in dp.
+            // App.OnStart gets the device service from DependencyService; it gives the screen in dp.
             var device = await phone.Run(() => DependencyService.Get<IDeviceInfoService>(DependencyFetchTarget.GlobalInstance));
             Assert.IsType<DeviceInfoService>(device);
             Assert.Equal(392.7, device.GetDisplayScreenWidth(), 1);
