@@ -28,40 +28,40 @@ const string id = "bill-due", group = "billing";
 var trigger = New<Trigger> ("com/elnonix/automation/Trigger");
 var actions = New<ElnoNix.Automation.Actions.Actions> ("com/elnonix/automation/actions/Actions");
 Schedule schedule = null;
-Step ("LIB-01 build", () => schedule = Schedule.NewBuilder (actions)
+Step ("build", () => schedule = Schedule.NewBuilder (actions)
 	.SetId (id).SetGroup (group).SetLimit (3).SetPriority (1).SetStart (1700000000000).SetEnd (1800000000000)
 	.AddTrigger (trigger).Build ());
-Step ("LIB-02 read back", () => $"id {schedule.Id}, group {schedule.Group}, limit {schedule.Limit}, priority {schedule.Priority}, "
+Step ("read back", () => $"id {schedule.Id}, group {schedule.Group}, limit {schedule.Limit}, priority {schedule.Priority}, "
 	+ $"start {schedule.Start}, end {schedule.End}, triggers {schedule.Triggers.Count} (same trigger: {schedule.Triggers [0] == trigger}), "
 	+ $"type {schedule.Type} (same data: {schedule.Data == actions})");
 var message = New<ElnoNix.Iam.InAppMessage> ("com/elnonix/iam/InAppMessage");
 Schedule shown = null, edited = null;
-Step ("LIB-01 build from a message", () => shown = Schedule.NewBuilder (message).SetId ("outage").Build ());
-Step ("LIB-02 read back", () => $"id {shown.Id}, type {shown.Type} (same data: {shown.Data == message})");
-Step ("LIB-01 build from the schedule, priority 5", () => edited = Schedule.NewBuilder (schedule).SetPriority (5).Build ());
-Step ("LIB-02 read back", () => $"id {edited.Id}, group {edited.Group}, limit {edited.Limit}, priority {edited.Priority}, start {edited.Start}, "
+Step ("build from a message", () => shown = Schedule.NewBuilder (message).SetId ("outage").Build ());
+Step ("read back", () => $"id {shown.Id}, type {shown.Type} (same data: {shown.Data == message})");
+Step ("build from the schedule, priority 5", () => edited = Schedule.NewBuilder (schedule).SetPriority (5).Build ());
+Step ("read back", () => $"id {edited.Id}, group {edited.Group}, limit {edited.Limit}, priority {edited.Priority}, start {edited.Start}, "
 	+ $"end {edited.End}, triggers {edited.Triggers.Count}, type {edited.Type} (same data: {edited.Data == actions})");
 
 var engine = New<AutomationEngine> ("com/elnonix/automation/AutomationEngine");
-Step ("LIB-10 events registered", () => {
+Step ("events registered", () => {
 	engine.NewSchedule += (s, e) => Console.WriteLine ($"    NewSchedule {e.P0.Id}");
 	engine.ScheduleCancelled += (s, e) => Console.WriteLine ($"    ScheduleCancelled {e.P0.Id}");
 	engine.ScheduleExpired += (s, e) => Console.WriteLine ($"    ScheduleExpired {e.P0.Id}");
 	engine.ScheduleLimitReached += (s, e) => Console.WriteLine ($"    ScheduleLimitReached {e.P0.Id}");
 	return "listener " + JavaSide.Get ((IntPtr) JavaSide.Get (engine.Handle).Values ["ScheduleListener"]).Class;
 });
-Step ("LIB-03 Schedule", () => engine.Schedule (schedule));
-Step ("LIB-03 Schedule(list)", () => engine.Schedule (new[] { schedule }));
-Step ("LIB-04 Cancel by id", () => engine.Cancel (new[] { id }));
-Step ("LIB-05 CancelGroup", () => engine.CancelGroup (group));
-Step ("LIB-05 CancelGroups", () => engine.CancelGroups (new[] { group }));
-Step ("LIB-06 CancelByType", () => engine.CancelByType (Schedule.TypeAction));
-Step ("LIB-06 CancelAll", () => engine.CancelAll ());
-Step ("LIB-07 Schedules", () => engine.Schedules);
-Step ("LIB-07 GetSchedule", () => engine.GetSchedule (id, Schedule.TypeAction));
-Step ("LIB-07 GetSchedules(ids)", () => engine.GetSchedules (new[] { id }));
-Step ("LIB-08 EditSchedule", () => engine.EditSchedule (id, New<ScheduleEdits> ("com/elnonix/automation/ScheduleEdits")));
-Step ("LIB-09 Start, SetPaused, CheckPendingSchedules, Stop", () => {
+Step ("Schedule", () => engine.Schedule (schedule));
+Step ("Schedule(list)", () => engine.Schedule (new[] { schedule }));
+Step ("Cancel by id", () => engine.Cancel (new[] { id }));
+Step ("CancelGroup", () => engine.CancelGroup (group));
+Step ("CancelGroups", () => engine.CancelGroups (new[] { group }));
+Step ("CancelByType", () => engine.CancelByType (Schedule.TypeAction));
+Step ("CancelAll", () => engine.CancelAll ());
+Step ("Schedules", () => engine.Schedules);
+Step ("GetSchedule", () => engine.GetSchedule (id, Schedule.TypeAction));
+Step ("GetSchedules(ids)", () => engine.GetSchedules (new[] { id }));
+Step ("EditSchedule", () => engine.EditSchedule (id, New<ScheduleEdits> ("com/elnonix/automation/ScheduleEdits")));
+Step ("Start, SetPaused, CheckPendingSchedules, Stop", () => {
 	engine.Start (new Driver ());
 	engine.SetPaused (true);
 	engine.SetPaused (false);
@@ -71,7 +71,7 @@ Step ("LIB-09 Start, SetPaused, CheckPendingSchedules, Stop", () => {
 });
 
 // On a device the SDK calls the listener the engine was given; here the example does it, through JNI as Java would.
-Step ("LIB-10 listener told", () => {
+Step ("listener told", () => {
 	var listener = (IntPtr) JavaSide.Get (engine.Handle).Values ["ScheduleListener"];
 	unsafe {
 		var args = stackalloc JValue [1];
