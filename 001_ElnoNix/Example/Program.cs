@@ -15,11 +15,11 @@ static T New<T> (string jniClass) where T : class, IJavaObject
 	return Java.Lang.Object.GetObject<T> (handle, JniHandleOwnership.TransferLocalRef);
 }
 
-static void Step (string job, Func<object> call)
+static void Step (string label, Func<object> call)
 {
 	int from = JavaSide.Calls.Count;
 	var result = call ();
-	Console.WriteLine ($"{job}: {(result is Java.Lang.Object o ? JavaSide.Get (o.Handle).Class + " #" + o.Handle : result)}");
+	Console.WriteLine ($"{label}: {(result is Java.Lang.Object o ? JavaSide.Get (o.Handle).Class + " #" + o.Handle : result)}");
 	foreach (var c in JavaSide.Calls.Skip (from))
 		Console.WriteLine ($"    -> {c.Class}.{c.Member}{c.Signature}");
 }
