@@ -14,7 +14,7 @@ namespace TelneTra.Views
             // other UsageView pieces.
             BindableLayout.SetItemTemplate(CostSummary, CreateUsageSummaryTemplate());
             BindableLayout.SetItemTemplate(UsageSummary, new DataTemplate(new UsageItemTemplate().LoadDataTemplate));
-            BindableLayout.SetItemTemplate(SolarSummary, new DataTemplate(new db().LoadDataTemplate));
+            BindableLayout.SetItemTemplate(SolarSummary, new DataTemplate(new SolarGenerationItemTemplate().LoadDataTemplate));
         }
 
         protected override bool OnBackButtonPressed()

@@ -4,7 +4,7 @@ namespace TelneTra.Views
 {
     public partial class UsageView : ContentPage
     {
-        private sealed partial class db
+        private sealed partial class SolarGenerationItemTemplate
         {
             /// <summary>
             /// Method to create parent layout with inner layouts, 
