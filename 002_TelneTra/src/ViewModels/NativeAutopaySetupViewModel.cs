@@ -583,20 +583,20 @@ namespace TelneTra.ViewModels
             var request = new PaymentRequest();
             // The payment date is today on the device clock, reformatted from MM/dd/yyyy to the
             // service's year-month-day form.
-            string laDateStr = ConversionHelpers.ConvertDateFormatFrom_MMDDYYYY_To_YYYY_MM_DD(DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
+            string paymentDate = ConversionHelpers.ConvertDateFormatFrom_MMDDYYYY_To_YYYY_MM_DD(DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
             request.PaymentProfileId = PaymentProfileId;
             request.PaymentType = AccountType;
             request.ContractAccount = SelectedAccount.AccountInformation.ContractAccount;
             // The amount is sent as the formatted balance minus "$", e.g. "$42.50" becomes
             // "42.50".
             request.PaymentAmount = TotalAmountDue.Replace("$", "");
-            request.PaymentDate = laDateStr;
+            request.PaymentDate = paymentDate;
             var paymentResponse = await _paymentService.PostPayment(request);
             // TotalAmountDue is display text such as "$42.50"; stripping "$" gives 42.50, shown
             // again as "$42.50". A grouped value like "$1,042.50" depends on the parse culture
             // accepting the comma.
-            decimal paymentAmountText = string.IsNullOrEmpty(TotalAmountDue) ? decimal.Zero : decimal.Parse(TotalAmountDue.Replace("$", ""));
-            autoPayResult.PaymentAmount = "$" + paymentAmountText.ToString("0.00");
+            decimal paymentAmount = string.IsNullOrEmpty(TotalAmountDue) ? decimal.Zero : decimal.Parse(TotalAmountDue.Replace("$", ""));
+            autoPayResult.PaymentAmount = "$" + paymentAmount.ToString("0.00");
             autoPayResult.PaymentDate = ConversionHelpers.ConvertDateFormatFrom_MMDDYYYY_To_MMM_DD_YYYY(DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
             autoPayResult.ConfirmationNumber = paymentResponse.ConfirmationCode;
             return autoPayResult;

@@ -313,14 +313,14 @@ namespace TelneTra.ViewModels
         {
             PaymentDateText = string.Empty;
             // With no date selected, today is used, so PaymentDate is never left unset.
-            DateTime sDate = e.Calendar.SelectedDate ?? DateTime.Now;
+            DateTime selectedDate = e.Calendar.SelectedDate ?? DateTime.Now;
             // This goes through an "MM/dd/yyyy" string that the two helpers below parse again.
             // Both must use the same pattern, or they return empty strings.
-            string frenchDate = sDate.Date.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
-            PaymentDateText = ChangeDateFormatForView(frenchDate); // For showing the date on the Native Payment Date screen.            
+            string selectedDateText = selectedDate.Date.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
+            PaymentDateText = ChangeDateFormatForView(selectedDateText); // For showing the date on the Native Payment Date screen.            
             // PaymentDate must stay in "MMM dd, yyyy" form, because ChangeDateFormatForThisPage
             // and GetMaxDate parse that form when the screen opens again.
-            PaymentDate = ChangeDateFormatForBackend(frenchDate); // For back to the Native Payment Method screen.
+            PaymentDate = ChangeDateFormatForBackend(selectedDateText); // For back to the Native Payment Method screen.
             MaxDate = DateTime.Now.AddDays(60);
         }
 

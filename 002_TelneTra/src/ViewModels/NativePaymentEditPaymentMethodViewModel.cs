@@ -159,28 +159,28 @@ namespace TelneTra.ViewModels
         /// </summary>
         private void ParsePaymentMethodUri(string uri)
         {
-            var x = HttpUtility.ParseQueryString(uri.Substring(uri.IndexOf('?') + 1));
-            if (x["PaymentMethod"] == "CC")
+            var queryparams = HttpUtility.ParseQueryString(uri.Substring(uri.IndexOf('?') + 1));
+            if (queryparams["PaymentMethod"] == "CC")
             {
 
-                if (x["PaymentMethodAction"] == "Delete")
+                if (queryparams["PaymentMethodAction"] == "Delete")
                 {
-                    Message = x["PaymentType"] + " ending in " + x["PaymentAccountMasked"].Substring(x["PaymentAccountMasked"].Length - 4) + " was removed.";
+                    Message = queryparams["PaymentType"] + " ending in " + queryparams["PaymentAccountMasked"].Substring(queryparams["PaymentAccountMasked"].Length - 4) + " was removed.";
                 }
                 else
                 {
-                    Message = x["PaymentType"] + " ending in " + x["PaymentAccountMasked"].Substring(x["PaymentAccountMasked"].Length - 4) + " was updated.";
+                    Message = queryparams["PaymentType"] + " ending in " + queryparams["PaymentAccountMasked"].Substring(queryparams["PaymentAccountMasked"].Length - 4) + " was updated.";
                 }
             }
             else
             {
-                if (x["PaymentMethodAction"] == "Delete")
+                if (queryparams["PaymentMethodAction"] == "Delete")
                 {
-                    Message = "Bank account ending in " + x["PaymentAccountMasked"].Substring(x["PaymentAccountMasked"].Length - 4) + " was removed.";
+                    Message = "Bank account ending in " + queryparams["PaymentAccountMasked"].Substring(queryparams["PaymentAccountMasked"].Length - 4) + " was removed.";
                 }
                 else
                 {
-                    Message = "Bank account ending in " + x["PaymentAccountMasked"].Substring(x["PaymentAccountMasked"].Length - 4) + " was updated.";
+                    Message = "Bank account ending in " + queryparams["PaymentAccountMasked"].Substring(queryparams["PaymentAccountMasked"].Length - 4) + " was updated.";
                 }
 
             }

@@ -160,13 +160,13 @@ namespace TelneTra.ViewModels
         /// </summary>
         private async void VerifyAccount()
         {
-            var v = Validate();
+            var isValid = Validate();
 
             // IsLoading is set even when validation fails; it is cleared again at the end of this
             // method.
             IsLoading = true;
 
-            if (v)
+            if (isValid)
             {
                 if (ValidateBillId(AccountNumber.Value, IdNumber.Value))
                 {
@@ -279,15 +279,15 @@ namespace TelneTra.ViewModels
                 sum = (Convert.ToInt32(weight.Substring(currPos, 1)) * currDigit) + sum;
             }
 
-            var ck = sum % 10;
+            var remainder = sum % 10;
 
-            var calc = 10 - ck;
+            var checkDigit = 10 - remainder;
 
-            // When sum % 10 is 0, calc is 10, and this maps it to 0 so the result is always a
+            // When sum % 10 is 0, checkDigit is 10, and this maps it to 0 so the result is always a
             // single digit.
-            calc = (calc == 10) || (calc > 10) ? 0 : calc;
+            checkDigit = (checkDigit == 10) || (checkDigit > 10) ? 0 : checkDigit;
 
-            return calc.ToString();
+            return checkDigit.ToString();
         }
 
         /// <summary>

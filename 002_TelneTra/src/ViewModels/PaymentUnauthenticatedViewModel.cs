@@ -82,19 +82,19 @@ namespace TelneTra.ViewModels
         /// </summary>
         public override Task InitializeAsync(object navigationData)
         {
-            if (navigationData is PaymentUnauthenticatedConfirmationViewModel parmdl)
+            if (navigationData is PaymentUnauthenticatedConfirmationViewModel confirmationViewModel)
             {
                 // Not awaited, so InitializeAsync returns before the form is built. Errors are
                 // handled inside the method.
-                MakeOTPPayment(parmdl.Token2, parmdl.ContractAccount);
+                MakeOTPPayment(confirmationViewModel.Token2, confirmationViewModel.ContractAccount);
             }
 
             // Failure pathway, they return to the jalsaria iframe after an error occurs
-            if (navigationData is NativePaymentGuestFailureViewModel vmdl)
+            if (navigationData is NativePaymentGuestFailureViewModel guestFailureViewModel)
             {
                 // The amount arrives formatted for display, so the dollar sign is removed before
                 // it goes into the retry form.
-                RetryOTPPayment(vmdl.Token2, vmdl.EmailAddress, ConversionHelpers.RemoveDollarSign(vmdl.PaymentAmount), vmdl.ContractAccount);
+                RetryOTPPayment(guestFailureViewModel.Token2, guestFailureViewModel.EmailAddress, ConversionHelpers.RemoveDollarSign(guestFailureViewModel.PaymentAmount), guestFailureViewModel.ContractAccount);
             }
 
             return Task.FromResult(0);

@@ -525,11 +525,11 @@ namespace TelneTra.ViewModels
             // has Special
             var hasSpecialPattern = new System.Text.RegularExpressions.Regex(@"[\W_]");
             System.Text.RegularExpressions.Regex whiteSpacePattern = new System.Text.RegularExpressions.Regex(@"\s");
-            System.Text.RegularExpressions.Regex hasspecialCharacter = new System.Text.RegularExpressions.Regex("[+*%\"]");
+            System.Text.RegularExpressions.Regex forbiddenCharacterPattern = new System.Text.RegularExpressions.Regex("[+*%\"]");
             // Special means a non-letter, non-digit or underscore, with no whitespace and none of
             // + * % or the double quote. Example: "Abc_1234" passes, "Abc 1234!" fails on the
             // space.
-            PasswordValidationCriteria[3].IsValid = hasSpecialPattern.IsMatch(input) && !whiteSpacePattern.IsMatch(input) && !hasspecialCharacter.IsMatch(input) ? true : false;
+            PasswordValidationCriteria[3].IsValid = hasSpecialPattern.IsMatch(input) && !whiteSpacePattern.IsMatch(input) && !forbiddenCharacterPattern.IsMatch(input) ? true : false;
 
             // has length
             PasswordValidationCriteria[4].IsValid = input.Length < 8 || input.Length > 32 ? false : true;
