@@ -47,11 +47,11 @@ namespace TelneTra.ViewModels
 
         public async override Task InitializeAsync(object navigationData)
         {
-            var opi = navigationData as OptionalProgramsItem;
+            var optionalProgramsItem = navigationData as OptionalProgramsItem;
             // Any other payload keeps the empty item from the field initializer, so the screen
             // shows an empty list.
-            if (opi != null)
-                _optionalProgramsItem = opi;
+            if (optionalProgramsItem != null)
+                _optionalProgramsItem = optionalProgramsItem;
 
             foreach (var item in _optionalProgramsItem.OptionalPrograms)
             {

@@ -46,10 +46,10 @@ namespace TelneTra.ViewModels
 
         public async override Task InitializeAsync(object navigationData)
         {
-            var opi = navigationData as OtherChargesItem;
+            var otherChargesItem = navigationData as OtherChargesItem;
             // With no OtherChargesItem, the empty default item is kept.
-            if (opi != null)
-                _otherChargesItem = opi;
+            if (otherChargesItem != null)
+                _otherChargesItem = otherChargesItem;
 
             // The tooltip fields are set before IsBusy is cleared, so the refreshed bindings
             // already see them.
