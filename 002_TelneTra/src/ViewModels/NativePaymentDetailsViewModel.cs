@@ -544,20 +544,20 @@ namespace TelneTra.ViewModels
 
                     if(LoadModel && paymentInfo != null && paymentInfo.PaymentInfo != null)
                     {
-                        decimal currentBalance = 0, oldBalance = 0;
+                        decimal currentBalance = 0, pastDueAmount = 0;
                         // TotalAmountDue and PastDueBalance are formatted even when the raw values
                         // do not parse as decimals. CurrentCharges is only set when both parse.
                         TotalAmountDue = ConversionHelpers.ConvertStringToCurrency(paymentInfo.PaymentInfo.CurrentBalance, "");
                         PastDueBalance = ConversionHelpers.ConvertStringToCurrency(paymentInfo.PaymentInfo.PastDueAmount, "");
 
-                        bool ba = decimal.TryParse(paymentInfo.PaymentInfo.CurrentBalance, out currentBalance);
-                        bool boa = decimal.TryParse(paymentInfo.PaymentInfo.PastDueAmount, out oldBalance);
-                        if(ba && boa)
+                        bool currentBalanceParsed = decimal.TryParse(paymentInfo.PaymentInfo.CurrentBalance, out currentBalance);
+                        bool pastDueParsed = decimal.TryParse(paymentInfo.PaymentInfo.PastDueAmount, out pastDueAmount);
+                        if(currentBalanceParsed && pastDueParsed)
                         {
                             // CurrentCharges is derived, not read from the service. For example, a
                             // current balance of 120.50 with 20.00 past due gives 100.50 in
                             // current charges.
-                            CurrentCharges = ConversionHelpers.ConvertStringToCurrency((currentBalance - oldBalance).ToString(), "");
+                            CurrentCharges = ConversionHelpers.ConvertStringToCurrency((currentBalance - pastDueAmount).ToString(), "");
                         }
 
                         // A leading minus in the formatted total means the account is in credit.
@@ -690,10 +690,9 @@ namespace TelneTra.ViewModels
                 }
                 if (post == 1)
                 {
-                    var supe = (Exception)exception;
-                    if(supe is PaymentProcessingException)
+                    if(exception is PaymentProcessingException)
                     {
-                        var payException =  supe as PaymentProcessingException;
+                        var payException =  exception as PaymentProcessingException;
                         // The processor's description is the fallback. A non-empty error code
                         // replaces it with the helper's message for that code and method type.
                         nativePayResult.PaymentFailureReason = payException.ProcessorErrorDescription;
@@ -748,10 +747,9 @@ namespace TelneTra.ViewModels
                 }
                 if (post == 1)
                 {
-                    var supe = (Exception)exception;
-                    if (supe is PaymentProcessingException)
+                    if (exception is PaymentProcessingException)
                     {
-                        var payException = supe as PaymentProcessingException;
+                        var payException = exception as PaymentProcessingException;
                         nativePayResult.PaymentFailureReason =payException.ProcessorErrorDescription;
                         if (!string.IsNullOrEmpty(payException.ProcessorErrorCode))
                         {
