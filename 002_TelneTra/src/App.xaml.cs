@@ -257,12 +257,12 @@ namespace TelneTra
                                         /* Directs to legit code flow */
                                         if (!string.IsNullOrEmpty(selectedAccount.AccountInformation.HasLegitCode) && selectedAccount.AccountInformation.HasLegitCode == "true")
                                         {
-                                            string gls = await SecureStorageHelper.GetKey(StorageKey.LegitCodeEntered);
+                                            string legitCodeEntered = await SecureStorageHelper.GetKey(StorageKey.LegitCodeEntered);
 
                                             // The dashboard opens only after the legit code has
                                             // already been entered on this device. Otherwise the
                                             // user is sent to the code entry screen.
-                                            if (!string.IsNullOrEmpty(gls) && gls == "true")
+                                            if (!string.IsNullOrEmpty(legitCodeEntered) && legitCodeEntered == "true")
                                             {
                                                 // Runs before the navigation below. RelaunchApp
                                                 // starts token and dashboard refreshes and does not
@@ -743,11 +743,11 @@ namespace TelneTra
 
             try
             {
-                var cusRes = await customerAccountService.GetUserInformation();
+                var userInformation = await customerAccountService.GetUserInformation();
 
                 // Throws when the reply or its list is null. This ends in the catch below, where
                 // only the message "410" is acted on.
-                var userInfoList = cusRes.UserInfoList.ToList();
+                var userInfoList = userInformation.UserInfoList.ToList();
                 await SecureStorageHelper.SetKey(StorageKey.Accounts, JsonConvert.SerializeObject(userInfoList));
 
                 if (!string.IsNullOrEmpty(await SecureStorageHelper.GetKey(StorageKey.SelectedAccount)))
