@@ -213,11 +213,11 @@ namespace TelneTra.ViewModels
             try
             {
                 // Check for autobill status
-                PaymentStatusResponse isAutobillEnabled = await _paymentService.GetPaymentStatus(Username, currentCA, AuthenticationProvider);
+                PaymentStatusResponse paymentStatus = await _paymentService.GetPaymentStatus(Username, currentCA, AuthenticationProvider);
 
                 // HasRecurringPayment goes through Convert.ToBoolean, so a value other than true
                 // or false throws and is handled by the catch below.
-                IsAutoBillPayScheduled = Convert.ToBoolean(isAutobillEnabled.HasRecurringPayment);
+                IsAutoBillPayScheduled = Convert.ToBoolean(paymentStatus.HasRecurringPayment);
 
 				// Set up the summary text
                 PaymentInfoResponse paymentInfo = await _paymentService.GetPaymentInfo(currentCA);
