@@ -30,10 +30,7 @@ namespace TelneTra.Models
         [DataMember(Name = "UsageCompare")]
         public CompareBills CompareBills { get; set; }
 
-        /// <summary>
-        /// The property name is spelled ElectrictyCharges; code reading it must use that spelling.
-        /// </summary>
         [DataMember(Name = "ElectricityCharges")]
-        public ElectricityCharges ElectrictyCharges { get; set; }
+        public ElectricityCharges ElectricityCharges { get; set; }
     }
 }

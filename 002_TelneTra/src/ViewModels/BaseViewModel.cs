@@ -672,7 +672,7 @@ namespace TelneTra.ViewModels
                     // so a new sign-in sends them again.
                     if (string.IsNullOrEmpty(EbppAcceptTerms))
                     {
-                        await SetEpbbAcceptTerms();
+                        await SetEbppAcceptTerms();
                     }
                     await navigationService.NavigateToAsync<NativePaymentDetailsViewModel>();
                 }
@@ -686,7 +686,7 @@ namespace TelneTra.ViewModels
 
         }
 
-        public async Task SetEpbbAcceptTerms()
+        public async Task SetEbppAcceptTerms()
         {
             try
             {

@@ -868,8 +868,7 @@ namespace TelneTra.ViewModels
 				string currentCA = SelectedAccount.AccountInformation.ContractAccount;
 				DateTime dt = DateTime.Now;
 				var startDate = dt.AddMonths(-24);
-				var endDate = dt;
-				string endDateString = endDate.ToString("MM-dd-yyyy");
+				string endDateString = dt.ToString("MM-dd-yyyy");
 				string startDateString = startDate.ToString("MM-dd-yyyy");
 
 				// Failures are swallowed, so JalsariaBillHistoryList keeps its previous value, or
@@ -1365,7 +1364,7 @@ namespace TelneTra.ViewModels
 			{
 				if (string.IsNullOrEmpty(EbppAcceptTerms))
 				{
-					await SetEpbbAcceptTerms();
+					await SetEbppAcceptTerms();
 				}
 
 				if (IsBankPayScheduled)
@@ -1393,7 +1392,7 @@ namespace TelneTra.ViewModels
 			{
 				if (string.IsNullOrEmpty(EbppAcceptTerms))
 				{
-					await SetEpbbAcceptTerms();
+					await SetEbppAcceptTerms();
 				}
 				await navigationService.NavigateToAsync<NativePaymentHistoryViewModel>();
 			}
@@ -1409,7 +1408,7 @@ namespace TelneTra.ViewModels
 			{
 				if (string.IsNullOrEmpty(EbppAcceptTerms))
 				{
-					await SetEpbbAcceptTerms();
+					await SetEbppAcceptTerms();
 				}
 				await navigationService.NavigateToAsync<NativeWalletViewModel>();
 			}

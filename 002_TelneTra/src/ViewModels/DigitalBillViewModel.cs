@@ -397,8 +397,8 @@ namespace TelneTra.ViewModels
             // sign-in is handled instead of letting the load fail.
             try
             {
-                PaymentStatusResponse r = await _paymentService.GetPaymentStatus(Username, SelectedAccount.AccountInformation.ContractAccount, AuthenticationProvider);
-                IsAutoBillPayScheduled = Convert.ToBoolean(r.HasRecurringPayment);
+                PaymentStatusResponse paymentStatus = await _paymentService.GetPaymentStatus(Username, SelectedAccount.AccountInformation.ContractAccount, AuthenticationProvider);
+                IsAutoBillPayScheduled = Convert.ToBoolean(paymentStatus.HasRecurringPayment);
             }
             catch
             {
@@ -408,12 +408,12 @@ namespace TelneTra.ViewModels
             if (billPeriod != null)
             {
                 BudgetBillingAmount = Helpers.ConversionHelpers.ConvertStringToCurrency(Invoice.InvoiceHeader.BudgetBillingCharges.AmountThisMonth);
-                ElectricityCharges = billPeriod.ElectrictyCharges;
+                ElectricityCharges = billPeriod.ElectricityCharges;
 
                 CurrentBill = InvoiceItem.FormattedTotalAmountDue;
                 DueDate = InvoiceItem.DueDate;
 
-                ElectricityChargesText = billPeriod.ElectrictyCharges.Subtotals.EnergyCharge.ConvertStringToCurrency();
+                ElectricityChargesText = billPeriod.ElectricityCharges.Subtotals.EnergyCharge.ConvertStringToCurrency();
                 // IsBudgetBilling is compared as the exact string "true". With budget billing, the
                 // budget row comes first and the electricity row is kept but its amount is
                 // blanked.
@@ -453,7 +453,7 @@ namespace TelneTra.ViewModels
                 // MMDDYY, and the day count comes from the invoice as is.
                 BillingPeriod = ConversionHelpers.ConvertDateFormatFrom_MMDDYY_To_MMM_DD_YYYY(billPeriod.CompareBills.CurrentBillPeriodFromDate) + " - " + ConversionHelpers.ConvertDateFormatFrom_MMDDYY_To_MMM_DD_YYYY(billPeriod.CompareBills.CurrentBillPeriodToDate) + " (" + billPeriod.CompareBills.CurrentBillPeriodDays + " days)";
                 // Only the first meter read's number is shown.
-                MeterNumber = billPeriod.ElectrictyCharges.MeterReads.FirstOrDefault()?.MeterNumber;
+                MeterNumber = billPeriod.ElectricityCharges.MeterReads.FirstOrDefault()?.MeterNumber;
                 LoadAlerts(billPeriod);
             }
         }
@@ -462,12 +462,12 @@ namespace TelneTra.ViewModels
             // The final bill message is assigned directly, which resets AlertMessage on each load.
             // The later fragments are then appended in a fixed order: prorated, corrected invoice,
             // estimated read, customer message, new budget amount.
-            string alertMessage = billPeriod.ElectrictyCharges.FinalBillMessage;
+            string alertMessage = billPeriod.ElectricityCharges.FinalBillMessage;
             // Each alert fragment gets ". " appended only when it is non-empty, so the fragments
             // join into sentences without stray separators.
             alertMessage = string.Concat(alertMessage, string.IsNullOrEmpty(alertMessage) ? "" : ". ");
             AlertMessage = alertMessage;
-            string proratedMessage = billPeriod.ElectrictyCharges.ProratedBillMessage;
+            string proratedMessage = billPeriod.ElectricityCharges.ProratedBillMessage;
             proratedMessage = string.Concat(proratedMessage, string.IsNullOrEmpty(proratedMessage) ? "" : ". ");
             if (!string.IsNullOrEmpty(proratedMessage))
             {
@@ -481,17 +481,17 @@ namespace TelneTra.ViewModels
             }
             // Only the first distinct, non-empty estimated-read message is used, so several meters
             // with the same estimate text give one sentence.
-            string estimatedMessages = billPeriod.ElectrictyCharges.MeterReads.DistinctBy(x => x.EstimatedMeterReadMessage).Where(m => !string.IsNullOrEmpty(m.EstimatedMeterReadMessage)).Select(m => m.EstimatedMeterReadMessage).FirstOrDefault();
+            string estimatedMessages = billPeriod.ElectricityCharges.MeterReads.DistinctBy(x => x.EstimatedMeterReadMessage).Where(m => !string.IsNullOrEmpty(m.EstimatedMeterReadMessage)).Select(m => m.EstimatedMeterReadMessage).FirstOrDefault();
             estimatedMessages = string.Concat(estimatedMessages, string.IsNullOrEmpty(estimatedMessages) ? "" : ". ");
             if (!string.IsNullOrEmpty(estimatedMessages))
             {
                 AlertMessage += estimatedMessages;
             }
-            string customerMessageInterface = Invoice.InvoiceHeader.CeBillMessage;
-            customerMessageInterface = string.Concat(customerMessageInterface, string.IsNullOrEmpty(customerMessageInterface) ? "" : ". ");
-            if (!string.IsNullOrEmpty(customerMessageInterface))
+            string customerMessage = Invoice.InvoiceHeader.CeBillMessage;
+            customerMessage = string.Concat(customerMessage, string.IsNullOrEmpty(customerMessage) ? "" : ". ");
+            if (!string.IsNullOrEmpty(customerMessage))
             {
-                AlertMessage += customerMessageInterface;
+                AlertMessage += customerMessage;
             }
             if (!string.IsNullOrEmpty(Invoice.InvoiceHeader.BudgetBilling.NewBudgetBillingCharge))
             {
@@ -537,7 +537,7 @@ namespace TelneTra.ViewModels
             {
                 // Logged-in users whose account refuses all payment types get the do-not-accept
                 // page. Everyone else logged in goes to the web payment.
-                if (IsDNAC())
+                if (IsDoNotAccept())
                 {
                     await navigationService.NavigateToAsync<PaymentDoNotAcceptViewModel>();
                 }
@@ -548,7 +548,7 @@ namespace TelneTra.ViewModels
                     // time, and navigation still goes ahead.
                     if (string.IsNullOrEmpty(EbppAcceptTerms))
                     {
-                        await SetEpbbAcceptTerms();
+                        await SetEbppAcceptTerms();
                     }
                     await navigationService.NavigateToAsync<PaymentAuthenticatedWebViewModel>();
 
@@ -560,7 +560,7 @@ namespace TelneTra.ViewModels
             }
 
         }
-        private async Task SetEpbbAcceptTerms()
+        private async Task SetEbppAcceptTerms()
         {
             try
             {
@@ -578,17 +578,17 @@ namespace TelneTra.ViewModels
         /// Payments are blocked when cards are refused and at least one of ACH or check is also
         /// refused. Empty flags count as accepted; non-boolean text throws from Convert.ToBoolean.
         /// </summary>
-        private bool IsDNAC()
+        private bool IsDoNotAccept()
         {
-            bool isDna = false;
-            bool isDNACC = !string.IsNullOrEmpty(SelectedAccount.AccountInformation.DoNotAcceptCC) ? Convert.ToBoolean(SelectedAccount.AccountInformation.DoNotAcceptCC) : false;
-            bool isDNACH = !string.IsNullOrEmpty(SelectedAccount.AccountInformation.DoNotAcceptACH) ? Convert.ToBoolean(SelectedAccount.AccountInformation.DoNotAcceptACH) : false;
-            bool isDNACheck = !string.IsNullOrEmpty(SelectedAccount.AccountInformation.DoNotAcceptCheck) ? Convert.ToBoolean(SelectedAccount.AccountInformation.DoNotAcceptCheck) : false;
-            if (isDNACC && (isDNACH || isDNACheck))
+            bool isDoNotAccept = false;
+            bool isDoNotAcceptCC = !string.IsNullOrEmpty(SelectedAccount.AccountInformation.DoNotAcceptCC) ? Convert.ToBoolean(SelectedAccount.AccountInformation.DoNotAcceptCC) : false;
+            bool isDoNotAcceptACH = !string.IsNullOrEmpty(SelectedAccount.AccountInformation.DoNotAcceptACH) ? Convert.ToBoolean(SelectedAccount.AccountInformation.DoNotAcceptACH) : false;
+            bool isDoNotAcceptCheck = !string.IsNullOrEmpty(SelectedAccount.AccountInformation.DoNotAcceptCheck) ? Convert.ToBoolean(SelectedAccount.AccountInformation.DoNotAcceptCheck) : false;
+            if (isDoNotAcceptCC && (isDoNotAcceptACH || isDoNotAcceptCheck))
             {
-                isDna = true;
+                isDoNotAccept = true;
             }
-            return isDna;
+            return isDoNotAccept;
         }
         private async Task BillHistory()
         {
@@ -646,13 +646,13 @@ namespace TelneTra.ViewModels
             GoogleAnalytics.Current.Tracker.SendEvent("Digital Bill", "User clicked on optional programs");
             // OptionalPrograms is set only when the optional programs row was added, so it matches
             // the row being tapped.
-            OptionalProgramsItem opItems = new OptionalProgramsItem()
+            OptionalProgramsItem optionalProgramsItem = new OptionalProgramsItem()
             {
                 OptionalPrograms = OptionalPrograms,
                 BillingPeriodText = BillingPeriod,
                 OptionalProgramsText = OptionalProgramsText
             };
-            await navigationService.NavigateToAsync<OptionalProgramsViewModel>(opItems);
+            await navigationService.NavigateToAsync<OptionalProgramsViewModel>(optionalProgramsItem);
         }
         private void LegalInfo()
         {
@@ -681,17 +681,17 @@ namespace TelneTra.ViewModels
             }
             else
             {
-                double ecTotal = 0;
-                Double.TryParse(ElectricityCharges.Subtotals.EnergyCharge, out ecTotal);
+                double energyChargeTotal = 0;
+                Double.TryParse(ElectricityCharges.Subtotals.EnergyCharge, out energyChargeTotal);
                 // The late fee estimate is Constants.AvoidLateFeePercentage times the energy
-                // charge. If the energy charge fails to parse, ecTotal stays 0 and the fee shown
+                // charge. If the energy charge fails to parse, energyChargeTotal stays 0 and the fee shown
                 // is $0.
-                double avoidLate = Double.Parse(Constants.AvoidLateFeePercentage) * ecTotal;
+                double lateFee = Double.Parse(Constants.AvoidLateFeePercentage) * energyChargeTotal;
                 // The double is turned into a string and parsed back as a decimal before rounding
                 // to two places, so the message shows at most two decimals. For example, 0.015 ×
                 // 123.45 = 1.85175 becomes 1.85.
-                decimal lteFees = Decimal.Round(Decimal.Parse(avoidLate.ToString()), 2);
-                await dialogService.ShowAlertAsync("Avoid late fees", "Please pay all current charges by the due date to avoid a one-time late fee of up to $" + lteFees.ToString() + " (1.5% of current charges). Energy Assistance Program Rate (EAPR) customers are not charged a late fee.", "Ok");
+                decimal lateFeeRounded = Decimal.Round(Decimal.Parse(lateFee.ToString()), 2);
+                await dialogService.ShowAlertAsync("Avoid late fees", "Please pay all current charges by the due date to avoid a one-time late fee of up to $" + lateFeeRounded.ToString() + " (1.5% of current charges). Energy Assistance Program Rate (EAPR) customers are not charged a late fee.", "Ok");
             }
         }
     }
