@@ -60,7 +60,7 @@ namespace TelneTra.Models
         /// Gets or sets the category description.
         /// </summary>
         [DataMember(Name = "categoryDescription")]
-        public string ategoryDescription { get; set; }
+        public string CategoryDescription { get; set; }
 
         /// <summary>
         /// Gets or sets the status message.
