@@ -17,9 +17,9 @@ namespace TelneTra.ViewModels
         /// SplineRangeAreaData and SplineRangeAreaData1 hold two High and Low ranges over the same
         /// six months, Jan through Jun.
         /// </summary>
-        public ObservableCollection<Person> SplineRangeAreaData { get; set; }
+        public ObservableCollection<MonthRange> SplineRangeAreaData { get; set; }
 
-        public ObservableCollection<Person> SplineRangeAreaData1 { get; set; }
+        public ObservableCollection<MonthRange> SplineRangeAreaData1 { get; set; }
 
         public ObservableCollection<Usage> Data { get; set; }
 
@@ -28,7 +28,7 @@ namespace TelneTra.ViewModels
         public ObservableCollection<Usage> BarData2 { get; set; }
 
 
-        public class Person
+        public class MonthRange
         {
             public string Name { get; set; }
 
@@ -36,7 +36,7 @@ namespace TelneTra.ViewModels
 
             public double Low { get; set; }
 
-            public Person(string name, double high, double low)
+            public MonthRange(string name, double high, double low)
             {
                 this.Name = name;
                 this.High = high;
@@ -83,24 +83,24 @@ namespace TelneTra.ViewModels
 
             BarData2.Add(new Usage(45, 31));
 
-            SplineRangeAreaData = new ObservableCollection<Person>()
+            SplineRangeAreaData = new ObservableCollection<MonthRange>()
             {
-                new Person("Jan", 45, 32),
-                new Person("Feb", 48, 34),
-                new Person("Mar", 46, 32),
-                new Person("Apr", 48, 36),
-                new Person("May", 46, 32),
-                new Person("Jun", 49, 34)
+                new MonthRange("Jan", 45, 32),
+                new MonthRange("Feb", 48, 34),
+                new MonthRange("Mar", 46, 32),
+                new MonthRange("Apr", 48, 36),
+                new MonthRange("May", 46, 32),
+                new MonthRange("Jun", 49, 34)
             };
 
-            SplineRangeAreaData1 = new ObservableCollection<Person>()
+            SplineRangeAreaData1 = new ObservableCollection<MonthRange>()
             {
-                new Person("Jan", 30, 18),
-                new Person("Feb", 24, 12),
-                new Person("Mar", 29, 15),
-                new Person("Apr", 24, 10),
-                new Person("May", 30, 18),
-                new Person("Jun", 24, 10),
+                new MonthRange("Jan", 30, 18),
+                new MonthRange("Feb", 24, 12),
+                new MonthRange("Mar", 29, 15),
+                new MonthRange("Apr", 24, 10),
+                new MonthRange("May", 30, 18),
+                new MonthRange("Jun", 24, 10),
             };
 
 
