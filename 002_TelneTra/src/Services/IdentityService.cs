@@ -36,12 +36,12 @@ namespace TelneTra.Services
             // CreateSessionToken is what proves the user is signed in. The challenge sent here
             // must match the verifier that GetOktaAccessToken sends later, or the code exchange
             // fails.
-            string octaGetAuthCodeUrl = $"{Constants.OktaAuthorizationUrl}/v1/authorize?prompt=none&scope=read:accountInfo openid offline_access&audience={Constants.Audience}&response_type=code&response_type=query&client_id={Constants.ClientID}&code_challenge={codeChallenge}&code_challenge_method={Constants.ChallengeMethod}&sessionToken={sessionToken}&redirect_uri={Constants.RedirectUri}&state=TelneTraApp&nonce={OpenIDHelper.GetNonce()}";
+            string oktaAuthorizeUrl = $"{Constants.OktaAuthorizationUrl}/v1/authorize?prompt=none&scope=read:accountInfo openid offline_access&audience={Constants.Audience}&response_type=code&response_type=query&client_id={Constants.ClientID}&code_challenge={codeChallenge}&code_challenge_method={Constants.ChallengeMethod}&sessionToken={sessionToken}&redirect_uri={Constants.RedirectUri}&state=TelneTraApp&nonce={OpenIDHelper.GetNonce()}";
             string code = string.Empty;
 
             using (var httpClient = new HttpClient())
             {                
-                var response = httpClient.GetAsync(octaGetAuthCodeUrl).Result;
+                var response = httpClient.GetAsync(oktaAuthorizeUrl).Result;
                 if (response.IsSuccessStatusCode)
                 {
                     // The code is taken from the URI of the last request HttpClient made, which is
@@ -105,7 +105,7 @@ namespace TelneTra.Services
                     openIdTokenResponse.AccessToken = (string)obj["access_token"];
                     openIdTokenResponse.RefreshToken = (string)obj["refresh_token"];
                     openIdTokenResponse.IDToken = (string)obj["id_token"];
-                    openIdTokenResponse.TokenType = openIdTokenResponse.TokenType = (string)obj["token_type"];
+                    openIdTokenResponse.TokenType = (string)obj["token_type"];
                     openIdTokenResponse.ExpiresIn = (string)obj["expires_in"]; 
                     openIdTokenResponse.Scope = (string)obj["scope"];
                 }                
@@ -142,7 +142,7 @@ namespace TelneTra.Services
                     openIdTokenResponse.AccessToken = (string)obj["access_token"];
                     openIdTokenResponse.RefreshToken = (string)obj["refresh_token"];
                     openIdTokenResponse.IDToken = (string)obj["id_token"];
-                    openIdTokenResponse.TokenType = openIdTokenResponse.TokenType = (string)obj["token_type"];
+                    openIdTokenResponse.TokenType = (string)obj["token_type"];
                     openIdTokenResponse.ExpiresIn = (string)obj["expires_in"]; 
                     openIdTokenResponse.Scope = (string)obj["scope"];
                 }                
