@@ -105,7 +105,7 @@ namespace TelneTra.ViewModels
 		public Command TwitterTapGestureCommand => new Command(TwitterTapGesture);
 		public Command InstagramTapGestureCommand => new Command(InstagramTapGesture);
 		public Command YouTubeTapGestureCommand => new Command(YouTubeTapGesture);
-		public Command LinkdinTapGestureCommand => new Command(LinkdinTapGesture);
+		public Command LinkdinTapGestureCommand => new Command(LinkedInTapGesture);
 
 		public MainPageViewModel()
 		{
@@ -177,8 +177,8 @@ namespace TelneTra.ViewModels
 				if (page.Title == "Sign out")
 				{
 					//refresh views
-					BaseViewModel x = new BaseViewModel();
-					await x.Signout();
+					BaseViewModel signOutViewModel = new BaseViewModel();
+					await signOutViewModel.Signout();
 					// After sign-out the menu is rebuilt so signed-in items disappear before the
 					// detail page is replaced.
 					LanlavikMessenger.Send(new RefreshMenuMessage());
@@ -331,7 +331,7 @@ namespace TelneTra.ViewModels
 
 			_linkHandler.LaunchLink(preferredUri, "https://www.youtube.com/channel/EXAMPLE_CHANNEL_ID");
 		}
-		private void LinkdinTapGesture()
+		private void LinkedInTapGesture()
 		{
 			string preferredUri = string.Empty;
 			switch (Device.RuntimePlatform)
