@@ -279,7 +279,7 @@ namespace TelneTra.ViewModels
         {
             SelectedSchedule = selectedSchedule;
 
-            if (selectedSchedule == "3")
+            if (selectedSchedule == ((int)AutopayScheduleDay.beforeduedate).ToString())
             {
                 Object obj = "Select # of days";
                 // Resets the picker to the prompt so a day from an earlier choice is not shown as
@@ -294,11 +294,11 @@ namespace TelneTra.ViewModels
 
             // Int32.Parse throws on a non-numeric argument. A number outside the enum still casts,
             // and ToString then gives the digits instead of a name.
-            var val = (AutopayScheduleDay)Int32.Parse(SelectedSchedule);
+            var scheduleDay = (AutopayScheduleDay)Int32.Parse(SelectedSchedule);
             // Stored as the enum member name, for example "onduedate", which is the form
             // InitializeAsync compares against.
-            AutoPaySchedule = val.ToString();
-            if (val == AutopayScheduleDay.beforeduedate)
+            AutoPaySchedule = scheduleDay.ToString();
+            if (scheduleDay == AutopayScheduleDay.beforeduedate)
             {
                 ShowDayOptions = true;
             }
