@@ -283,7 +283,7 @@ namespace TelneTra.ViewModels
                 }
             }
 
-            // With && binding tighter than |, this reads as (dnaCC && dnaACH) | dnaCheck.
+            // | binds tighter than &&, so this reads dnaCC && (dnaACH | dnaCheck), the rule of IsCashOnlyCustomer.
             if (dnaCC && dnaACH | dnaCheck)
             {
                 await navigationService.NavigateToAsync<PaymentDoNotAcceptViewModel>();
