@@ -52,7 +52,7 @@ namespace TelneTra.Controls
             {
                 if (Char.IsDigit(input[i]))
                 {
-                    intVal += ((long)(input[i] - '0')) * placeVal;
+                    intVal += (input[i] - '0') * placeVal;
                     placeVal *= 10;
                 }
             }

@@ -35,9 +35,7 @@ namespace TelneTra.MockData
         /// </summary>
         public static List<Duration> GetMockDurations()
         {
-            List<Duration> durationList = new List<Duration>();
-
-            return durationList;
+            return new List<Duration>();
         }
     }
 }

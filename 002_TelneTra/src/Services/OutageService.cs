@@ -12,16 +12,14 @@ namespace TelneTra.Services
         {
             string url = Constants.OutageVerification;
             var content = JsonConvert.SerializeObject(request);
-            OutageVerificationResponse response = await HttpClientService.Client.PostItem<OutageVerificationResponse>(content, url);
-            return response;
+            return await HttpClientService.Client.PostItem<OutageVerificationResponse>(content, url);
         }
 
         public async Task<OutageResponse> ReportOutage(OutageRequest request)
         {
             string url = Constants.OutageReport;
             var content = JsonConvert.SerializeObject(request);
-            OutageResponse response = await HttpClientService.Client.PostItem<OutageResponse>(content, url);
-            return response;
+            return await HttpClientService.Client.PostItem<OutageResponse>(content, url);
         }
 
         public async Task<OMSResponse> FetchOMSResponse()
@@ -47,8 +45,7 @@ namespace TelneTra.Services
                // The account number is appended without URL encoding, so characters such as & or
                // spaces change the query.
                string url = Constants.OutageInfo + "?contractAccount=" + contractAccount;
-            var response = await HttpClientService.Client.GetItem<OutageInfoReturnJson>(url);
-            return response;
+            return await HttpClientService.Client.GetItem<OutageInfoReturnJson>(url);
         }
     }
 }

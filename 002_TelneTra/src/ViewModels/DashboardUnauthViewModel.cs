@@ -30,8 +30,7 @@ namespace TelneTra.ViewModels
 
             // Not awaited, so the greeting is set without waiting for the version check.
             CheckIfAppDeprecated();
-            var us = GreetingHelper.GetGreeting();
-            DashboardGreeting = us;
+            DashboardGreeting = GreetingHelper.GetGreeting();
 
             LanlavikMessenger.Subscribe<RefreshUnauthDashboardGreetingMessage>(this, RefreshUnauthDashboardGreeting);
 

@@ -187,9 +187,7 @@ namespace TelneTra.ViewModels
                         // Sorted by due date before the paid and unpaid split, although
                         // LoadInstallments sorts each group again by Number.
                         var installmentItems = currentInstallments.Items.OrderBy(x => x.DueDate).ToList();
-                        var installments = LoadInstallments(installmentItems);
-
-                        return installments;
+                        return LoadInstallments(installmentItems);
                     }
                 }
             }
@@ -218,7 +216,7 @@ namespace TelneTra.ViewModels
             // fall into the paid group, and the two comparisons are of whatever type Total and
             // Unpaid have.
             var unpaidInstallments = installmentItems.Where(x => x.Total == x.Unpaid).OrderBy(x => x.Number).ToList();
-            var paidlInstallments = installmentItems.Where(x => x.Total != x.Unpaid).OrderBy(x => x.Number).ToList();
+            var paidInstallments = installmentItems.Where(x => x.Total != x.Unpaid).OrderBy(x => x.Number).ToList();
 
             foreach (var unpaidInstallment in unpaidInstallments)
             {
@@ -230,25 +228,25 @@ namespace TelneTra.ViewModels
                 });
             }
 
-            if (paidlInstallments.Count > 0)
+            if (paidInstallments.Count > 0)
             {
-                var ins = paidlInstallments.LastOrDefault();
-                if (ins != null)
+                var latestPaid = paidInstallments.LastOrDefault();
+                if (latestPaid != null)
                 {
                     lastPaidInstallment = new Installment
                     {
-                        Index = int.Parse(ins.Number),
-                        InstallmentAmount = $"${ins.Amount}",
-                        DueDate = $"{ins.DueDate.ConvertDateFormatFrom_YYYY_MM_DD_To_MMDDYY()}"
+                        Index = int.Parse(latestPaid.Number),
+                        InstallmentAmount = $"${latestPaid.Amount}",
+                        DueDate = $"{latestPaid.DueDate.ConvertDateFormatFrom_YYYY_MM_DD_To_MMDDYY()}"
                     };
                 }
 
                 // The latest paid item is taken out so it is not listed twice, once as the latest
                 // and once in the paid history.
-                paidlInstallments.RemoveAt(paidlInstallments.Count - 1);
+                paidInstallments.RemoveAt(paidInstallments.Count - 1);
             }
 
-            foreach (var paidInstallment in paidlInstallments)
+            foreach (var paidInstallment in paidInstallments)
             {
                 paidInstallmentsList.Add(new Installment
                 {

@@ -39,8 +39,7 @@ namespace TelneTra.ViewModels
         /// </summary>
         public static T Resolve<T>()
         {
-            var type = _container.Resolve<T>();
-            return type;
+            return _container.Resolve<T>();
         }
 
         /// <summary>
