@@ -25,14 +25,14 @@ namespace TelneTra.Helpers
             // Repeated spaces yield empty parts, which are skipped, so "ann   lee" becomes "Ann
             // Lee".
             var splitName = name.Split(' ');
-            foreach (var temp in splitName)
+            foreach (var word in splitName)
             {
-                if (!string.IsNullOrEmpty(temp))
+                if (!string.IsNullOrEmpty(word))
                 {
                     // The length test is on the whole name, not the word. So a one-letter word
                     // inside a longer name goes down the second branch, and a one-character name
                     // gets no trailing space.
-                    retVal += name.Length == 1 ? temp.ToUpper() : temp.Substring(0, 1).ToUpper() + temp.Substring(1).ToLower() + " ";
+                    retVal += name.Length == 1 ? word.ToUpper() : word.Substring(0, 1).ToUpper() + word.Substring(1).ToLower() + " ";
                 }
             }
             retVal = retVal.Trim();

@@ -14,7 +14,7 @@ namespace TelneTra.Views
         protected readonly INavigationService navigationService;
 
         private Color orgMenuColor = Color.FromHex("#ffffff");
-        private Color orgBackGroundColor = Color.FromHex("#dddddd");
+        private Color originalBackgroundColor = Color.FromHex("#dddddd");
 
         #region Constructor
         public MainPageView()
@@ -51,7 +51,7 @@ namespace TelneTra.Views
                     // Detail must stay a NavigationPage whose current page is a ContentPage, or
                     // these casts throw.
                     ContentPage contentPage = (ContentPage)((NavigationPage)Detail).CurrentPage;
-                    orgBackGroundColor = contentPage.BackgroundColor;
+                    originalBackgroundColor = contentPage.BackgroundColor;
                     // Saved before being overwritten so closing the menu can restore both colours.
                     orgMenuColor = contentPage.Content.BackgroundColor;
                     contentPage.BackgroundColor = Color.Black;
@@ -69,7 +69,7 @@ namespace TelneTra.Views
                     // Restores from the last open; without a prior open, the constructor defaults
                     // #dddddd and #ffffff are applied.
                     ContentPage contentPage = (ContentPage)((NavigationPage)Detail).CurrentPage;
-                    contentPage.BackgroundColor = orgBackGroundColor;
+                    contentPage.BackgroundColor = originalBackgroundColor;
                     contentPage.Content.BackgroundColor = orgMenuColor;
                     contentPage.Content.FadeTo(1, 250);
                 }

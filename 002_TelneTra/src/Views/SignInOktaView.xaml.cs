@@ -20,10 +20,10 @@ namespace TelneTra.Views
         {
             InitializeComponent();
             // The BindingContext is expected to be set by the XAML in InitializeComponent, so this
-            // cast must come after it; any other binding context would make sivm null and the next
+            // cast must come after it; any other binding context would make viewModel null and the next
             // line throw.
-            SignInOktaViewModel sivm = BindingContext as SignInOktaViewModel;
-            sivm.SignInBehavior = SignInBehavior.SignIn;
+            SignInOktaViewModel viewModel = BindingContext as SignInOktaViewModel;
+            viewModel.SignInBehavior = SignInBehavior.SignIn;
             Get<ITelemetryService>(DependencyFetchTarget.GlobalInstance).TrackPageView("Sign in");
         }
 
@@ -32,12 +32,12 @@ namespace TelneTra.Views
         /// </summary>
         protected override void OnAppearing()
         {
-            SignInOktaViewModel sivm = BindingContext as SignInOktaViewModel;
+            SignInOktaViewModel viewModel = BindingContext as SignInOktaViewModel;
             // The page error is only cleared here and never set, so an error stays visible when
             // the page reappears without connectivity.
             if (Get<IConnectivityService>(DependencyFetchTarget.GlobalInstance).IsConnected())
             {
-                sivm.PageErrorVisible = false;
+                viewModel.PageErrorVisible = false;
             }
             base.OnAppearing();
         }
