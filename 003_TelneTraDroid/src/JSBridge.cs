@@ -1,7 +1,6 @@
 using System;
 using Android.Webkit;
-using Jav=Java.Interop;
-using Net=Xamarin.Forms;
+using JavaInterop=Java.Interop;
 
 namespace TelneTra.Droid {
     public class JSBridge : Java.Lang.Object {
@@ -18,12 +17,12 @@ namespace TelneTra.Droid {
         /// JavaScript calls this as "invokeAction"; the call runs on a WebView thread, not the UI
         /// thread.
         /// </summary>
-        [Jav.Export ("invokeAction") , JavascriptInterface]
+        [JavaInterop.Export ("invokeAction") , JavascriptInterface]
         public void InvokeAction (string data) {
             Renderers.AuthenticatedPayWebViewRenderer authPayRenderer;
             if (this.authPayWebViewRenderer != null && this.authPayWebViewRenderer.TryGetTarget(out authPayRenderer))
             {
-                ((Xamarin.Forms.Platform.Android.VisualElementRenderer<Controls.AuthenticatedPayWebView>)authPayRenderer).Element.InvokeAction(data);
+                authPayRenderer.Element.InvokeAction(data);
             }
         }
     }

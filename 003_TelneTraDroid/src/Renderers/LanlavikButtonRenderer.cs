@@ -26,7 +26,7 @@ namespace TelneTra.Droid.Renderers
                 baseBackgroundColor = button.BackgroundColor;
                 Control.SetAllCaps(button.Capitalize);
 
-                ((BindableObject) Element).PropertyChanged += EnableHandler;
+                Element.PropertyChanged += EnableHandler;
             }
         }
 

@@ -15,8 +15,8 @@ namespace TelneTra.Droid.Renderers
         protected override void OnElementChanged(ElementChangedEventArgs<ProgressBar> e)
         {
             base.OnElementChanged(e);
-            var progesses = (LanlavikProgressBar) Element;
-            Control.ProgressTintList = Android.Content.Res.ColorStateList.ValueOf(Color.FromHex(progesses.ProgressBarColor).ToAndroid());
+            var progressBar = (LanlavikProgressBar) Element;
+            Control.ProgressTintList = Android.Content.Res.ColorStateList.ValueOf(Color.FromHex(progressBar.ProgressBarColor).ToAndroid());
             Control.ScaleY = 2.5f;
         }
         

@@ -22,9 +22,9 @@ namespace TelneTra.Droid.Services
 
             try
             {
-                var appUriB = Android.Net.Uri.Parse(appUri.ToString());
+                var androidAppUri = Android.Net.Uri.Parse(appUri.ToString());
 
-                var intent = new Intent(Intent.ActionView, appUriB);
+                var intent = new Intent(Intent.ActionView, androidAppUri);
                 // NewTask is required because the activity is started from the application
                 // context, not from an activity.
                 intent.SetFlags(ActivityFlags.NewTask);
@@ -35,9 +35,9 @@ namespace TelneTra.Droid.Services
             }
             catch (ActivityNotFoundException)
             {
-                var webUriB = Android.Net.Uri.Parse(webUri);
+                var androidWebUri = Android.Net.Uri.Parse(webUri);
 
-                var intent = new Intent(Intent.ActionView, webUriB);
+                var intent = new Intent(Intent.ActionView, androidWebUri);
                 intent.SetFlags(ActivityFlags.NewTask);
 
                 Application.Context.StartActivity(intent);

@@ -8,7 +8,6 @@ using TelneTra.Controls;
 using TelneTra.Droid.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using EditText = Android.Widget.EditText;
 using TextChangedEventArgs = Android.Text.TextChangedEventArgs;
 
 [assembly: ExportRenderer(typeof(LanlavikPhoneEntry), typeof(LanlavikPhoneEntryRenderer))]
@@ -87,7 +86,7 @@ namespace Lanlavik.Droid.Renderers
                 }
 
                 Control.Text = newPhoneText;
-                ((EditText)(Control)).SetSelection(Math.Max(Math.Min((selectionIndex + newPositionAdjustment), 12), 0));
+                Control.SetSelection(Math.Max(Math.Min((selectionIndex + newPositionAdjustment), 12), 0));
                 phoneEntry.Locked = false;
             }
         }
