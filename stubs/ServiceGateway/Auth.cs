@@ -20,7 +20,7 @@ static class Auth
 
     public static void Map(WebApplication app)
     {
-        // G1: a one-time session token for a known user and password.
+        // A one-time session token for a known user and password.
         app.On("POST", "/rest/api/v1/lanlavik/security/sessionToken", false, c =>
         {
             var u = UserBy(c["email", "username"]);
@@ -30,7 +30,7 @@ static class Auth
             return Ok(new JsonObject { ["sessionToken"] = t, ["status"] = "SUCCESS" });
         });
 
-        // A1: prompt=none authorize; the session token proves the user, the code is bound to the PKCE challenge.
+        // The prompt=none authorize; the session token proves the user, the code is bound to the PKCE challenge.
         app.On("GET", "/oauth2/{server}/v1/authorize", false, c =>
         {
             if (!sessions.Remove(c["sessionToken"] ?? "", out var s) || s.Exp < DateTime.UtcNow) return Err(401, "Invalid session token");
@@ -42,7 +42,7 @@ static class Auth
             return Results.Redirect(r + (r.Contains('?') ? "&" : "?") + "code=" + code + "&state=" + Uri.EscapeDataString(c["state"] ?? ""));
         });
 
-        // A2/A3: tokens for a code and its PKCE verifier, or for a refresh token (rotated).
+        // Tokens for a code and its PKCE verifier, or for a refresh token (rotated).
         app.On("POST", "/oauth2/{server}/v1/token", false, c =>
         {
             if (c["client_id"] != Client) return OAuthError(401, "invalid_client");
@@ -62,7 +62,7 @@ static class Auth
             return Ok(Issue(c, user, scope, nonce));
         });
 
-        // A4/A5: revoking an access or refresh token.
+        // Revoking an access or refresh token.
         app.On("POST", "/oauth2/{server}/v1/revoke", false, c =>
         {
             if (c["client_id"] != Client) return OAuthError(401, "invalid_client");
@@ -71,7 +71,7 @@ static class Auth
             return Results.Ok();
         });
 
-        // A6: the admin call that ends a user's sessions (and with oauthTokens=true their tokens).
+        // The admin call that ends a user's sessions (and with oauthTokens=true their tokens).
         app.On("DELETE", "/api/v1/users/{oid}/sessions", false, c =>
         {
             if (c.Http.Request.Headers.Authorization.ToString() != "SSWS " + Settings.S("adminApiToken")) return Err(401, "Invalid token provided");
@@ -99,14 +99,14 @@ static class Auth
             return Results.Redirect(r + "?code=" + code);
         });
 
-        // G2: ends the caller's session (its access token).
+        // Ends the caller's session (its access token).
         app.On("DELETE", "/rest/api/v1_0/mobile/security/userSession", true, c =>
         {
             Access.Remove(c.Http.Request.Headers.Authorization.ToString()[7..].Trim());
             return Ok(new JsonObject { ["message"] = "OK" });
         });
 
-        // G3: adds the user to the app's group.
+        // Adds the user to the app's group.
         app.On("PUT", "/rest/api/v1_0/mobile/profile/group", false, c =>
         {
             if (UserBy(c["email", "username"]) is not { } u) return Err(404, "User not found");
@@ -114,7 +114,7 @@ static class Auth
             return Ok(new JsonObject { ["message"] = "OK" });
         });
 
-        // G4: remembers the selected account; it comes first in the account list and scopes the autopay list.
+        // Remembers the selected account; it comes first in the account list and scopes the autopay list.
         app.On("POST", "/rest/api/v1/lanlavik/profile/updateSelectedAccountMobile", true, c =>
         {
             if (c.Own(c["contractAccount"]) is not { } a) return Err(404, "Contract account not found for this user");

@@ -47,7 +47,7 @@ static class Store
     public static JsonObject Db;
     public static JsonObject Settings => Db["settings"].AsObject();
     public static readonly Dictionary<string, (JsonObject User, DateTime Exp)> Access = new();
-    /// <summary>Payment-portal sessions: a signed-in user's (G15) or a guest's account (G16).</summary>
+    /// <summary>Payment-portal sessions: a signed-in user's (bpp/loginSession) or a guest's account (bpp/unAuthBPEnroll).</summary>
     public static readonly Dictionary<string, (JsonObject User, JsonObject Acct, string Ebpp)> Portal = new();
     static readonly byte[] Key = RandomNumberGenerator.GetBytes(32);
     static int seq = 600000;
@@ -101,17 +101,17 @@ static class Store
     #endregion
 
     #region Lookups
-    static string T0(string ca) => (ca ?? "").Trim().TrimStart('0');
-    public static JsonObject Account(string ca) => T0(ca) == "" ? null : List("accounts").FirstOrDefault(a => T0(a.S("contractAccount")) == T0(ca));
+    static string WithoutLeadingZeros(string ca) => (ca ?? "").Trim().TrimStart('0');
+    public static JsonObject Account(string ca) => WithoutLeadingZeros(ca) == "" ? null : List("accounts").FirstOrDefault(a => WithoutLeadingZeros(a.S("contractAccount")) == WithoutLeadingZeros(ca));
     public static JsonObject Bp(string bp) => List("businessPartners").FirstOrDefault(b => b.S("businessPartner") == bp);
     public static JsonObject UserBy(string name) => string.IsNullOrEmpty(name) ? null : List("users").FirstOrDefault(u =>
         string.Equals(u.S("username"), name, StringComparison.OrdinalIgnoreCase) || string.Equals(u.S("email"), name, StringComparison.OrdinalIgnoreCase));
     public static bool Owns(JsonObject user, JsonObject a) => a.S("businessPartner") == user.S("businessPartner");
-    /// <summary>The user's accounts, the one last selected (G4) first.</summary>
+    /// <summary>The user's accounts, the one last selected (updateSelectedAccountMobile) first.</summary>
     public static List<JsonObject> Accounts(JsonObject user) => List("accounts").Where(a => Owns(user, a))
-        .OrderBy(a => T0(a.S("contractAccount")) == T0(user.S("selectedAccount")) ? 0 : 1).ToList();
+        .OrderBy(a => WithoutLeadingZeros(a.S("contractAccount")) == WithoutLeadingZeros(user.S("selectedAccount")) ? 0 : 1).ToList();
     public static JsonObject Method(JsonObject user, string token) => L(user, "wallet").FirstOrDefault(w => w.S("paymentProfileToken") == token);
-    public static JsonObject Outage(string ca) => List("outages").FirstOrDefault(e => Is(e["active"]) && e["contractAccounts"].AsArray().Any(x => T0(x.ToString()) == T0(ca)));
+    public static JsonObject Outage(string ca) => List("outages").FirstOrDefault(e => Is(e["active"]) && e["contractAccounts"].AsArray().Any(x => WithoutLeadingZeros(x.ToString()) == WithoutLeadingZeros(ca)));
 
     public static JsonObject Bearer(HttpContext c)
     {

@@ -32,7 +32,7 @@ static class Web
         foreach (var path in new[] { "/", "/items/callback" })
             app.On("GET", path, false, c => Page("TelneTra", c["code"] != null ? "<p>Signed in. You can return to the app.</p>" : "<p>My account</p>"));
 
-        // W1: the usage widget; the app calls LoadOpowerWidgetBetter(token) and polls IsWidgetRunning().
+        // The usage widget; the app calls LoadOpowerWidgetBetter(token) and polls IsWidgetRunning().
         app.On("GET", "/OpowerWidget", false, c => Page("Energy use", "<pre id='u'>Loading...</pre><script>var running=false;" +
             "function LoadOpowerWidgetBetter(t){fetch('/OpowerWidget/usage',{headers:{Authorization:'Bearer '+t}}).then(function(r){return r.json();})" +
             ".then(function(d){document.getElementById('u').textContent=d.bills.map(function(b){return b.period+': '+b.kwh+' kWh, $'+b.amount;}).join('\\n');})" +
@@ -51,13 +51,13 @@ static class Web
             });
         });
 
-        // W2: the outage map; the app calls loadViewData(...) and refreshAndSwitchAccount(...).
+        // The outage map; the app calls loadViewData(...) and refreshAndSwitchAccount(...).
         app.On("GET", "/mobileoutagemap/{*rest}", false, c => Page("Outage map", "<pre id='m'></pre><script>" +
             "function show(h,addr,lat,lng,ev){fetch('/omkml/api/communitylist/').then(function(r){return r.json();}).then(function(d){document.getElementById('m').textContent=" +
             "addr+' ('+lat+', '+lng+')'+(ev?' - outage '+ev:'')+'\\n'+d.Returndata.map(function(x){return x.Title+': '+x.OutageCount+' outages, '+x.CustomersImpacted+' customers';}).join('\\n');});}" +
             "function loadViewData(h,a,la,lo,ev){show(h,a,la,lo,ev);}function refreshAndSwitchAccount(h,a,la,lo,ev){show(h,a,la,lo,ev);}</script>"));
 
-        // W7: a bill's PDF, by the download token that loadBill handed out.
+        // A bill's PDF, by the download token that loadBill handed out.
         app.On("GET", "/bills/{file}", false, c =>
         {
             if (!Downloads.TryGetValue(Path.GetFileNameWithoutExtension(c["file"]), out var d)) return Err(404, "Bill not found");
@@ -69,11 +69,11 @@ static class Web
             return Results.File(Pdf(lines), "application/pdf", d.Inv.S("invoiceNumber") + ".pdf");
         });
 
-        // G7/G8 availability checks (the jalsariaAvailable setting), and the portal's end-state pages.
+        // The payment portal's availability checks (the jalsariaAvailable setting), and the portal's end-state pages.
         app.On("GET", "/LANLAVIK/{page}", false, c => Page(c["page"], string.Concat(c.Http.Request.Query.Where(q => q.Key != "r").Select(q => $"<p>{E(q.Key)}: {E(q.Value)}</p>")),
             Is(Settings["jalsariaAvailable"]) ? 200 : 503));
 
-        // W3: the bill-pay provider's portal for a signed-in user (G15 session): add, edit or delete a payment method, or pay.
+        // The bill-pay provider's portal for a signed-in user (a bpp/loginSession session): add, edit or delete a payment method, or pay.
         app.On("POST", "/LANLAVIK/SsoLogin.aspx", false, c =>
         {
             if (!Portal.TryGetValue(c["TOKEN2"] ?? "", out var s) || s.User == null || s.Ebpp != c["TOKEN1"]) return Page("Session expired", "<p><a href='/LANLAVIK/cancel'>Back</a></p>", 401);
@@ -137,7 +137,7 @@ static class Web
                 "<p><a href='/LANLAVIK/addpaymentmethodback'>Back</a> <a href='/LANLAVIK/cancel'>Cancel</a></p>");
         });
 
-        // W4/W5: the guest one-time payment (G16 session); a declined card or bank account comes back with the processor's code.
+        // The guest one-time payment (a bpp/unAuthBPEnroll session); a declined card or bank account comes back with the processor's code.
         foreach (var path in new[] { "/LANLAVIK/OneTimeLogin_NPE.aspx", "/LANLAVIK/RetryOTP_NPE.aspx" })
             app.On("POST", path, false, c =>
             {
