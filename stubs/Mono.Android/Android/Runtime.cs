@@ -1,4 +1,4 @@
-// Stands in for the parts of Mono.Android's Android.Runtime and Mono.Android.Export's Java.Interop that 003 uses.
+// Stands in for the parts of Mono.Android's Android.Runtime and Mono.Android.Export's Java.Interop that TelneTra.Droid uses.
 using System;
 
 namespace Android.Runtime

@@ -1,4 +1,4 @@
-// Stands in for the JNI types of Mono.Android's Android.Runtime that 001's binding uses (Register, IJavaObject, JValue, JavaList...).
+// Stands in for the JNI types of Mono.Android's Android.Runtime that ElnoNix's binding uses (Register, IJavaObject, JValue, JavaList...).
 using System;
 using System.Collections.Generic;
 using Java.Interop;

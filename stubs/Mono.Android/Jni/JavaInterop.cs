@@ -1,4 +1,4 @@
-// Stands in for the Java.Interop types 001's binding uses: JniPeerMembers resolves each "name.signature" member key on the Java side stand-in.
+// Stands in for the Java.Interop types ElnoNix's binding uses: JniPeerMembers resolves each "name.signature" member key on the Java side stand-in.
 using System;
 using Android.Runtime;
 

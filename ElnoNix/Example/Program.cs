@@ -1,4 +1,4 @@
-// 001's binding run against the JNI stand-in: a schedule is built and read back, handed to the engine, looked up,
+// ElnoNix's binding run against the JNI stand-in: a schedule is built and read back, handed to the engine, looked up,
 // edited and cancelled, the engine is run, and the listener events are registered and told; each step prints what
 // came back and the Java members its calls reached.
 using System;
