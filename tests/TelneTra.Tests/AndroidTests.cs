@@ -172,7 +172,7 @@ namespace TelneTra.Tests
 
         // The user denies the location prompt; MainActivity hands the answer on to the permission plugin, so the
         // guest's outage map gets no coordinates. The map's web view has JavaScript, no cache, text at 100 % and grants the map page's
-        // own location prompts.
+        // own location prompts; another page's prompt is refused.
         [Fact]
         public async Task TheOutageMapsWebViewIsSetUpAndADeniedLocationPromptReachesTheMap()
         {
@@ -189,6 +189,9 @@ namespace TelneTra.Tests
                 var prompt = new GeolocationAnswer();
                 web.WebChromeClient.OnGeolocationPermissionsShowPrompt(new Uri(Constants.OutageMapUrl).GetLeftPart(UriPartial.Authority), prompt);
                 Assert.True(prompt.Allowed);
+                var elsewhere = new GeolocationAnswer();
+                web.WebChromeClient.OnGeolocationPermissionsShowPrompt("https://elsewhere.example/", elsewhere);
+                Assert.False(elsewhere.Allowed);
             }
             finally
             {

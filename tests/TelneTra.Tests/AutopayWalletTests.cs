@@ -307,6 +307,29 @@ namespace TelneTra.Tests
                 ((string)autopay["recurringProfileToken"], (string)autopay["paymentProfileToken"], (string)autopay["autoPaySchedule"], (string)autopay["maxPaymentAmount"]));
         }
 
+        // The settings opened with the enrolment's details as navigation data never take the gateway's payment option and
+        // period; "Save changes" still updates the enrolment, which keeps them, and shows the edit confirmation.
+        [Fact]
+        public async Task SavingSettingsOpenedWithTheirDetailsKeepsTheOptionAndPeriod()
+        {
+            using var phone = await StartSignedInAsync();
+            await Enrol(phone);
+            var before = (await Autopay(Jane)).Single();
+            await phone.RunAsync(() => Nav.NavigateToAsync<NativeAutopayManageViewModel>(new AutoPaymentDetails
+            {
+                PaymentProfileId = (string)before["paymentProfileToken"], RecurringPaymentId = (string)before["recurringProfileToken"],
+                AccountType = "CC", CardType = "Visa", FormattedPaymentMethodDescription = "Jane's Visa\nEnding in 1111", AutoPaySchedule = "billarrives", EditAutoPay = true,
+            }));
+            await On<NativeAutopayManageView, NativeAutopayManageViewModel>(phone, m => !m.IsBusy);
+            await Press(phone, "Save changes");
+
+            var done = await On<NativeAutopayEditConfirmationView, NativeAutopayEditConfirmationViewModel>(phone);
+            Assert.Equal(("Visa ****1111", "on the issue date."), (done.PaymentMethod, done.AutopayScheduleText));
+            var autopay = (await Autopay(Jane)).Single();
+            Assert.Equal(("billarrives", (string)before["paymentOption"], (string)before["paymentPeriodSetting"]),
+                ((string)autopay["autoPaySchedule"], (string)autopay["paymentOption"], (string)autopay["paymentPeriodSetting"]));
+        }
+
         // A budget set at enrolment shows on the settings; changing it to $0.00 there shows "Set a budget amount" and the
         // update removes the cap at the gateway ("Not set" on the confirmation).
         [Fact]

@@ -1,3 +1,4 @@
+using System;
 using Android.Content;
 using Android.Webkit;
 using Xamarin.Forms;
@@ -27,7 +28,10 @@ namespace TelneTra.Droid.Renderers
 	{
 		public override void OnGeolocationPermissionsShowPrompt(string origin, GeolocationPermissions.ICallback callback)
 		{
-			callback.Invoke(origin, true, false);
+			// Only the outage map's own page gets the device location; a prompt from any other origin is refused.
+			var allow = Uri.TryCreate(origin, UriKind.Absolute, out var page)
+				&& page.GetLeftPart(UriPartial.Authority) == new Uri(TelneTra.Models.Constants.OutageMapUrl).GetLeftPart(UriPartial.Authority);
+			callback.Invoke(origin, allow, false);
 		}
 	}
 }

@@ -550,11 +550,11 @@ namespace TelneTra.ViewModels
             req.RecurringPaymentId = RecurringPaymentId;
             req.PaymentStartDate = autopayDetails.PaymentStartDate;
             req.PaymentEndDate = AutoPayEndDate;
-            // Period setting and payment option are sent in upper case. Either value being null
-            // throws here, outside the try block.
-            req.PaymentPeriodSetting = AutoPayPaymentPeriodSetting.ToUpper();
+            // Period setting and payment option are sent in upper case. Opened with navigation data,
+            // the screen never loads them, so they go as null like the end date and count.
+            req.PaymentPeriodSetting = AutoPayPaymentPeriodSetting?.ToUpper();
             req.NumberOfPayments = AutoPayNumberOfPayments;
-            req.PaymentOption = AutoPayPaymentOption.ToUpper();
+            req.PaymentOption = AutoPayPaymentOption?.ToUpper();
             req.MaxPaymentAmount = autopayDetails.AutoPayBudgetAmount;
             req.AutoPaySchedule = autopayDetails.AutoPaySchedule;
             req.AutoNumberOfDays = autopayDetails.AutoPaySetDays;
